@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ConversationEntity : GameClass
+{
+    public virtual bool CanConversationEntitySpeak()
+    {
+        return true;
+    }
+}

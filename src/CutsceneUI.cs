@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CutsceneUI : UIClass 
+{
+    public override void PressBackButtonClosePanel()
+    {
+        GetConversationManager().PressedStopConversationButton();
+    }
+}

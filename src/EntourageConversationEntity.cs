@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EntourageConversationEntity : ConversationEntity
+{
+    public override bool CanConversationEntitySpeak()
+    {
+        return connectedEntourage.IsUnlocked();
+    }
+
+    public Entourage connectedEntourage;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PurchaseUI : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

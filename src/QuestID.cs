@@ -1,0 +1,9 @@
+public enum       QuestID
+{
+    None,
+    ReachBuilding,
+    MaxBuilding,
+    EarnGold,
+    RaidNumber,
+    LevelUpVillager,
+}

@@ -1,0 +1,7 @@
+public enum                     Rarity
+{
+    Common,
+    Rare,
+    Epic,
+    Legendary,
+}

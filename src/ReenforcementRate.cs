@@ -1,0 +1,7 @@
+public enum                     ReenforcementRate
+{
+    None,
+    Slow,
+    Medium,
+    Fast,
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using System;
+
+public class SaveManager : GameClass
+{
+    public void SaveData(string saveString, int saveValue)
+    {
+        PlayerPrefs.SetInt(saveString, saveValue);
+    }
+
+    public int GetSaveData(string saveString)
+    {
+        return PlayerPrefs.GetInt(saveString);
+    }
+
+    public void SaveDataDouble(string saveString, double value)
+    {
+        PlayerPrefs.SetString(saveString, value.ToString());
+    }
+
+    public double GetSaveDataDouble(string saveString)
+    {
+        if (PlayerPrefs.GetString(saveString) == string.Empty)
+        {
+            return 0;
+        }
+        return Convert.ToDouble(PlayerPrefs.GetString(saveString));
+    }
+
+    public void SaveDataString(string saveString, string saveValue)
+    {
+        PlayerPrefs.SetString(saveString, saveValue);
+    }
+
+    public string GetSaveDataString(string saveString)
+    {
+        return PlayerPrefs.GetString(saveString);
+    }
+
+}

@@ -1,0 +1,8 @@
+public enum ShowMessage
+{
+	EveryWhere,
+	Weavers,
+	Recruiters,
+	Combat,
+	Inn,
+}

@@ -1,0 +1,18 @@
+public enum SpellTarget
+{
+    None,
+    FirstEnemy,
+    RandomEnemy,
+    AllEnemy,
+    AllFriendly,
+    WeakestEnemy,
+}
+
+public enum SpellEffect
+{
+    None,
+    Damage,
+    Heal,
+    Freeze,
+    Inspire,
+}

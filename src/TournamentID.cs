@@ -1,0 +1,7 @@
+public enum TournamentID
+{
+    None,
+    Tournament1,
+    Tournament2,
+    Tournament3,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VillagerLevelCurrency : Currency
+{
+    public override double GetCurrencyAmount()
+    {
+        return GetBuildingManager().GetVillagerTotalLevels();
+    }
+}

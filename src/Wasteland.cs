@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Wasteland : City
+{
+    public void ResetWasteland()
+    {
+        for (int i = 0; i < buildings.Length; i++)
+        {
+            if (buildings[i].GetLinkedCombatEncounter() != null)
+            {
+                buildings[i].ResetCombatEncounter();
+            }
+        }
+        GetBuildingManager().GetWastelandRewardBuilding().SetLevel(0);
+        GetCombatManager().StartNewCombatEncounter();
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class WastelandRewards : BuildingEntity
+{
+    public RewardEntity[] wastelandRewards;
+
+    public RewardEntity GetRandomWastelandReward()
+    {
+        int rewardChoice = (int)GetCurrencyManager().GetOrcRank().GetCurrencyAmount();
+        if(rewardChoice >= wastelandRewards.Length)
+        {
+            rewardChoice = wastelandRewards.Length - 1;
+        }
+        return wastelandRewards[Random.Range(0, rewardChoice)];
+    }
+
+    public override void PressCoreButton()
+    {
+        GetUIManager().ShowRaidUI();
+    }
+
+    public override bool ShowChoicePanel()
+    {
+        if (GetLevel() == 0)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public override bool ShowBuildingUpgradePanel()
+    {
+        return false;
+    }
+
+    public override bool IsBuildingTravellable()
+    {
+        return false;
+    }
+
+    public override string GetUpgradeName()
+    {
+        return "Raid Outpost";
+    }
+
+    public override string GetUpgradeDesc()
+    {
+        return "Raid this Outpost, the better your rank the more available rewards.";
+    }
+
+    public override string GetLevelText()
+    {
+        return "Not Upgradable";
+    }
+
+    public override string GetCategoryText()
+    {
+        if(GetLevel() == 0)
+        {
+            return "This building can be raided for rewards.";
+        }
+        return "This building has been raided.";
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WorldManager : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
