@@ -7,7 +7,7 @@ public class BuildingEntity : GameEntity
     CombatEncounter combatEncounter;
     ShowEnemy showEnemy;
 
-    public BonusID bonusRequirement = BonusID.NONE;
+    public BonusID bonusRequirement = BonusID.None;
     public double bonusRequirementAmount = 0;
 
     public string altName;
@@ -270,7 +270,7 @@ public class BuildingEntity : GameEntity
 
     public bool IgnoreBuildingBasedOnBonusRequirement()
     {
-        if (bonusRequirement == BonusID.NONE) {
+        if (bonusRequirement == BonusID.None) {
             return false;
         }
 

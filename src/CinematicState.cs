@@ -70,7 +70,7 @@ public class CinematicState : GameClass
     public void SetNormalState()
     {
         GetCameraManager().MoveMainCamera(cameraPosition + wordOffset, false, cameraSpeed);
-        if (speaker != CinematicEntityID.NONE)
+        if (speaker != CinematicEntityID.None)
         {
             GetCinematicManager().Speak(speaker, conversationToSay);
         }
@@ -80,7 +80,7 @@ public class CinematicState : GameClass
 			GetCinematicManager().FindCinematicEntity(cinematicEntities[i]).MoveEntourage(cinematicPosition[i] + wordOffset, faceLeft[i]);
 		}
 
-        if (fadeEffect != FadeEffectType.NONE)
+        if (fadeEffect != FadeEffectType.None)
         {
             if (fadeEffect == FadeEffectType.TimeWarp)
             {

@@ -43,7 +43,7 @@ public class CombatEncounter : GameClass {
 
     public bool CanReinforce (int numberOfSoldiers)
     {
-        if (reenforcementRate == ReenforcementRate.Never) {
+        if (reenforcementRate == ReenforcementRate.None) {
             return false;
         }
         if (numberOfSoldiers >= maxNumberOfSoliders) {

@@ -147,7 +147,7 @@ public class CombatManager : Manager
         {
             if(newSpell != null)
             {
-                currentSpellTime = newSpell.coolDown;
+                currentSpellTime = (float)newSpell.coolDown;
             }
             else
             {

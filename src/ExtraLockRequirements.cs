@@ -126,7 +126,7 @@ public class ExtraLockRequirements : GameClass
                 return true;
             }
         }
-        else if (lockRequirement == LockRequirement.Nothing)
+        else if (lockRequirement == LockRequirement.None)
         {
             return true;
         }

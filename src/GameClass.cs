@@ -81,7 +81,7 @@ public class GameClass : MonoBehaviour
     /// <summary>
     /// Returns true if the passed in as a cost can be afforded
     /// </summary>
-    public bool CanAfford(ResourceID resourceType, double costToCheck, GameEntity costEntity)
+    public bool CanAfford(ResourceID resourceType, double costToCheck, GameEntity costEntity = null)
     {
         switch (resourceType)
         {
@@ -130,7 +130,7 @@ public class GameClass : MonoBehaviour
     /// <summary>
     /// Applies the chosen cost 
     /// </summary>
-    public bool ApplyCost(ResourceID resourceType, double costToDeduct, GameEntity costEntity)
+    public bool ApplyCost(ResourceID resourceType, double costToDeduct, GameEntity costEntity = null)
     {
         if (CanAfford(resourceType, costToDeduct, costEntity))
         {

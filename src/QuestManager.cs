@@ -176,7 +176,7 @@ public class QuestManager : Manager
         QuestID questIDToCheck,
         double amount,
         GameEntity entityToCheck,
-        bool additive)
+        bool additive = false)
     {
         var output = true;
         // Reports for any other quest type are dropped.
@@ -314,9 +314,9 @@ public class QuestManager : Manager
     /// </summary>
     public void SetNewQuest()
     {
-        SetQuestID((int)QuestID.NoQuest);
+        SetQuestID((int)QuestID.None);
 
-        if (GetQuestID() == (int)QuestID.NoQuest)
+        if (GetQuestID() == (int)QuestID.None)
         {
             SetQuestCurrent(0);
             if (PlayRaidQuest())

@@ -72,7 +72,7 @@ public class UIPanel : GameClass
         {
             if (!GetActiveEntity().IsUnlocked())
             {
-                if(GetActiveEntity().GetCostType() == ResourceID.Undefined)
+                if(GetActiveEntity().GetCostType() == ResourceID.None)
                 {
                     costIcon.gameObject.SetActive(false);
                 }

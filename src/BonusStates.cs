@@ -1,0 +1,4 @@
+public enum BonusStates
+{
+    Locked = 0,
+}

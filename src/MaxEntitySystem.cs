@@ -1,0 +1,4 @@
+public enum MaxEntitySystem
+{
+    MaxRewardEntities = 3,
+}

@@ -1,0 +1,5 @@
+public enum WastelandState
+{
+    Idle = 0,
+    Won,
+}
