@@ -309,6 +309,7 @@ public class UIManager : Manager
 
     public void ShowAnnouncementUI()
     {
+        SetActivePanel(announcementUI);
     }
 
     public void ShowDragonUI()

@@ -52,8 +52,8 @@ namespace UnityEngine
             SceneBuilders[name] = build;
         }
 
-        /// <summary>Live objects of the scene, in creation order.</summary>
-        public static IEnumerable<GameObject> Objects { get { return Scene.Where(g => !g.destroyed).ToList(); } }
+        /// <summary>Live objects of the scene (not assets), in creation order.</summary>
+        public static IEnumerable<GameObject> Objects { get { return Scene.Where(g => !g.destroyed && !g.isAsset).ToList(); } }
 
         /// <summary>Drops every object and all engine state, then reloads PlayerPrefs.</summary>
         public static void Reset()
@@ -211,11 +211,12 @@ namespace UnityEngine
             o.destroyed = true;
         }
 
-        internal static void LogException(Exception e)
+        public static void LogException(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             Err.WriteLine(e.GetType().Name + ": " + e.Message);
-            Err.WriteLine(e.StackTrace);
+            foreach (string frame in (e.StackTrace ?? "").Split('\n'))
+                if (!frame.Contains(" System.Reflection.") && !frame.Contains(" UnityEngine.Messages.")) Err.WriteLine(frame.TrimEnd());
         }
     }
 
@@ -459,6 +460,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public bool CompareTag(string tag) { return this.tag == tag; }
 

@@ -1,0 +1,109 @@
+// The Main scene's world: the cities and their buildings, each named after its entity id, with the
+// villagers, levels and conversation entities the building code reads. Names, costs and unrest come
+// from src/Data/Buildings.csv (one row per building).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class MainScene
+{
+    static City timeWarp, city1, city2;
+
+    /// <summary>A city at x: its buildings follow it, 12 units apart.</summary>
+    static T City<T>(EntityID id, CityID cityID, string name, float x, bool major, bool travellable = true) where T : City
+    {
+        T city = Kit.Add<T>(id.ToString(), world).At(x, 0);
+        city.entityID = id;
+        city.cityID = cityID;
+        city.entityName = city.startCityName = city.endCityName = name;
+        city.startCityDesc = "The people of " + name + " wait for a leader.";
+        city.endCityDesc = name + " is yours.";
+        city.majorCity = major;
+        city.isTravellable = travellable;
+        city.dominationModifier = major ? 50 : 0;
+        city.cityMusic = new AudioClip { name = name + " music" };
+        city.startCityIcon = Art(name + " icon");
+        city.endCityIcon = Art(name + " icon complete");
+        cities.Add(city);
+        cityBuildings[city] = new List<BuildingEntity>();
+        return city;
+    }
+
+    static City City(EntityID id, CityID cityID, string name, float x, bool major, bool travellable = true)
+    {
+        return City<City>(id, cityID, name, x, major, travellable);
+    }
+
+    /// <summary>A building at the end of the city, with one state object per level.</summary>
+    static T Building<T>(City city, EntityID id, int levels) where T : BuildingEntity
+    {
+        List<BuildingEntity> list = cityBuildings[city];
+        T b = Kit.Add<T>(id.ToString(), city).At(list.Count * 12, 0);
+        b.entityID = id;
+        b.buildingState = Enumerable.Range(0, levels).Select(i => Kit.Add<Transform>("Level" + i, b)).ToArray();
+        b.entityIcon = Icons(id + "Icon", levels);
+        b.iconForChoiceBuildings = Art(id + "Choice");
+        b.animator = b.gameObject.AddComponent<Animator>();
+        list.Add(b);
+        return b;
+    }
+
+    /// <summary>A villager who stands by a building and speaks as Villager1.</summary>
+    static Villager Villager(BuildingEntity building, string name, int gambler = 0)
+    {
+        Villager v = Kit.Add<Villager>(name, building).At(-2, -1);
+        v.gameObject.AddComponent<AudioSource>();
+        v.villagerName = name;
+        v.villagerSprite = Art(name);
+        v.villagerBonus = gambler;
+        return v;
+    }
+
+    /// <summary>The three other villagers (Villager2 to Villager4) around a building.</summary>
+    static void Others(BuildingEntity building)
+    {
+        building.initialOtherVillagers = Enumerable.Range(2, 3).Select(i => Kit.Add<ConversationEntity>("Villager" + i, building).At(i, -1)).ToArray();
+        building.laterOtherVillagers = building.initialOtherVillagers;
+    }
+
+    /// <summary>A gold building with a villager before and after its revolution.</summary>
+    static GoldGenBuildingEntity Gold(City city, EntityID id, int levels, string villager)
+    {
+        GoldGenBuildingEntity b = Building<GoldGenBuildingEntity>(city, id, levels);
+        b.baseGoldPerTap = new double[System.Math.Max(5, levels + 1)];
+        b.initialVillager = Villager(b, "Poor " + villager);
+        b.laterVillager = Villager(b, villager, 1);
+        Others(b);
+        return b;
+    }
+
+    static void World()
+    {
+        buildings.coinSystem = Kit.Prefab(Kit.Add<ParticleSystem>("coinSystem", buildings));
+        buildings.buildingOverlay = Kit.Add<BuildingOverlay>(world);
+
+        timeWarp = City(EntityID.CityTimeWarp, CityID.TimeWarp, "The Future", -200, false, false);
+        timeWarp.resets = false;
+        TravelBuilding portal = Building<TravelBuilding>(timeWarp, EntityID.BuildingTimeWarpPortal, 1);
+        portal.moveLocation = EntityID.BuildingCottage;
+        Others(portal);
+        ResearchBuilding alien = Building<ResearchBuilding>(timeWarp, EntityID.BuildingRedAlien, 1);
+        alien.cutscene = true;
+        Others(alien);
+
+        city1 = City(EntityID.City1, CityID.City1, "Hamlet", 0, true);
+        buildings.startCity = city1;
+        buildings.startBuilding = Gold(city1, EntityID.BuildingCottage, 3, "Farmer");
+        Gold(city1, EntityID.BuildingWeavers, 3, "Weaver");
+        Gold(city1, EntityID.BuildingRecruiters, 3, "Recruiter");
+        Gold(city1, EntityID.BuildingWindmill, 3, "Miller");
+        Gold(city1, EntityID.BuildingTavern, 5, "Innkeeper");
+
+        city2 = City(EntityID.City2, CityID.City2, "Town", 200, true);
+        city1.nextCity = city2;
+        city2.previousCity = city1;
+
+        Combat();
+        Economy();
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>One run of the game through the example's interpreter, with its own PlayerPrefs file.</summary>
+public sealed class Play : IDisposable
+{
+    public readonly StringWriter Out = new StringWriter();
+    public readonly StringWriter Err = new StringWriter();
+    public readonly string Prefs;
+    Host host;
+
+    public Play(string scene = "Main", string prefs = null)
+    {
+        Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+        Start(scene);
+    }
+
+    /// <summary>Quits and starts again from the scene, as a player reopening the game.</summary>
+    public void Start(string scene = "Main")
+    {
+        if (host != null && !host.Quit) host.Execute("quit");
+        Environment.SetEnvironmentVariable("PLAYERPREFS", Prefs);
+        host = new Host(Out, Err);
+        host.Start(scene);
+    }
+
+    /// <summary>Runs the commands and returns what they printed.</summary>
+    public string Run(params string[] lines)
+    {
+        int from = Out.GetStringBuilder().Length;
+        foreach (string line in lines) host.Execute(line);
+        return Out.ToString().Substring(from);
+    }
+
+    public string Show() { return Run("show"); }
+
+    /// <summary>The text shown at a path, as `show` prints it.</summary>
+    public string Text(string path)
+    {
+        string line = Show().Split('\n').FirstOrDefault(l => l.StartsWith(path + ": "));
+        return line == null ? null : line.Substring(path.Length + 2).TrimEnd('\r');
+    }
+
+    public double Currency(string id) { string v = PlayerPrefs.GetString("Currency" + id + "Amount"); return v == "" ? 0 : double.Parse(v); }
+
+    /// <summary>A first run past the intro: the tutorial read and the announcement closed.</summary>
+    public Play Begin()
+    {
+        Run("wait 12", "press ConversationManager UpdateTutorial", "press ConversationManager UpdateTutorial", "wait 1", "key Escape");
+        return this;
+    }
+
+    /// <summary>Taps the active building, one tap every few frames.</summary>
+    public void Tap(int times)
+    {
+        for (int i = 0; i < times; i++) Run("press BuildingManager TapActiveBuilding true", "wait 0.04");
+    }
+
+    public void Dispose()
+    {
+        if (!host.Quit) host.Execute("quit");
+        File.Delete(Prefs);
+    }
+}
