@@ -11,7 +11,10 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Loading", Loading);
         Engine.RegisterScene("Main", MainScene.Build);
+        RegisterSamples();
     }
+
+    static partial void RegisterSamples();
 
     /// <summary>A data file shipped beside the game (src/Data), as a TextAsset.</summary>
     public static TextAsset Data(string file)

@@ -82,6 +82,7 @@ public static partial class MainScene
         Shop();
 
         // The scene's arrays, as the scene file holds them.
+        LinkCities();
         buildings.cities = cities.ToArray();
         foreach (City city in cities) city.buildings = cityBuildings[city].ToArray();
         buildings.dominationCities = cities.Where(c => c.majorCity).ToArray();

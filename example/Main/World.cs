@@ -7,7 +7,8 @@ using UnityEngine;
 
 public static partial class MainScene
 {
-    static City timeWarp, city1, city2;
+    static City timeWarp, city1, noman1, city2, city3;
+    static Wasteland wastelands;
 
     /// <summary>A city at x: its buildings follow it, 12 units apart.</summary>
     static T City<T>(EntityID id, CityID cityID, string name, float x, bool major, bool travellable = true) where T : City
@@ -99,11 +100,27 @@ public static partial class MainScene
         Gold(city1, EntityID.BuildingWindmill, 3, "Miller");
         Gold(city1, EntityID.BuildingTavern, 5, "Innkeeper");
 
+        noman1 = City(EntityID.CityNoman1, CityID.Noman1, "No Man's Land", 100, false);
         city2 = City(EntityID.City2, CityID.City2, "Town", 200, true);
-        city1.nextCity = city2;
-        city2.previousCity = city1;
+        city3 = City(EntityID.City3, CityID.City3, "Capital", 300, true);
+        wastelands = City<Wasteland>(EntityID.CityWastelands, CityID.Wastelands, "Wastelands", 400, false, false);
 
         Combat();
         Economy();
+        Meta();
+    }
+
+    static partial void Meta();
+
+    /// <summary>Keeps the cities that hold buildings, each linked to the next one along the road.</summary>
+    static void LinkCities()
+    {
+        cities.RemoveAll(c => cityBuildings[c].Count == 0);
+        List<City> road = cities.Where(c => c != timeWarp).ToList();
+        for (int i = 0; i + 1 < road.Count; i++)
+        {
+            road[i].nextCity = road[i + 1];
+            road[i + 1].previousCity = road[i];
+        }
     }
 }
