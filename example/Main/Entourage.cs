@@ -22,10 +22,12 @@ public static partial class MainScene
         return e;
     }
 
-    static Entourage Member(string name, EntityID id, float offsetX, bool unlocked, BonusID bonus)
+    static Entourage Member(string name, EntityID id, float offsetX, bool unlocked, BonusID bonus, ResourceID prize, double amount)
     {
         Entourage e = Character<Entourage>(name, id, offsetX, unlocked);
         e.bonusID = bonus;
+        e.adReward = Reward<AdReward>(name + "Advert", EntityID.None, e, ResourceID.None, 0, prize, amount);
+        e.adReward.attachedEntourage = e;
         allEntourage.Add(e);
         return e;
     }
@@ -33,12 +35,12 @@ public static partial class MainScene
     static void Entourage()
     {
         EntourageManager m = entourage;
-        m.king = Member("King", EntityID.KingEntourage, -3, true, BonusID.BonusGold);
-        m.steward = Member("Steward", EntityID.StewardEntourage, -5, true, BonusID.BonusMaxUnrest);
-        m.sneak = Member("Sneak", EntityID.SneakEntourage, -7, false, BonusID.BonusDamage);
-        m.prManager = Member("PRAgent", EntityID.PRManagerEntourage, -9, false, BonusID.BonusMaxUnrest);
-        m.ministerOfInfo = Member("General", EntityID.MinisterOfInformationEntourage, -11, false, BonusID.BonusHealth);
-        m.queen = Member("Queen", EntityID.QueenEntourage, -13, false, BonusID.BonusGold);
+        m.king = Member("King", EntityID.KingEntourage, -3, true, BonusID.BonusGold, ResourceID.Gold, 60);
+        m.steward = Member("Steward", EntityID.StewardEntourage, -5, true, BonusID.BonusMaxUnrest, ResourceID.UnrestPercentage, 25);
+        m.sneak = Member("Sneak", EntityID.SneakEntourage, -7, false, BonusID.BonusDamage, ResourceID.FiftyPercentDamageBoost, 300);
+        m.prManager = Member("PRAgent", EntityID.PRManagerEntourage, -9, false, BonusID.BonusMaxUnrest, ResourceID.FiftyPercentMoraleBoost, 300);
+        m.ministerOfInfo = Member("General", EntityID.MinisterOfInformationEntourage, -11, false, BonusID.BonusHealth, ResourceID.DragonTokens, 1);
+        m.queen = Member("Queen", EntityID.QueenEntourage, -13, false, BonusID.BonusGold, ResourceID.FiftyPercentGoldBoost, 300);
 
         m.enemy = Character<Entourage>("Enemy", EntityID.None, 3, false);
         m.goldTapper = Character<Entourage>("GoldTapper", EntityID.None, -3, false);

@@ -108,9 +108,11 @@ public static partial class MainScene
         Combat();
         Economy();
         Meta();
+        Frontier();
     }
 
     static partial void Meta();
+    static partial void Frontier();
 
     /// <summary>Keeps the cities that hold buildings, each linked to the next one along the road.</summary>
     static void LinkCities()
