@@ -98,6 +98,7 @@ namespace UnityEngine
         public static void Step()
         {
             Frame++;
+            if (Touches.Count > 0) MousePosition = Touches[0].position;
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour b in live)
                 if (!b.started && b.Runs) { b.started = true; Messages.Send(b, "Start"); }
@@ -747,8 +748,11 @@ namespace UnityEngine
         public static int touchCount { get { return Engine.Touches.Count; } }
         public static Touch GetTouch(int index) { return Engine.Touches[index]; }
         public static Vector3 mousePosition { get { return Engine.MousePosition; } }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.MouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.MouseUp; }
+        // The first finger is also the mouse (Unity's simulateMouseWithTouches, on by default): its
+        // position (kept after it lifts, set each frame by Engine.Step), its press and its release.
+        public static bool GetMouseButtonDown(int button) { return button == 0 && (Engine.MouseDown || Finger(TouchPhase.Began)); }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && (Engine.MouseUp || Finger(TouchPhase.Ended)); }
+        static bool Finger(TouchPhase phase) { return Engine.Touches.Count > 0 && Engine.Touches[0].phase == phase; }
         public static bool GetKeyDown(KeyCode key) { return Engine.KeysDown.Contains(key); }
     }
 
