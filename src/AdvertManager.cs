@@ -58,6 +58,10 @@ public class AdvertManager : Manager {
         {
             Tapjoy.Connect();
         }
+        else
+        {
+            HandleConnectSuccess();
+        }
 	}
 	#endregion
 

@@ -94,7 +94,8 @@ public class IAPManager : GameClass
 
 	public void RestorePurchases()
     {
-       
+        restoring = true;
+        billingSupportedEvent();
     }
 
 	void billingSupportedEvent()
@@ -120,6 +121,7 @@ public class IAPManager : GameClass
 	{
 		storeOpen = true;
 		purchasing = false;
+		restoring = false;
 		GetUIManager().UpdatePanels();
 
 
@@ -156,6 +158,7 @@ public class IAPManager : GameClass
 	{
 		storeOpen = false;
 		purchasing = true;
+		restoring = false;
 		GetUIManager().UpdatePanels();
 	}
 
