@@ -712,6 +712,7 @@ public class BuildingEntity : GameEntity
         if (linkedEntityToPurchase != null)
         {
             linkedEntityToPurchase.PurchasedEntity(amount);
+            GetResearchManager().UpdateAllBonusValues();
         }
 
 
