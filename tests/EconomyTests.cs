@@ -83,7 +83,7 @@ public class EconomyTests
     {
         using (Play play = Saved("CurrencyGemsAmount=777"))
         {
-            string shown = play.Run("press ResetVariables PressButton", "wait 16", "show");
+            string shown = play.Run("press UIManager ShowOptionsUI", "press ResetVariables PressButton", "wait 16", "show");
             Assert.Contains("gemAmount: 100", shown);
             Assert.Contains("TutorialUI/mainPanel/mainText: Welcome, my lord.", shown);
             Assert.Equal(0, PlayerPrefs.GetInt("TutorialUpgrade"));

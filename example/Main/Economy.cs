@@ -94,7 +94,6 @@ public static partial class MainScene
         OfflineGoldUI offline = ui.offlineUI;
         offline.doubleGoldReward = Reward<AdReward>("DoubleOfflineGold", EntityID.AdRewardOfflineGold, offline, ResourceID.None, 0, ResourceID.DoubleOfflineGold, 1);
         offline.doubleGoldReward.purchaseOption = PurchaseOption.purchaseOncePerDay;
-        Kit.Add<ResetVariables>(ui.optionsUI); // the options screen's wipe-save button
 
         // Empower: a gem upgrade that doubles a gold building's gold.
         Empower((GoldGenBuildingEntity)cityBuildings[city1][0], "Cottage", EntityID.EmpowerCottage);
