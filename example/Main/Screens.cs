@@ -260,7 +260,7 @@ public static partial class MainScene
         AchievementUI achievementUI = m.achievementUI = Popup<AchievementUI>(true);
         achievementUI.scrollHolder = Scroll("scrollHolder", achievementUI.mainPanel, Template<AchievementPanel>("AchievementPanel", achievementUI));
         m.reviewUI = Popup<ReviewUI>();
-        TournamentUI tournament = m.tournamentUI = Popup<TournamentUI>(true);
+        TournamentUI tournament = m.tournamentUI = Popup<TournamentUI>();
         tournament.tournamentPanels = Many<TournamentPanel>("TournamentPanel", tournament.mainPanel, 5);
         foreach (TournamentPanel p in tournament.tournamentPanels)
         {
