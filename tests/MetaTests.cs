@@ -173,6 +173,7 @@ public class MetaTests
             Assert.Equal(105, play.Currency("Gems"));
             Assert.Contains(Mile + "1/entityName: Hoarder", list);
             Assert.Contains("  AchievementGold_1", play.Run("press AchievementManager ShowAchievements"));
+            Assert.Contains("  LEADERBOARD_SCORE_ID: ", play.Run("press AchievementManager ShowLeaderboard"));
             Assert.Contains("Play Games: signed out", play.Run("press AchievementManager SignOut"));
             Assert.Equal(1, PlayerPrefs.GetInt("GooglePlaySignIn"));
             Assert.Contains("Play Games: signed in", play.Run("press AchievementManager ShowLeaderboard"));
@@ -250,6 +251,10 @@ public class MetaTests
             Assert.True(q.IsQuestComplete());
             q.SetQuestID((int)QuestID.MaxBuilding); q.SetEntityTargetID((int)EntityID.BuildingBank); q.SetQuestGoal(1); q.SetQuestCurrent(0);
             Assert.Equal("Max out the Old Bank: The Old Bank is not yet levelled up.", q.GetQuestName() + ": " + q.GetQuestDesc());
+            q.SetQuestID((int)QuestID.RaidNumber);
+            Assert.Equal("Complete a raid: 0 of 1 raids completed.", q.GetQuestName() + ": " + q.GetQuestDesc());
+            q.ProgressQuest(QuestID.RaidNumber, 1, null, true);
+            Assert.True(q.IsQuestComplete());
         }
     }
 

@@ -68,7 +68,7 @@ public static partial class MainScene
         p.costAmount = new double[] { 40 };
         p.bonusID = e.bonusID;
         p.bonusAmount = new[] { 0, bonus * 2 };
-        p.researchDesc = new[] { "Doubles the " + e.entityName + "'s bonus.", "The " + e.entityName + " is empowered." };
+        p.researchDesc = new[] { "Empower the " + e.entityName + " for a greater bonus.", "The " + e.entityName + " is empowered." };
         p.entityIcon = Icons(empower + "Icon");
         p.score = 1000;
         e.empowerEntity = p;
