@@ -65,13 +65,7 @@ public static partial class MainScene
     /// <summary>A building that a choice building holds: not on the road, built in its place.</summary>
     static T Sub<T>(ChoiceBuildingEntity choice, EntityID id, int levels, string villager) where T : BuildingEntity
     {
-        T b = Kit.Add<T>(id.ToString(), choice);
-        b.entityID = id;
-        b.buildingState = Enumerable.Range(0, levels).Select(i => Kit.Add<Transform>("Level" + i, b)).ToArray();
-        b.entityIcon = Icons(id + "Icon", levels);
-        b.iconForChoiceBuildings = Art(id + "Choice");
-        b.animator = b.gameObject.AddComponent<Animator>();
-        return Folk(b, villager);
+        return Folk(Made<T>(id, choice, levels), villager);
     }
 
     static EmpowerEntity Empower(GoldGenBuildingEntity building, string name, EntityID id)

@@ -39,13 +39,20 @@ public static partial class MainScene
     static T Building<T>(City city, EntityID id, int levels) where T : BuildingEntity
     {
         List<BuildingEntity> list = cityBuildings[city];
-        T b = Kit.Add<T>(id.ToString(), city).At(list.Count * 12, 0);
+        T b = Made<T>(id, city, levels).At(list.Count * 12, 0);
+        list.Add(b);
+        return b;
+    }
+
+    /// <summary>A building under the parent, with one state object per level.</summary>
+    static T Made<T>(EntityID id, Component parent, int levels) where T : BuildingEntity
+    {
+        T b = Kit.Add<T>(id.ToString(), parent);
         b.entityID = id;
         b.buildingState = Enumerable.Range(0, levels).Select(i => Kit.Add<Transform>("Level" + i, b)).ToArray();
         b.entityIcon = Icons(id + "Icon", levels);
         b.iconForChoiceBuildings = Art(id + "Choice");
         b.animator = b.gameObject.AddComponent<Animator>();
-        list.Add(b);
         return b;
     }
 
