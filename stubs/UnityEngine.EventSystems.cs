@@ -1,4 +1,5 @@
-// Stand-in for Unity's event system (UnityEngine.EventSystems): the pointer triggers src/ registers.
+// Stand-in for Unity's event system (UnityEngine.EventSystems): the pointer triggers src/ registers,
+// and the drag triggers that a scene wires to a ScrollRect's object (ScrollRect raises them).
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -8,7 +9,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData { }
 
-    public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
+    public enum EventTriggerType { PointerDown = 2, PointerUp = 3, BeginDrag = 13, EndDrag = 14 }
 
     public class EventTrigger : MonoBehaviour
     {

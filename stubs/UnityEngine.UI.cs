@@ -1,5 +1,12 @@
 // Stand-in for Unity UI (UnityEngine.UI): the components src/ reads and writes. Nothing is drawn;
 // the host's `show` lists the active texts and buttons.
+// ScrollRect keeps the smallest part of Unity's dragging: the first finger, when it begins inside an
+// active ScrollRect's screen rectangle (its transform's position and sizeDelta, in screen pixels
+// around the screen centre) and then moves, drags it: BeginDrag and EndDrag reach the EventTrigger
+// entries on the same object, the content follows the finger's x (horizontal only, unrestricted),
+// velocity is the last move over the frame time, and after release with inertia on the content
+// coasts and slows down (decelerationRate 0.135, as Unity's default); with inertia off it stops.
+using System.Linq;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -41,5 +48,52 @@ namespace UnityEngine.UI
     {
         public Vector2 velocity;
         public bool inertia = true;
+        public RectTransform content;
+        public float decelerationRate = 0.135f;
+        bool pressed, dragging;
+        float lastX;
+
+        void Update()
+        {
+            if (Input.touchCount == 0) return;
+            Touch touch = Input.GetTouch(0);
+            if (touch.phase == TouchPhase.Began) { pressed = Inside(touch.position); lastX = touch.position.x; return; }
+            if (!pressed) return;
+            if (touch.phase == TouchPhase.Moved && touch.position.x != lastX)
+            {
+                if (!dragging) { dragging = true; Raise(EventTriggerType.BeginDrag); }
+                float dx = touch.position.x - lastX;
+                content.anchoredPosition = content.anchoredPosition + new Vector2(dx, 0);
+                velocity = new Vector2(dx / Time.deltaTime, 0);
+                lastX = touch.position.x;
+            }
+            else if (touch.phase == TouchPhase.Ended)
+            {
+                pressed = false;
+                if (dragging) { dragging = false; Raise(EventTriggerType.EndDrag); }
+            }
+        }
+
+        void LateUpdate()
+        {
+            if (dragging || velocity.x == 0) return;
+            if (!inertia) { velocity = new Vector2(0, 0); return; }
+            velocity = velocity * (float)System.Math.Pow(decelerationRate, Time.deltaTime);
+            if (Mathf.Abs(velocity.x) < 1) velocity = new Vector2(0, 0);
+            content.anchoredPosition = content.anchoredPosition + velocity * Time.deltaTime;
+        }
+
+        bool Inside(Vector2 point)
+        {
+            Vector3 centre = transform.position + new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Vector2 size = ((RectTransform)transform).sizeDelta;
+            return Mathf.Abs(point.x - centre.x) <= size.x / 2 && Mathf.Abs(point.y - centre.y) <= size.y / 2;
+        }
+
+        void Raise(EventTriggerType type)
+        {
+            foreach (EventTrigger trigger in gameObject.GetComponents<EventTrigger>())
+                foreach (EventTrigger.Entry entry in trigger.triggers.Where(e => e.eventID == type).ToList()) entry.callback.Invoke(new BaseEventData());
+        }
     }
 }

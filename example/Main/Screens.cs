@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class MainScene
@@ -46,13 +47,29 @@ public static partial class MainScene
         return Kit.Prefab(UIPanelOf<T>(name, parent, spacing));
     }
 
-    static UIScrollHolder Scroll(string name, Component parent, UIPanel template)
+    /// <summary>A carousel: a ScrollRect across the screen at height y that a finger drags, its drag
+    /// triggers wired to the holder's OnDragStart and OnDragEnd, as the scene's EventTrigger is.</summary>
+    static UIScrollHolder Scroll(string name, Component parent, UIPanel template, float y = 0)
     {
-        UIScrollHolder holder = Kit.Add<UIScrollHolder>(name, parent);
+        RectTransform rect = Kit.Add<RectTransform>(name, parent).At(0, y);
+        rect.sizeDelta = new Vector2(1920, 400);
+        UIScrollHolder holder = rect.gameObject.AddComponent<UIScrollHolder>();
         holder.templatePanel = template;
         holder.contentHolder = Kit.Add<RectTransform>("contentHolder", holder);
         holder.holder = holder.contentHolder;
+        holder.activeScrollRect = rect.gameObject.AddComponent<ScrollRect>();
+        holder.activeScrollRect.content = holder.contentHolder;
+        EventTrigger trigger = rect.gameObject.AddComponent<EventTrigger>();
+        trigger.triggers.Add(Trigger(EventTriggerType.BeginDrag, holder.OnDragStart));
+        trigger.triggers.Add(Trigger(EventTriggerType.EndDrag, holder.OnDragEnd));
         return holder;
+    }
+
+    static EventTrigger.Entry Trigger(EventTriggerType type, System.Action call)
+    {
+        EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
+        entry.callback.AddListener(data => call());
+        return entry;
     }
 
     static ProgressBar Bar(string name, Component parent)
@@ -187,6 +204,7 @@ public static partial class MainScene
         confirm.confirmPanel.confirmConstantPulse = Kit.Add<UIAnimationPanel>("confirmConstantPulse", confirm.confirmPanel);
         confirm.warPanel = UIPanelOf<UIPanel>("WarPanel", confirm.mainPanel);
         confirm.revolutionPanel = UIPanelOf<UIPanel>("RevolutionPanel", confirm.mainPanel);
+        Kit.Add<Text>("revolutionText", confirm.revolutionPanel).text = "The people revolt! Calm them before they overthrow you.";
         confirm.purchasedPanel = UIPanelOf<UIPanel>("PurchasedPanel", confirm.mainPanel);
         confirm.enterTournamentPanel = UIPanelOf<EnterTournamentPanel>("EnterTournamentPanel", confirm.mainPanel);
         confirm.enterTournamentPanel.rewardPackPanel = RewardPack(confirm.enterTournamentPanel);
@@ -198,8 +216,8 @@ public static partial class MainScene
         choice.scrollHolder = Scroll("scrollHolder", choice.mainPanel, Template<ChoicePanel>("ChoicePanel", choice));
 
         FastTravelUI travel = m.fastTravelUI = Popup<FastTravelUI>(true);
-        travel.cityScrollHolder = Scroll("cityScrollHolder", travel.mainPanel, Template<TravelPanelCity>("TravelPanelCity", travel));
-        travel.buildingScrollHolder = Scroll("buildingScrollHolder", travel.mainPanel, Template<TravelPanelBuilding>("TravelPanelBuilding", travel));
+        travel.cityScrollHolder = Scroll("cityScrollHolder", travel.mainPanel, Template<TravelPanelCity>("TravelPanelCity", travel), 250);
+        travel.buildingScrollHolder = Scroll("buildingScrollHolder", travel.mainPanel, Template<TravelPanelBuilding>("TravelPanelBuilding", travel), -250);
 
         RevolutionUI revolution = m.revolutionUI = Popup<RevolutionUI>();
         revolution.scrollHolder = Scroll("scrollHolder", revolution.mainPanel, Template<RevolutionPanel>("RevolutionPanel", revolution));

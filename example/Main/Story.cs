@@ -56,11 +56,20 @@ public static partial class MainScene
             Hint(TutorialTextID.Unrest3, "Upgrade the tavern once more.", ShowMessage.Inn, "Go to the tavern."),
         };
 
+        // The portraits of the tutorial's speakers other than the king.
+        conversations.tutorialSpriteStrings = new[] { "Steward", "General", "Queen" };
+        conversations.tutorialSprites = conversations.tutorialSpriteStrings.Select(s => Art(s + " portrait")).ToArray();
+
+        // The actors: the court speaks through its members; the rabble and the queen, who joins
+        // once the bank is taken, have their own.
         EntourageManager m = entourage;
         CinematicEntity king = Actor(CinematicEntityID.King, m.king.GetComponent<ConversationEntity>());
-        CinematicEntity steward = Actor(CinematicEntityID.Steward, null);
+        CinematicEntity steward = Actor(CinematicEntityID.Steward, m.steward.GetComponent<ConversationEntity>());
         CinematicEntity rabble = Actor(CinematicEntityID.Rabble1, null);
-        cinematics.cinematicEntities = new[] { king, steward, rabble };
+        rabble.conversationEntity = rabble.gameObject.AddComponent<ConversationEntity>();
+        CinematicEntity queen = Actor(CinematicEntityID.Queen, m.queen.GetComponent<ConversationEntity>());
+        queen.extraLockRequirement = Lock(queen, LockRequirement.BuildingLevel, EntityID.BuildingBank, 1);
+        cinematics.cinematicEntities = new[] { king, steward, rabble, queen };
 
         Cinematic intro = cinematics.introCinematic = Kit.Add<Cinematic>("IntroCinematic", world);
         intro.initialCinematicState = State(intro, "Start", 0.5f, CinematicEntityID.None, "", FadeEffectType.None,
@@ -78,12 +87,16 @@ public static partial class MainScene
         Cinematic reset = cinematics.resetCinematic = Kit.Add<Cinematic>("ResetCinematic", world);
         reset.isReset = true;
         reset.initialCinematicState = State(reset, "Start", 0.5f, CinematicEntityID.None, "", FadeEffectType.None,
-            (CinematicEntityID.King, -2, false), (CinematicEntityID.Steward, -4, false));
+            (CinematicEntityID.King, -2, false), (CinematicEntityID.Steward, -4, false), (CinematicEntityID.Queen, -6, false));
         reset.initialCinematicState.isInitialState = true;
+        CinematicState farewell = State(reset, "QueenFollows", 3, CinematicEntityID.Queen, "Wait for me, my king!", FadeEffectType.None,
+            (CinematicEntityID.Queen, 0, false));
+        farewell.extraLockRequirement = queen.extraLockRequirement;
         reset.cinematicStates = new[]
         {
             State(reset, "Flee", 3, CinematicEntityID.King, "We must flee through time!", FadeEffectType.None,
                 (CinematicEntityID.King, 4, false), (CinematicEntityID.Steward, 2, false)),
+            farewell,
             State(reset, "Warp", 3, CinematicEntityID.Steward, "Hold on to your crown.", FadeEffectType.TimeWarp),
         };
     }
