@@ -134,6 +134,8 @@ public static partial class MainScene
         m.buttonManager.pressedSprites = Icons("pressed", 2);
         m.buttonManager.unpressedSprites = Icons("unpressed", 2);
         m.fadeController = Kit.Add<FadeController>(canvas);
+        m.fadeController.blackScreen = Kit.Add<Animator>("blackScreen", m.fadeController);
+        m.fadeController.blackScreen.gameObject.SetActive(false);
         m.coinDisplayController = Kit.Add<CoinDisplayController>(canvas);
         for (int i = 0; i < 5; i++)
         {
