@@ -49,7 +49,7 @@ namespace UnityEngine.UI
         public Vector2 velocity;
         public bool inertia = true;
         public RectTransform content;
-        public float decelerationRate = 0.135f;
+        const float decelerationRate = 0.135f;
         bool pressed, dragging;
         float lastX;
 
@@ -57,7 +57,15 @@ namespace UnityEngine.UI
         {
             if (Input.touchCount == 0) return;
             Touch touch = Input.GetTouch(0);
-            if (touch.phase == TouchPhase.Began) { pressed = Inside(touch.position); lastX = touch.position.x; return; }
+            if (touch.phase == TouchPhase.Began)
+            {
+                // A finger put down stops a coasting carousel, as Unity's initialize-potential-drag does.
+                pressed = Inside(touch.position);
+                dragging = false;
+                lastX = touch.position.x;
+                if (pressed) velocity = new Vector2(0, 0);
+                return;
+            }
             if (!pressed) return;
             if (touch.phase == TouchPhase.Moved && touch.position.x != lastX)
             {
