@@ -347,7 +347,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != null && t != stopAt && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(engineType || f.IsPublic)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(engineType || f.IsPublic)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
