@@ -39,7 +39,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public Graphic targetGraphic;
         public ColorBlock colors;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+        public Image image { get { return targetGraphic as Image; } }
     }
 
     public class Button : Selectable { }

@@ -222,7 +222,7 @@ namespace UnityEngine
     }
 
     /// <summary>Calls Unity messages by name: the most-derived declaration, private ones too.</summary>
-    public static class Messages
+    internal static class Messages
     {
         static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
 
@@ -382,8 +382,6 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
         public GameObject(string name, params Type[] components)
@@ -464,15 +462,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public bool CompareTag(string tag) { return this.tag == tag; }
-
-        /// <summary>Calls the named method on every component that has it.</summary>
-        public void SendMessage(string methodName, object value)
-        {
-            bool found = false;
-            foreach (Component c in components.ToList())
-                if (c is MonoBehaviour && Messages.Send((MonoBehaviour)c, methodName, value)) found = true;
-            if (!found) Engine.Err.WriteLine("SendMessage " + methodName + " has no receiver!");
-        }
 
         public static GameObject FindWithTag(string tag)
         {
