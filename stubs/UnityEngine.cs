@@ -17,11 +17,11 @@ namespace UnityEngine
     {
         public static TextWriter Out = Console.Out;
         public static TextWriter Err = Console.Error;
-        public const float FrameTime = 1f / 60f;
+        internal const float FrameTime = 1f / 60f;
 
-        public static int Frame;
+        internal static int Frame;
         /// <summary>Seconds of game time: frames at 60 a second.</summary>
-        public static double Now { get { return Frame / 60.0; } }
+        internal static double Now { get { return Frame / 60.0; } }
         internal static int FixedSteps;
         internal static bool InEndOfFrame;
         internal static int Loading;
@@ -797,7 +797,7 @@ namespace UnityEngine
                 values[pair.Key] = pair.Value.ValueKind == JsonValueKind.Number ? (object)pair.Value.GetInt32() : pair.Value.GetString();
         }
 
-        public static void Save()
+        internal static void Save()
         {
             File.WriteAllText(FilePath, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
         }
