@@ -14,8 +14,7 @@ public class CombatTests
     static Play Saved(string prefs)
     {
         Play play = new Play();
-        foreach (string[] kv in ("Initial=1 TutorialCombat=1 TutorialRevolution=1 TutorialUnrest=1 TutorialUpgrade=1 TutorialNextBuilding=1 " + prefs).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')))
-            if (kv[0].StartsWith("Currency")) PlayerPrefs.SetString(kv[0], kv[1]); else PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
+        Play.Save(("Initial=1 TutorialCombat=1 TutorialRevolution=1 TutorialUnrest=1 TutorialUpgrade=1 TutorialNextBuilding=1 " + prefs).Split(' ', StringSplitOptions.RemoveEmptyEntries));
         play.Start();
         play.Run("wait 1", "key Escape");
         return play;

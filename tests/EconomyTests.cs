@@ -14,45 +14,31 @@ public class EconomyTests
     static Play Saved(params string[] save)
     {
         Play play = new Play();
-        Set("Initial TutorialInitial TutorialUpgrade TutorialNextBuilding TutorialBribe TutorialVillagerLevels TutorialFastTravel TutorialDaily TutorialShop TutorialSpell".Replace(" ", "=1 ").Split(' '));
-        Set(save);
+        Play.Save("Initial TutorialInitial TutorialUpgrade TutorialNextBuilding TutorialBribe TutorialVillagerLevels TutorialFastTravel TutorialDaily TutorialShop TutorialSpell".Replace(" ", "=1 ").Split(' '));
+        Play.Save(save);
         play.Start();
         play.Run("wait 2", "key Escape", "wait 0.5");
         return play;
-    }
-
-    static void Set(params string[] save)
-    {
-        int n;
-        foreach (string[] kv in save.Select(s => (s + "=1").Split('=')))
-            if (kv[0].StartsWith("Currency") || !int.TryParse(kv[1], out n)) PlayerPrefs.SetString(kv[0], kv[1]);
-            else PlayerPrefs.SetInt(kv[0], n);
     }
 
     static string Ago(TimeSpan span) { return "OfflineTime=" + DateTime.Now.Subtract(span).ToBinary(); }
     static string Day(int days) { return "DailyRewardDate=" + Convert.ToString(DateTime.Now.AddDays(days)); }
     const string BuildingName = "Canvas/CoreUI/mainPanel/buildingNameText", Confirm = "Canvas/ConfirmUI/mainPanel/", PerTap = Confirm + "UpgradePanel/ConfirmGoldGenPanel/currentPT";
 
-    /// <summary>The text at the path once the lines have run.</summary>
-    static string Then(Play play, string path, params string[] lines)
-    {
-        play.Run(lines);
-        return play.Text(path);
-    }
 
     [Fact]
     public void OfflineGoldIsPaidOnStartAndResumeAndItsAdvertDoublesItOnceADay()
     {
         using (Play play = Saved("EntityBuildingCottageLevel=1"))
         {
-            Set(Ago(TimeSpan.FromHours(1)), "CurrencyGoldAmount=0");
+            Play.Save(Ago(TimeSpan.FromHours(1)), "CurrencyGoldAmount=0");
             play.Start();
             Assert.Contains("offlineGold: 1,800", play.Run("wait 1", "show"));
             Assert.Contains("Doubled Offline Gold", play.Run("press OfflineGoldUI PressDoubleGoldButton", "show"));
             Assert.InRange(play.Currency("Gold"), 3600, 3602);
 
             play.Run("key Escape", "wait 1", "key Escape", "wait 1");
-            Set(Ago(TimeSpan.FromHours(1)));
+            Play.Save(Ago(TimeSpan.FromHours(1)));
             string resumed = play.Run("resume", "wait 1", "show");
             Assert.Contains("doubleGoldButton [button, not interactable]", resumed);
             Assert.Contains("until available)", resumed);
@@ -97,14 +83,14 @@ public class EconomyTests
         {
             play.Run("touch 960 0 960 3000");
             Assert.Equal(0, play.Currency("Gold"));
-            Set("CurrencyHoldToTapAmount");
+            Play.Save("CurrencyHoldToTapAmount");
             play.Run("touch 960 0 960 3000");
             Assert.InRange(play.Currency("Gold"), 3, 100);
 
             play.Tap(112);
             Assert.Contains("World/TapMaster/holder position", play.Run("inspect TapMaster/holder"));
 
-            Set("EntityResearchWarFactory1Level", "CurrencyHoldToTapAmount=0");
+            Play.Save("EntityResearchWarFactory1Level", "CurrencyHoldToTapAmount=0");
             play.Start();
             play.Run("wait 2", "key Escape");
             double gold = play.Currency("Gold");
@@ -119,14 +105,14 @@ public class EconomyTests
     {
         using (Play play = Saved("CurrencyGoldAmount=2000"))
         {
-            Assert.Equal("1 >> 5", Then(play, PerTap, Upgrade));
+            Assert.Equal("1 >> 5", play.Text(PerTap, Upgrade));
             play.Run(Buy);
             Assert.Equal(1900, play.Currency("Gold"));
             Assert.Equal(50, play.Currency("Unrest"));
             Assert.Contains("[Visible, True]", play.Run("wait 0.5", "inspect BuildingOverlay/animator"));
             Assert.Contains("[Visible, False]", play.Run("wait 4", "inspect BuildingOverlay/animator"));
 
-            Assert.Equal("5 >> 20", Then(play, PerTap, Upgrade));
+            Assert.Equal("5 >> 20", play.Text(PerTap, Upgrade));
             play.Run(Buy, "wait 4", "press BuildingManager MoveToNextBuilding", "wait 3", Upgrade, Buy, "wait 4", Upgrade, Buy);
             Assert.Equal(2, PlayerPrefs.GetInt("EntityBuildingCottageLevel"));
             Assert.Equal(1, PlayerPrefs.GetInt("EntityBuildingWeaversLevel"));
@@ -146,7 +132,7 @@ public class EconomyTests
             play.Run(Upgrade, Buy, "wait 5", villager);
             Assert.Equal(7, PlayerPrefs.GetInt("EntityBuildingCottageVillagerLevel"));
             string sizes = "";
-            for (int i = 0; i < 5; i++) sizes += Then(play, "Canvas/BuildingUI/mainPanel/MultiplLevelPanel/levelTimesText", size) + " ";
+            for (int i = 0; i < 5; i++) sizes += play.Text("Canvas/BuildingUI/mainPanel/MultiplLevelPanel/levelTimesText", size) + " ";
             Assert.Equal("x10 x25 xMAX x1 x5 ", sizes);
 
             play.Run(size, size, size, villager);
@@ -169,7 +155,7 @@ public class EconomyTests
 
             play.Run("key Escape", Go + "BuildingRedAlien", "wait 3", "press BuildingResearchPanel1 PressButton", Buy);
             Assert.Equal(5, play.Currency("PrestigePoints"));
-            Assert.Equal("8 >> 35", Then(play, PerTap, Go + "BuildingCottage", "wait 3", Upgrade));
+            Assert.Equal("8 >> 35", play.Text(PerTap, Go + "BuildingCottage", "wait 3", Upgrade));
         }
     }
 
@@ -183,7 +169,7 @@ public class EconomyTests
             play.Run(Pick + "0 PressButton", "wait 0.5");
             Assert.Equal(10, play.Currency("Gems"));
             Assert.EndsWith("/1,500", play.Text("Canvas/CurrencyUI/mainPanel/unrestAmount"));
-            Assert.Equal("Maxed", Then(play, Confirm + "UpgradePanel/levelText", Core, Buy));
+            Assert.Equal("Maxed", play.Text(Confirm + "UpgradePanel/levelText", Core, Buy));
             Assert.Equal(10, play.Currency("Gems"));
 
             play.Run(Go + "BuildingWizardTower", "wait 3", Core, "wait 0.1", Pick + "0 PressButton");
@@ -195,7 +181,7 @@ public class EconomyTests
             double unrest = play.Currency("Unrest");
             play.Run(Pick + "1 PressButton");
             Assert.Equal(unrest / 2, play.Currency("Unrest"), 3);
-            Assert.Equal("Propaganda Pole", Then(play, BuildingName, "wait 5"));
+            Assert.Equal("Propaganda Pole", play.Text(BuildingName, "wait 5"));
         }
     }
 
@@ -204,15 +190,15 @@ public class EconomyTests
     {
         using (Play play = Saved("EntityBuildingCottageLevel=2"))
         {
-            Assert.Equal("Old Weavers", Then(play, BuildingName, "touch 1500 500 1000 500", "wait 3"));
-            Assert.Equal("Old Weavers", Then(play, BuildingName, "press BuildingManager MoveToNextBuilding", "wait 3"));
-            Assert.Equal("Cottage", Then(play, BuildingName, "touch 1000 500 1500 500", "wait 3"));
+            Assert.Equal("Old Weavers", play.Text(BuildingName, "touch 1500 500 1000 500", "wait 3"));
+            Assert.Equal("Old Weavers", play.Text(BuildingName, "press BuildingManager MoveToNextBuilding", "wait 3"));
+            Assert.Equal("Cottage", play.Text(BuildingName, "touch 1000 500 1500 500", "wait 3"));
 
-            Set("EntityBuildingWeaversLevel=2", "EntityBuildingRecruitersLevel=2", "EntityBuildingWindmillLevel=2", "EntityBuildingTavernLevel=4", "EntityBuildingCastleLevel=1");
+            Play.Save("EntityBuildingWeaversLevel=2", "EntityBuildingRecruitersLevel=2", "EntityBuildingWindmillLevel=2", "EntityBuildingTavernLevel=4", "EntityBuildingCastleLevel=1");
             play.Start();
-            Assert.Equal("Time Machine", Then(play, BuildingName, "wait 2", "key Escape", Go + "BuildingVillagerLevel1", "wait 3", "press BuildingManager MoveToNextBuilding", "wait 3"));
-            Assert.Equal("Village Green", Then(play, BuildingName, "press BuildingManager MoveToPreviousBuilding", "wait 3"));
-            Assert.Equal("Time Machine", Then(play, BuildingName, Go + "BuildingSeers", "wait 6"));
+            Assert.Equal("Time Machine", play.Text(BuildingName, "wait 2", "key Escape", Go + "BuildingVillagerLevel1", "wait 3", "press BuildingManager MoveToNextBuilding", "wait 3"));
+            Assert.Equal("Village Green", play.Text(BuildingName, "press BuildingManager MoveToPreviousBuilding", "wait 3"));
+            Assert.Equal("Time Machine", play.Text(BuildingName, Go + "BuildingSeers", "wait 6"));
         }
     }
 
@@ -225,12 +211,12 @@ public class EconomyTests
             Assert.Contains("cityScrollHolder/contentHolder/Panel1/travelButton [button, not interactable]", travel);
             Assert.Contains("buildingScrollHolder/contentHolder/Panel1/entityName: Old Weavers", travel);
             Assert.Contains("Panel0/entityName: Hamlet", play.Run("press cityScrollHolder/contentHolder/Panel1 PressButton", "wait 3", "show"));
-            Assert.Equal("Old Weavers", Then(play, BuildingName, "press buildingScrollHolder/contentHolder/Panel1 PressButton", "wait 3"));
+            Assert.Equal("Old Weavers", play.Text(BuildingName, "press buildingScrollHolder/contentHolder/Panel1 PressButton", "wait 3"));
 
             play.Run(Go + "Portal", "wait 3", Core, "wait 3");
             Assert.Equal("The Future", play.Text("Canvas/CoreUI/mainPanel/cityNameText"));
             Assert.Equal("Return to your current time.", play.Text("Canvas/BuildingUI/mainPanel/BuildingChoicePanel/entityDesc"));
-            Assert.Equal("Cottage", Then(play, BuildingName, Choose, "wait 3"));
+            Assert.Equal("Cottage", play.Text(BuildingName, Choose, "wait 3"));
         }
     }
 
@@ -257,13 +243,13 @@ public class EconomyTests
             string shown = play.Run(info, "show");
             Assert.Contains("buildingLevel: Level 1", shown);
             Assert.Contains("empowerDesc: Doubles the gold of the Cottage.", shown);
-            Assert.Equal("Not enough Gems", Then(play, Confirm + "NotEnoughCurrencyPanel/entityName", empower, Buy));
+            Assert.Equal("Not enough Gems", play.Text(Confirm + "NotEnoughCurrencyPanel/entityName", empower, Buy));
 
-            Set("CurrencyGemsAmount=300");
+            Play.Save("CurrencyGemsAmount=300");
             play.Run("key Escape", info, empower, Buy, "wait 6");
             Assert.Equal(100, play.Currency("Gems"));
             Assert.Contains("empowerButton [button, not interactable]", play.Run(info, "show"));
-            Assert.Equal("10 >> 40", Then(play, PerTap, "key Escape", Upgrade));
+            Assert.Equal("10 >> 40", play.Text(PerTap, "key Escape", Upgrade));
         }
     }
 
@@ -274,21 +260,21 @@ public class EconomyTests
         {
             Assert.Contains("entityCost: 10/10", play.Run(Go + "BuildingVillagerLevel1", "wait 3", "show"));
             Assert.Contains("entityCost: 12/25", play.Run(Choose, "show"));
-            Assert.Equal("Not enough Villager Levels", Then(play, Confirm + "NotEnoughCurrencyPanel/entityName", Choose));
+            Assert.Equal("Not enough Villager Levels", play.Text(Confirm + "NotEnoughCurrencyPanel/entityName", Choose));
 
-            Assert.Equal("Not enough Cities Completed", Then(play, Confirm + "NotEnoughCurrencyPanel/entityName", Go + "BuildingBonus1", "wait 3", Core, Buy));
-            Set("CurrencyCityCompleteAmount");
+            Assert.Equal("Not enough Cities Completed", play.Text(Confirm + "NotEnoughCurrencyPanel/entityName", Go + "BuildingBonus1", "wait 3", Core, Buy));
+            Play.Save("CurrencyCityCompleteAmount");
             play.Run(Core, Buy, "wait 5");
             Assert.Equal(100, play.Currency("Gems"));
 
-            Assert.Equal("Empty Stocks", Then(play, BuildingName, Go + "BuildingStocks1", "wait 3", Core, Buy, "wait 1"));
+            Assert.Equal("Empty Stocks", play.Text(BuildingName, Go + "BuildingStocks1", "wait 3", Core, Buy, "wait 1"));
             Assert.Equal(5, play.Currency("PowerCrystals"));
 
             play.Run(Go + "BuildingStatuePole1", "wait 3", Core, "wait 0.1", Pick + "0 PressButton", "wait 5");
             Assert.Equal("A statue of the king. (+10% Gold all sources)", play.Text("Canvas/BuildingUI/mainPanel/BuildingDetailsPanel/entityDesc"));
             play.Run(Core, Buy, "wait 5");
             Assert.Equal(2, PlayerPrefs.GetInt("EntityResearchStatue1Level"));
-            Assert.Equal("78 >> 312", Then(play, PerTap, Go + "BuildingCottage", "wait 3", Upgrade));
+            Assert.Equal("78 >> 312", play.Text(PerTap, Go + "BuildingCottage", "wait 3", Upgrade));
         }
     }
 
@@ -319,7 +305,7 @@ public class EconomyTests
         using (Play play = Saved("EntityBuildingCottageLevel=1", "EntityBuildingCottageVillagerLevel=4"))
         {
             GameClass g = GameObject.Find("BuildingManager").GetComponent<BuildingManager>();
-            Set("CurrencyGoldAmount=100", "CurrencyGemsAmount=5", "CurrencyPrestigePointsAmount=3", "CurrencyGambleTokensAmount=2", "CurrencyPowerCrystalsAmount=1",
+            Play.Save("CurrencyGoldAmount=100", "CurrencyGemsAmount=5", "CurrencyPrestigePointsAmount=3", "CurrencyGambleTokensAmount=2", "CurrencyPowerCrystalsAmount=1",
                 "CurrencyCityCompleteAmount=1", "DailyRewardNumber=3", "DailyClaimNumber=2");
             foreach (ResourceID paid in new[] { ResourceID.Gold, ResourceID.Gems, ResourceID.PrestigePoints, ResourceID.GambleTokens, ResourceID.PowerCrystals })
             {
@@ -384,11 +370,11 @@ public class EconomyTests
     {
         using (Play play = Saved("EntityBuildingCottageLevel=1"))
         {
-            Set(Ago(TimeSpan.FromSeconds(30)), "CurrencyGoldAmount=0");
+            Play.Save(Ago(TimeSpan.FromSeconds(30)), "CurrencyGoldAmount=0");
             play.Start();
             Assert.DoesNotContain("offlineGold:", play.Run("wait 0.5", "show"));
             Assert.Equal(0, play.Currency("Gold"));
-            Set(Ago(TimeSpan.FromDays(14)), "CurrencyGoldAmount=0");
+            Play.Save(Ago(TimeSpan.FromDays(14)), "CurrencyGoldAmount=0");
             play.Start();
             Assert.Contains("offlineGold: 302,400", play.Run("wait 0.5", "show"));
             Assert.Equal(25 * 7 * 24 * 3600 / 50, play.Currency("Gold"));
@@ -402,11 +388,11 @@ public class EconomyTests
         {
             Func<string> days = () => PlayerPrefs.GetInt("DailyRewardNumber") + "/" + PlayerPrefs.GetInt("DailyClaimNumber");
             Assert.Equal("1/0", days());
-            Set(Day(-3), "DailyRewardNumber=4", "DailyClaimNumber=4");
+            Play.Save(Day(-3), "DailyRewardNumber=4", "DailyClaimNumber=4");
             play.Start();
             play.Run("wait 0.1");
             Assert.Equal("1/0", days());
-            Set(Day(0), "DailyRewardNumber=4", "DailyClaimNumber=4");
+            Play.Save(Day(0), "DailyRewardNumber=4", "DailyClaimNumber=4");
             play.Start();
             play.Run("wait 0.1");
             Assert.Equal("4/4", days());

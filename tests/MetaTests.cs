@@ -17,28 +17,15 @@ public class MetaTests
     static Play Resumed(params string[] prefs)
     {
         Play play = new Play().Begin();
-        for (int i = 0; i < prefs.Length; i += 2) Set(prefs[i], prefs[i + 1]);
+        for (int i = 0; i < prefs.Length; i += 2) Play.Save(prefs[i] + "=" + prefs[i + 1]);
         play.Start();
         play.Run("wait 3", "key Escape", "wait 1");
         return play;
     }
 
-    /// <summary>Currencies and quest numbers are saved as text, levels as numbers.</summary>
-    static void Set(string key, string value)
-    {
-        if (key.StartsWith("Currency")) PlayerPrefs.SetString(key, value); else PlayerPrefs.SetInt(key, int.Parse(value));
-    }
-
     static float X(Play play, string path)
     {
         return float.Parse(Regex.Match(play.Run("inspect " + path), @"position \(([-\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
-    }
-
-    /// <summary>The text at the path once the commands have run.</summary>
-    static string After(Play play, string path, params string[] commands)
-    {
-        play.Run(commands);
-        return play.Text(path);
     }
 
     static void NoErrors(Play play) { Assert.Equal("", play.Err.ToString()); }
@@ -61,7 +48,7 @@ public class MetaTests
             Assert.Contains(Skin + "1/selectedText: Selected", page);
             Assert.Contains("entourageBonus: +25% Gold", page);
             Assert.Equal(50, play.Currency("Gems"));
-            Assert.Equal("Selected", After(play, Skin + "0/selectedText", "press " + Skin + "0 PressButton", "wait 1"));
+            Assert.Equal("Selected", play.Text(Skin + "0/selectedText", "press " + Skin + "0 PressButton", "wait 1"));
             play.Run("press " + Skin + "2 PressButton", "wait 1");
             Assert.Equal("Not enough Gems. You need 500 but you only have 50.", play.Text(Ask + "NotEnoughCurrencyPanel/entityDesc"));
             play.Run("key Escape", "press UIManager ShowEntourageUI", "press " + Court + "0 PressButton", "press " + Skin + "3 PressButton", "wait 1");
@@ -109,8 +96,8 @@ public class MetaTests
         {
             play.Run("press BuildingManager ChangeBuildingByID BuildingTournament", "wait 6", "press BuildingManager PressMainButton", "wait 1");
             Assert.Contains("Flee from 3 revolts. (0/3)", play.Text("Canvas/BuildingUI/mainPanel/BuildingChoicePanel/entityDesc"));
-            Set("CurrencyPresitgeNumberAmount", "3");
-            Assert.Equal("Bronze League", After(play, Ask + "EnterTournamentPanel/entityName", "press BuildingManager PressMainButton", "wait 1"));
+            Play.Save("CurrencyPresitgeNumberAmount=3");
+            Assert.Equal("Bronze League", play.Text(Ask + "EnterTournamentPanel/entityName", "press BuildingManager PressMainButton", "wait 1"));
             string board = play.Run("press TournamentManager StartNewTournament", "wait 1", "show");
             Assert.Contains("TournamentPanel0/rankUpText: <color=#33BA21FF>Promote</color>", board);
             Func<double> rivals = () => Enumerable.Range(1, 4).Sum(i => play.Currency("TournamentScore" + i));
@@ -121,17 +108,17 @@ public class MetaTests
             PlayerPrefs.SetString("OfflineTime", DateTime.Now.AddSeconds(-50).ToBinary().ToString());
             play.Run("resume");
             Assert.InRange(rivals() - before, 50 * 1.5 * 2.85 - 1, 50 * 1.5 * 2.85 + 1);
-            Set("CurrencyTournamentScore5Amount", "5000");
-            Set("CurrencyTournamentTimeAmount", "2");
+            Play.Save("CurrencyTournamentScore5Amount=5000");
+            Play.Save("CurrencyTournamentTimeAmount=2");
             play.Run("wait 3");
             Assert.Equal("1st Place", play.Text(Ask + "ExitTournamentPanel/entityName"));
             Assert.Equal("You've been promoted to the Silver League.", play.Text(Ask + "ExitTournamentPanel/rankUpDesc"));
             play.Run("press TournamentManager CompleteTournament", "wait 1");
             Assert.Equal(120, play.Currency("Gems"));
-            Assert.Equal("Silver League", After(play, Ask + "EnterTournamentPanel/entityName", "press BuildingManager PressMainButton", "wait 1"));
+            Assert.Equal("Silver League", play.Text(Ask + "EnterTournamentPanel/entityName", "press BuildingManager PressMainButton", "wait 1"));
             play.Run("press TournamentManager StartNewTournament", "wait 1");
-            Set("CurrencyTournamentTimeAmount", "1");
-            Assert.Equal("<color=#ff0000ff>Demoted</color>", After(play, Ask + "ExitTournamentPanel/rankUpText", "wait 2"));
+            Play.Save("CurrencyTournamentTimeAmount=1");
+            Assert.Equal("<color=#ff0000ff>Demoted</color>", play.Text(Ask + "ExitTournamentPanel/rankUpText", "wait 2"));
             play.Run("press TournamentManager CompleteTournament", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("NextTournamentNumber"));
             NoErrors(play);
@@ -148,7 +135,7 @@ public class MetaTests
             Assert.Contains("QuestUI/mainPanel/button [button, not interactable]", play.Show());
             play.Run("key Escape", "press BuildingManager ChangeBuildingByID BuildingWeavers", "wait 5", "press BuildingManager PressMainButton", "press ConfirmUI PurchaseEntity", "press ConversationManager UpdateTutorial", "wait 6");
             Assert.Equal("Pledge Complete", play.Text("Canvas/CoreUI/mainPanel/QuestCompletePanel/questText"));
-            Assert.Equal("Pledge Complete!", After(play, "Canvas/QuestUI/mainPanel/questTitle", "press UIManager ShowQuestUI", "wait 1"));
+            Assert.Equal("Pledge Complete!", play.Text("Canvas/QuestUI/mainPanel/questTitle", "press UIManager ShowQuestUI", "wait 1"));
             // The next pledge is chosen past the wall, the frontier's last building (the combat part of the scene).
             Assert.NotNull(GameObject.Find("BuildingWall"));
             play.Run("press QuestManager ClaimQuestReward", "press QuestManager ClaimQuestReward", "wait 1");
@@ -190,15 +177,15 @@ public class MetaTests
             string items = play.Run("press UIManager ShowItemUI", "press ConversationManager UpdateTutorial", "wait 1", "show");
             Assert.Contains("CommonChestsButton/chestAmount: x1", items);
             Assert.Contains("itemLevel: 0.0%", items);
-            Assert.Equal("Common Chest", After(play, "Canvas/ChestUI/mainPanel/chestName", "press CommonChestsButton PressButton", "wait 1"));
+            Assert.Equal("Common Chest", play.Text("Canvas/ChestUI/mainPanel/chestName", "press CommonChestsButton PressButton", "wait 1"));
             play.Run("press ChestUI OpenChest", "wait 3");
             Assert.Contains(play.Text("Canvas/ChestUI/mainPanel/rarityText"), new[] { "Common", "Rare" });
             Assert.Contains("achievement unlocked AchievementChests_1", play.Out.ToString());
-            Assert.Equal("7.7%", After(play, "Canvas/ItemUI/mainPanel/itemLevel", "key Escape", "wait 1"));
+            Assert.Equal("7.7%", play.Text("Canvas/ItemUI/mainPanel/itemLevel", "key Escape", "wait 1"));
             play.Run("press CommonChestsButton PressButton", "press ChestUI OpenChest", "wait 1");
             Assert.Equal("Not enough Common Chest. You need 1 but you don't have any.", play.Text(Ask + "NotEnoughCurrencyPanel/entityDesc"));
             foreach (string item in new[] { "Apple=3", "Sandal=3", "Compass=2", "Telescope=2" }) PlayerPrefs.SetInt("EntityItem" + item.Split('=')[0] + "Level", int.Parse(item.Split('=')[1]));
-            Set("CurrencyCommonChestsAmount", "1");
+            Play.Save("CurrencyCommonChestsAmount=1");
             play.Run("key Escape", "press UIManager ShowItemUI", "press CommonChestsButton PressButton", "press ChestUI OpenChest", "wait 1");
             Assert.Equal("Gained 5 Gems.", play.Text(Ask + "CurrencyPanel/entityDesc"));
             Assert.Equal(105, play.Currency("Gems"));
@@ -285,7 +272,7 @@ public class MetaTests
             play.Run("wait 1");
             TournamentManager t = Find<TournamentManager>();
             string[] scores = { "50", "400", "300", "200", "100" };
-            for (int i = 0; i < 5; i++) Set("CurrencyTournamentScore" + (i + 1) + "Amount", scores[i]);
+            for (int i = 0; i < 5; i++) Play.Save("CurrencyTournamentScore" + (i + 1) + "Amount=" + scores[i]);
             Assert.Equal(new[] { 1, 2, 3, 4, 0 }, t.GetTournamentPositions());
             Assert.Equal("4th Place", t.GetTournamentPositionText(t.GetTournamentPositionByNumber(4)));
             string[] texts = { "Promote Maintain Maintain", "Promote Maintain Demote", "Maintain Maintain Demote" };
@@ -295,14 +282,14 @@ public class MetaTests
                 Assert.Equal(texts[tier - 1], Regex.Replace(string.Join(" ", new[] { 0, 2, 4 }.Select(place => t.GetUpdateRankText(place, false))), "<[^>]+>", ""));
             }
             Assert.Contains("Demoted", t.GetUpdateRankText(3, true));
-            Set("CurrencyTournamentTimeAmount", "300");
+            Play.Save("CurrencyTournamentTimeAmount=300");
             t.AdjustTournamentForOfflineTime(900);
             Assert.Equal(50 + 300 * 1.5 * 0.5, play.Currency("TournamentScore1"), 3);
             Assert.Equal(200 + 300 * 1.5, play.Currency("TournamentScore4"), 3);
             Assert.True(t.IsTournamentOver());
             t.IncreaseScore(1000);
             Assert.Equal(100, play.Currency("TournamentScore5"));
-            Set("CurrencyTournamentTimeAmount", "100");
+            Play.Save("CurrencyTournamentTimeAmount=100");
             t.IncreaseScore(1000);
             Assert.Equal(play.Currency("Score"), play.Currency("TournamentScore5"));
         }

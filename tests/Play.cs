@@ -36,11 +36,22 @@ public sealed class Play : IDisposable
 
     public string Show() { return Run("show"); }
 
-    /// <summary>The text shown at a path, as `show` prints it.</summary>
-    public string Text(string path)
+    /// <summary>The text shown at a path, as `show` prints it, once the commands have run.</summary>
+    public string Text(string path, params string[] commands)
     {
+        Run(commands);
         string line = Show().Split('\n').FirstOrDefault(l => l.StartsWith(path + ": "));
         return line == null ? null : line.Substring(path.Length + 2).TrimEnd('\r');
+    }
+
+    /// <summary>Saved values ("Key=value", or "Key" for 1): currencies and values that are not whole
+    /// numbers are saved as text, the rest as numbers.</summary>
+    public static void Save(params string[] values)
+    {
+        int n;
+        foreach (string[] kv in values.Select(v => (v + "=1").Split('=')))
+            if (kv[0].StartsWith("Currency") || !int.TryParse(kv[1], out n)) PlayerPrefs.SetString(kv[0], kv[1]);
+            else PlayerPrefs.SetInt(kv[0], n);
     }
 
     public double Currency(string id) { string v = PlayerPrefs.GetString("Currency" + id + "Amount"); return v == "" ? 0 : double.Parse(v); }

@@ -18,8 +18,7 @@ public class StoryTests
     static Play Saved(string prefs = "", bool closeAnnouncement = true)
     {
         Play play = new Play();
-        foreach (string[] kv in ("Initial=1 TutorialInitial=1 TutorialUpgrade=1 TutorialNextBuilding=1 TutorialCombat=1 TutorialRevolution=1 " + prefs).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')))
-            if (kv[0].StartsWith("Currency") || kv[0] == "OfflineTime") PlayerPrefs.SetString(kv[0], kv[1]); else PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
+        Play.Save(("Initial=1 TutorialInitial=1 TutorialUpgrade=1 TutorialNextBuilding=1 TutorialCombat=1 TutorialRevolution=1 " + prefs).Split(' ', StringSplitOptions.RemoveEmptyEntries));
         play.Start();
         if (closeAnnouncement) play.Run("wait 1", "key Escape");
         return play;
@@ -32,9 +31,9 @@ public class StoryTests
     {
         using (Play play = new Play())
         {
-            Assert.Equal("Welcome, my lord. This land is ready for a new ruler.", Text(play, Tutorial, "wait 12"));
+            Assert.Equal("Welcome, my lord. This land is ready for a new ruler.", play.Text(Tutorial, "wait 12"));
             Assert.False(Game.uiManager.AllowInterruption());
-            Assert.Equal("Tap the cottage to earn your first gold.", Text(play, Tutorial, Next));
+            Assert.Equal("Tap the cottage to earn your first gold.", play.Text(Tutorial, Next));
             Assert.Equal("Steward portrait", Game.uiManager.tutorialUI.otherImage.sprite.name);
             play.Run(Next, "wait 1", "key Escape");
             Assert.Equal(1, PlayerPrefs.GetInt("TutorialInitial"));
@@ -48,21 +47,15 @@ public class StoryTests
             Assert.False(Game.uiManager.isTutorialActive);
 
             // A screen's tutorial shows over it; the back key closes both but leaves it unread.
-            Assert.Equal("Come back every day for a reward.", Text(play, Tutorial, "press UIManager ShowDailyRewardUI"));
+            Assert.Equal("Come back every day for a reward.", play.Text(Tutorial, "press UIManager ShowDailyRewardUI"));
             play.Run("key Escape", "press UIManager ShowDailyRewardUI");
             Assert.Equal(0, PlayerPrefs.GetInt("TutorialDaily"));
             play.Run(Next, "quit");
             play.Start();
             Assert.Equal(1, PlayerPrefs.GetInt("TutorialDaily"));
-            Assert.Equal("Press Revolutionize to take over the cottage.", Text(play, Hint, "wait 1", "key Escape", "wait 1"));
+            Assert.Equal("Press Revolutionize to take over the cottage.", play.Text(Hint, "wait 1", "key Escape", "wait 1"));
             Assert.Empty(play.Err.ToString());
         }
-    }
-
-    static string Text(Play play, string path, params string[] lines)
-    {
-        play.Run(lines);
-        return play.Text(path);
     }
 
     [Fact]
@@ -80,7 +73,7 @@ public class StoryTests
                 Assert.Equal(1, PlayerPrefs.GetInt("Tutorial" + name));
             }
             Assert.Equal(0, new[] { "PressMoveToNextCity", "TapToEarnGold", "Unrest", "DeployTroops" }.Sum(h => PlayerPrefs.GetInt("TutorialText" + h)));
-            Assert.Equal("Revolutionize the weavers.", Text(play, Hint, Go + "BuildingWeavers", "wait 3"));
+            Assert.Equal("Revolutionize the weavers.", play.Text(Hint, Go + "BuildingWeavers", "wait 3"));
             play.Run(Upgrade, Buy, "wait 5");
             Assert.Equal(2, PlayerPrefs.GetInt("TutorialTextPurchaseNextBuilding"));
             Assert.Null(Game.tutorialTextManager.activeTutorialText);
@@ -94,15 +87,15 @@ public class StoryTests
         using (Play play = Saved("CurrencyGoldAmount=1000"))
         {
             Assert.Contains(play.Text(Said), new[] { "Who rules the cottage now?", "Times are hard at the cottage." });
-            Assert.Equal("We follow you now, sire.", Text(play, Said, Upgrade, Buy, "wait 4"));
-            Assert.Equal("Welcome to the kingdom.", Text(play, Said, "wait 3.5"));
-            Assert.Contains(Text(play, Said, "press UIManager ShowOptionsUI", "key Escape"), new[] { "Long live the king of the cottage!", "Business is good." });
+            Assert.Equal("We follow you now, sire.", play.Text(Said, Upgrade, Buy, "wait 4"));
+            Assert.Equal("Welcome to the kingdom.", play.Text(Said, "wait 3.5"));
+            Assert.Contains(play.Text(Said, "press UIManager ShowOptionsUI", "key Escape"), new[] { "Long live the king of the cottage!", "Business is good." });
 
             // The orcs speak; the line that needs an allied troop waits for one.
-            Assert.Equal("Turn back, humans!", Text(play, Said, Go + "NomansLand1", "wait 8"));
+            Assert.Equal("Turn back, humans!", play.Text(Said, Go + "NomansLand1", "wait 8"));
 
             // The bank's cutscene: the back key skips it, once and for all.
-            Assert.Equal("The senate owns this bank.", Text(play, Said, Go + "BuildingBank", "wait 6"));
+            Assert.Equal("The senate owns this bank.", play.Text(Said, Go + "BuildingBank", "wait 6"));
             Assert.Equal("CutsceneUI", Active);
             play.Run("key Escape", "wait 3.5");
             Assert.Equal("BuildingUI", Active);
@@ -110,7 +103,7 @@ public class StoryTests
             Assert.Equal("The senate owns this bank.", play.Text(Said));
 
             PlayerPrefs.SetString("CurrencyUnrestAmount", "999.9");
-            Assert.Contains(Text(play, Said, Go + "BuildingCottage", "wait 1.5"), new[] { "Order! Order!", "They are storming the gates!" });
+            Assert.Contains(play.Text(Said, Go + "BuildingCottage", "wait 1.5"), new[] { "Order! Order!", "They are storming the gates!" });
             Assert.Empty(play.Err.ToString());
         }
     }
@@ -208,13 +201,13 @@ public class StoryTests
             play.Run("wait 0.2");
             float king = X("World/CinematicKing"), rabble = X("World/CinematicRabble1");
             Assert.Null(GameObject.Find("Canvas/FadeController/blackScreen"));
-            Assert.Equal("This land needs a ruler.", Text(play, Spoken, "wait 2"));
+            Assert.Equal("This land needs a ruler.", play.Text(Spoken, "wait 2"));
             Assert.InRange(X("World/CinematicKing") - king, 2, 4);
             Assert.True(Game.cinematicManager.speechBubbleAnimator.GetBool("FadeIn"));
             Assert.Equal("CutsceneUI", Active);
-            Assert.Equal("Who are you to rule us?", Text(play, Spoken, "wait 2.5"));
+            Assert.Equal("Who are you to rule us?", play.Text(Spoken, "wait 2.5"));
             Assert.InRange(rabble - X("World/CinematicRabble1"), 1, 2.5);
-            Assert.Equal("Let us begin at the cottage.", Text(play, Spoken, "wait 2.5"));
+            Assert.Equal("Let us begin at the cottage.", play.Text(Spoken, "wait 2.5"));
             Assert.True(Game.uiManager.fadeController.blackScreen.GetBool("FadeIn"));
 
             play.Run("wait 4");
@@ -230,9 +223,9 @@ public class StoryTests
     {
         using (Play play = Saved("EntityBuildingCottageLevel=1"))
         {
-            Assert.Equal("We must flee through time!", Text(play, Spoken, "press GameManager PressResetButton", "wait 1"));
+            Assert.Equal("We must flee through time!", play.Text(Spoken, "press GameManager PressResetButton", "wait 1"));
             Assert.Null(GameObject.Find("World/CinematicQueen/animator"));
-            Assert.Equal("Hold on to your crown.", Text(play, Spoken, "wait 3"));
+            Assert.Equal("Hold on to your crown.", play.Text(Spoken, "wait 3"));
             Assert.True(Game.uiManager.fadeController.blackScreen.GetBool("FadeIn"));
             play.Run("key Escape", "wait 0.1");
             Assert.Equal(1, play.Currency("PresitgeNumber"));
@@ -284,7 +277,7 @@ public class StoryTests
             }
 
             // The upgrade's confirm dialog: the back key leaves it unbought.
-            Assert.Equal("Old Cottage", Text(play, "Canvas/ConfirmUI/mainPanel/UpgradePanel/entityName", Upgrade, "wait 0.1"));
+            Assert.Equal("Old Cottage", play.Text("Canvas/ConfirmUI/mainPanel/UpgradePanel/entityName", Upgrade, "wait 0.1"));
             play.Run("key Escape", "wait 4");
             Assert.Equal(500, play.Currency("Gold"));
             Assert.Equal("BuildingUI", Active);
@@ -301,10 +294,10 @@ public class StoryTests
     {
         using (Play play = Saved("EntityBuildingCottageLevel=1 CurrencyUnrestAmount=999.9 OfflineTime=" + DateTime.Now.AddSeconds(-120).ToBinary(), false))
         {
-            Assert.Equal("60", Text(play, "Canvas/OfflineGoldUI/mainPanel/offlineGold", "wait 2"));
+            Assert.Equal("60", play.Text("Canvas/OfflineGoldUI/mainPanel/offlineGold", "wait 2"));
             Assert.True(Game.currencyManager.InRevolution());
-            Assert.Equal("News from the court: new cities await their king.", Text(play, "Canvas/AnnouncementUI/mainPanel/announcement", "key Escape", "wait 1"));
-            Assert.Equal("The people revolt! Calm them before they overthrow you.", Text(play, "Canvas/ConfirmUI/mainPanel/RevolutionPanel/revolutionText", "key Escape", "wait 1"));
+            Assert.Equal("News from the court: new cities await their king.", play.Text("Canvas/AnnouncementUI/mainPanel/announcement", "key Escape", "wait 1"));
+            Assert.Equal("The people revolt! Calm them before they overthrow you.", play.Text("Canvas/ConfirmUI/mainPanel/RevolutionPanel/revolutionText", "key Escape", "wait 1"));
             play.Run("key Escape", "wait 2");
             Assert.Equal("BuildingUI", Active);
             Assert.Empty(play.Err.ToString());
