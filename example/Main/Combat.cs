@@ -74,13 +74,6 @@ public static partial class MainScene
         return e;
     }
 
-    static T CombatButtonOf<T>(string name, Component parent) where T : Component
-    {
-        Button button = Kit.Add<Button>(name, parent);
-        button.targetGraphic = button.gameObject.AddComponent<Image>();
-        return button.gameObject.AddComponent<T>();
-    }
-
     static void Combat()
     {
         spells.spellBuilding1 = SpellBuilding(EntityID.BuildingWizardTower,
@@ -117,7 +110,7 @@ public static partial class MainScene
         combatUI.dragonButton.dragonBuilding = den;
         combatUI.combatButtons = combat.combatEntities.Take(2).Select(t =>
         {
-            CombatButton b = CombatButtonOf<CombatButton>(t.name + "Button", combatUI.mainPanel);
+            CombatButton b = ButtonOf<CombatButton>(t.name + "Button", combatUI.mainPanel);
             b.button = b.GetComponent<Button>();
             b.activeCombatEntity = t;
             return b;
@@ -125,7 +118,7 @@ public static partial class MainScene
         combatUI.spellsHolder = Kit.Add<Transform>("spellsHolder", combatUI.mainPanel);
         combatUI.spellButtons = new[] { spells.spellBuilding1, spells.spellBuilding2, spells.spellBuilding3 }.Select((s, i) =>
         {
-            SpellButton b = CombatButtonOf<SpellButton>("SpellButton" + (i + 1), combatUI.spellsHolder);
+            SpellButton b = ButtonOf<SpellButton>("SpellButton" + (i + 1), combatUI.spellsHolder);
             b.button = b.GetComponent<Button>();
             b.spellGenBuilding = s;
             return b;

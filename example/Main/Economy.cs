@@ -53,15 +53,6 @@ public static partial class MainScene
         return h;
     }
 
-    /// <summary>A villager before the revolution and one after it, with the three others.</summary>
-    static T Folk<T>(T building, string name) where T : BuildingEntity
-    {
-        building.initialVillager = Villager(building, "Poor " + name);
-        building.laterVillager = Villager(building, name);
-        Others(building);
-        return building;
-    }
-
     /// <summary>A building that a choice building holds: not on the road, built in its place.</summary>
     static T Sub<T>(ChoiceBuildingEntity choice, EntityID id, int levels, string villager) where T : BuildingEntity
     {

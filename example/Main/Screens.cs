@@ -85,7 +85,7 @@ public static partial class MainScene
     }
 
     /// <summary>A button object that the game's button scripts drive.</summary>
-    static T ButtonOf<T>(string name, Component parent) where T : GameButton
+    static T ButtonOf<T>(string name, Component parent) where T : Component
     {
         Button button = Kit.Add<Button>(name, parent);
         button.targetGraphic = button.gameObject.AddComponent<Image>();

@@ -79,10 +79,16 @@ public static partial class MainScene
     {
         GoldGenBuildingEntity b = Building<GoldGenBuildingEntity>(city, id, levels);
         b.baseGoldPerTap = new double[System.Math.Max(5, levels + 1)];
-        b.initialVillager = Villager(b, "Poor " + villager);
-        b.laterVillager = Villager(b, villager, 1);
-        Others(b);
-        return b;
+        return Folk(b, villager, 1);
+    }
+
+    /// <summary>A villager before the revolution and one after it, with the three others.</summary>
+    static T Folk<T>(T building, string name, int gambler = 0) where T : BuildingEntity
+    {
+        building.initialVillager = Villager(building, "Poor " + name);
+        building.laterVillager = Villager(building, name, gambler);
+        Others(building);
+        return building;
     }
 
     static void World()
