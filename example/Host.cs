@@ -73,7 +73,7 @@ public class Host
                 default: error.WriteLine("Unknown command: " + words[0]); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is InvalidCastException)
         {
             error.WriteLine("Bad command: " + line);
         }
@@ -103,7 +103,8 @@ public class Host
         foreach (Touch t in touches) { Engine.Touches.Add(t); Engine.Step(); Engine.Touches.Clear(); }
     }
 
-    /// <summary>What a wired UI button does: calls the public method on the object's components.</summary>
+    /// <summary>What a wired UI button does: calls the public method on the object's components, unless
+    /// the Button that the press stands for is not interactable.</summary>
     void Press(string path, string method, string arg)
     {
         GameObject target = GameObject.Find(path);
@@ -113,12 +114,22 @@ public class Host
             MethodInfo m = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             if (m == null) continue;
+            Button button = target.GetComponent<Button>() ?? HeldButton(component);
+            if (button != null && !button.interactable) { error.WriteLine("press: " + path + " is not interactable"); return; }
             object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
             try { m.Invoke(component, args); }
             catch (Exception e) { Engine.LogException(e); }
             return;
         }
         error.WriteLine("press: " + path + " has no public " + method + (arg == null ? "()" : "(arg)"));
+    }
+
+    /// <summary>The one Button that a script holds, such as a panel's mainButton; null if it holds none or several.</summary>
+    static Button HeldButton(MonoBehaviour component)
+    {
+        Button[] held = component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
+            .Where(f => f.FieldType == typeof(Button)).Select(f => (Button)f.GetValue(component)).ToArray();
+        return held.Length == 1 ? held[0] : null;
     }
 
     static object Convert(string arg, Type type)

@@ -123,7 +123,7 @@ public class CombatTests
             play.Run("wait 3");
             Assert.Equal("Orc Warband", play.Text("Canvas/CoreUI/mainPanel/buildingNameText"));
             Assert.True(play.Currency("Score") >= 100);
-            Assert.Empty(play.Err.ToString());
+            Assert.Equal("press: SniperButton is not interactable", play.Err.ToString().Trim());
         }
     }
 
@@ -237,7 +237,7 @@ public class CombatTests
             Assert.Equal(1, play.Currency("DragonTokens"));
             Assert.Contains("until available)", play.Run(Main, "press DragonUI PressTokenButton", "show"));
             Assert.Equal(1, play.Currency("DragonTokens"));
-            Assert.Empty(play.Err.ToString());
+            Assert.Equal("press: DragonButton is not interactable\npress: DragonUI is not interactable", play.Err.ToString().Trim());
         }
     }
 

@@ -61,6 +61,9 @@ public class EconomyTests
             Assert.Equal(10, play.Currency("Gems"));
             Assert.Contains(panel + "1/button [button, not interactable]", shown);
             Assert.Contains(panel + "1/entityDesc: Claimed", shown);
+            play.Run("press UIManager ShowDailyRewardUI", "press " + panel + "1 PressButton");
+            Assert.Equal("press: " + panel + "1 is not interactable", play.Err.ToString().Trim());
+            Assert.Equal(10, play.Currency("Gems"));
         }
     }
 
@@ -123,10 +126,14 @@ public class EconomyTests
     [Fact]
     public void VillagersLevelOneAtATimeThenByTheMultiBuySize()
     {
-        using (Play play = Saved("EntityBuildingCottageLevel=1", "CurrencyGoldAmount=100000"))
+        using (Play play = Saved("EntityBuildingCottageLevel=1", "CurrencyGoldAmount=100000", "TutorialTextPressUpgradeVillager=1"))
         {
             const string villager = "press BuildingVillagerPanel PressButton", size = "press MultiplLevelPanel PressButton";
+            Assert.Contains("[Grow, True]", play.Run("inspect BuildingVillagerPanel"));
+            Assert.Contains("[Grow, False]", play.Run("inspect BuildingChoicePanel"));
+            Assert.Contains("[Grow, True]", play.Run("inspect tutorialTextAnimation"));
             play.Run(villager, size, villager);
+            Assert.Contains("[Grow, False]", play.Run("inspect tutorialTextAnimation"));
             Assert.Equal(2, PlayerPrefs.GetInt("EntityBuildingCottageVillagerLevel"));
 
             play.Run(Upgrade, Buy, "wait 5", villager);
@@ -172,8 +179,11 @@ public class EconomyTests
             Assert.Equal("Maxed", play.Text(Confirm + "UpgradePanel/levelText", Core, Buy));
             Assert.Equal(10, play.Currency("Gems"));
 
-            play.Run(Go + "BuildingWizardTower", "wait 3", Core, "wait 0.1", Pick + "0 PressButton");
+            Assert.Contains("[Grow, True]", play.Run("key Escape", Go + "BuildingWizardTower", "wait 3", "inspect BuildingChoicePanel"));
+            play.Run(Core, "wait 0.1", Pick + "0 PressButton", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("EntitySpellFireballLevel"));
+            Assert.Contains("[Grow, False]", play.Run("inspect BuildingChoicePanel"));
+            Assert.Contains("[Grow, True]", play.Run("inspect BuildingResearchPanel1"));
             play.Run(Go + "BuildingItemTrader1", "wait 3", Core, "wait 0.1", Pick + "0 PressButton");
             Assert.Equal(5, play.Currency("GambleTokens"));
 
@@ -190,7 +200,9 @@ public class EconomyTests
     {
         using (Play play = Saved("EntityBuildingCottageLevel=2"))
         {
+            Assert.Contains("mainPanel/rightArrow [button]", play.Show());
             Assert.Equal("Old Weavers", play.Text(BuildingName, "touch 1500 500 1000 500", "wait 3"));
+            Assert.Contains("mainPanel/rightArrow [button, not interactable]", play.Show());
             Assert.Equal("Old Weavers", play.Text(BuildingName, "press BuildingManager MoveToNextBuilding", "wait 3"));
             Assert.Equal("Cottage", play.Text(BuildingName, "touch 1000 500 1500 500", "wait 3"));
 
@@ -212,6 +224,8 @@ public class EconomyTests
             Assert.Contains("buildingScrollHolder/contentHolder/Panel1/entityName: Old Weavers", travel);
             Assert.Contains("Panel0/entityName: Hamlet", play.Run("press cityScrollHolder/contentHolder/Panel1 PressButton", "wait 3", "show"));
             Assert.Equal("Old Weavers", play.Text(BuildingName, "press buildingScrollHolder/contentHolder/Panel1 PressButton", "wait 3"));
+            Assert.Equal("Old Weavers", play.Text(BuildingName, "press UIManager ShowFastTravelUI", "wait 0.5", "press buildingScrollHolder/contentHolder/Panel2 PressButton", "key Escape", "wait 3"));
+            Assert.EndsWith("press: buildingScrollHolder/contentHolder/Panel2 is not interactable", play.Err.ToString().Trim());
 
             play.Run(Go + "Portal", "wait 3", Core, "wait 3");
             Assert.Equal("The Future", play.Text("Canvas/CoreUI/mainPanel/cityNameText"));

@@ -165,7 +165,7 @@ public class MetaTests
             Assert.Equal(1, PlayerPrefs.GetInt("GooglePlaySignIn"));
             Assert.Contains("Play Games: signed in", play.Run("press AchievementManager ShowLeaderboard"));
             Assert.Equal(0, PlayerPrefs.GetInt("GooglePlaySignIn"));
-            NoErrors(play);
+            Assert.Equal("press: " + Mile + "1 is not interactable", play.Err.ToString().Trim());
         }
     }
 
@@ -186,10 +186,11 @@ public class MetaTests
             Assert.Equal("Not enough Common Chest. You need 1 but you don't have any.", play.Text(Ask + "NotEnoughCurrencyPanel/entityDesc"));
             foreach (string item in new[] { "Apple=3", "Sandal=3", "Compass=2", "Telescope=2" }) PlayerPrefs.SetInt("EntityItem" + item.Split('=')[0] + "Level", int.Parse(item.Split('=')[1]));
             Play.Save("CurrencyCommonChestsAmount=1");
-            play.Run("key Escape", "press UIManager ShowItemUI", "press CommonChestsButton PressButton", "press ChestUI OpenChest", "wait 1");
-            Assert.Equal("Gained 5 Gems.", play.Text(Ask + "CurrencyPanel/entityDesc"));
+            play.Run("key Escape", "press UIManager ShowItemUI", "press CommonChestsButton PressButton", "press ChestUI OpenChest", "wait 3");
+            Assert.Equal("Maxed", play.Text("Canvas/ChestUI/mainPanel/rarityText"));
+            Assert.Equal("5", play.Text("Canvas/ChestUI/mainPanel/gemText"));
             Assert.Equal(105, play.Currency("Gems"));
-            play.Run("key Escape", "press UIManager ShowItemUI", "wait 1", "press ItemPanel(Clone) PressButton", "wait 1");
+            play.Run("key Escape", "wait 1", "press ItemPanel(Clone) PressButton", "wait 1");
             Assert.Equal("Locked", play.Text(Ask + "EntityPanel/entityText"));
             NoErrors(play);
         }

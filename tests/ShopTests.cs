@@ -28,8 +28,11 @@ public class ShopTests
             string perks = play.Show();
             Assert.Contains(Panel + "0/entityName: StarterPack", perks);
             Assert.Contains(Panel + "2/entityName: HoldToTap", perks);
+            Assert.Contains(Panel + "3/entityName: DragonCloakPack", perks);
             Assert.Contains(Panel + "0/mainButton [button]\n", perks.Replace("\r", ""));
-            Assert.Contains(Panel + "2/entityName: FreeGems", play.Run("press ShopUI SetToGems", "wait 1", "show"));
+            string gems = play.Run("press ShopUI SetToGems", "wait 1", "show");
+            Assert.Contains(Panel + "0/entityName: DragonCloakPack", gems);
+            Assert.Contains(Panel + "3/entityName: FreeGems", gems);
             Assert.Contains(Panel + "4/entityName: GoldTapperDay", play.Run("press ShopUI SetToGold", "wait 1", "show"));
             Assert.Contains("Billing: purchase gold_small: unpaid", play.Run("press " + Panel + "1 PressButton", "wait 1"));
             Assert.Contains(Panel + "0/entityName: NewPlayerDeal", play.Run("press ShopUI SetToChests", "wait 1", "show"));
@@ -67,7 +70,7 @@ public class ShopTests
     {
         using (Play play = Shop(new Play(), 1))
         {
-            play.Run("press " + Panel + "2 PressButton", "wait 2");
+            play.Run("press " + Panel + "3 PressButton", "wait 2");
             Assert.Equal(100, play.Currency("Gems"));
             Tapjoy.balance = 30;
             play.Run("wait 2");
@@ -113,9 +116,11 @@ public class ShopTests
             using (Play play = Shop(new Play(), 1))
             {
                 Buy(play, 1, 0);
+                Assert.Equal(1, PlayerPrefs.GetInt("EntityKingSkin4Level"));
+                Assert.Contains("Billing: purchase gems_small: paid", Buy(play, 1, 0));
                 Buy(play, 1, 0);
                 Assert.Equal(300, play.Currency("Gems"));
-                Assert.Empty(GoogleIAB.owned);
+                Assert.Equal("dragon_cloak", Assert.Single(GoogleIAB.owned));
                 Buy(play, 4, 1);
                 Assert.Equal(1, play.Currency("RemoveAds"));
                 Assert.Contains(Panel + "1/mainButton [button, not interactable]", play.Run("press UIManager ShowShopUI 4", "wait 1", "show"));
@@ -181,7 +186,7 @@ public class ShopTests
             play.Run("press ConfirmUI PurchaseEntity", "wait 1", "press UIManager ShowOptionsUI", "press ResetVariables PressButton", "wait 4");
             Shop(play, 1);
             Assert.Equal(100, play.Currency("Gems"));
-            Buy(play, 1, 2);
+            Buy(play, 1, 3);
             Assert.Equal("", play.Err.ToString());
         }
     }

@@ -15,6 +15,7 @@ public class StartTests
             Assert.Contains("gemAmount: 100", hud);
             Assert.Contains("BuildingDetailsPanel/entityName: Old Cottage", hud);
             Assert.Contains("TutorialUI/mainPanel/mainText: Welcome, my lord.", hud);
+            Assert.Contains("mainPanel/rightArrow [button, not interactable]", hud);
             Assert.Equal(1, play.Currency("DragonTokens"));
             Assert.Equal(1, play.Currency("CommonChests"));
             Assert.Equal("", play.Err.ToString());
@@ -26,7 +27,9 @@ public class StartTests
     {
         using (Play play = new Play())
         {
-            play.Begin().Tap(120);
+            play.Begin().Run("press UIManager ShowChestUI CommonChests");
+            Assert.Equal("Bad command: press UIManager ShowChestUI CommonChests", play.Err.ToString().Trim());
+            play.Tap(120);
             play.Run("press BuildingManager PressMainButton", "press ConfirmUI PurchaseEntity", "wait 6", "quit");
             play.Start();
             Assert.Contains("announcement: News from the court", play.Run("wait 3", "show"));

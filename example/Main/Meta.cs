@@ -72,7 +72,7 @@ public static partial class MainScene
         return item;
     }
 
-    /// <summary>A chest: the rarities it holds, its art, gems for a duplicate, its button on the items screen.</summary>
+    /// <summary>A chest: the rarities it holds, its art, gems for a duplicate (shown on the chest screen), its button on the items screen.</summary>
     static ChestButton Chest(RewardChest chest, double gems, params Rarity[] rarities)
     {
         chest.rarities = rarities;
@@ -80,6 +80,7 @@ public static partial class MainScene
         chest.openedChest = Art(chest.resourceID + "Opened");
         chest.costAmount = new double[] { 1 };
         chest.dupeReward = Reward<RewardEntity>("Duplicate", EntityID.None, chest, ResourceID.None, 0, ResourceID.Gems, gems);
+        chest.dupeReward.showCurrencyConfirmation = false;
         ChestButton button = Kit.Add<ChestButton>(chest.resourceID + "Button", ui.itemUI.mainPanel);
         button.rewardChest = chest;
         return button;

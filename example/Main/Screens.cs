@@ -30,7 +30,7 @@ public static partial class MainScene
         return Screen<T>(false, true, false, OnBackButtonPressed.ClosePanel, returnable, name);
     }
 
-    /// <summary>A panel that is its own RectTransform, as the scroll holders move it.</summary>
+    /// <summary>A panel that is its own RectTransform, as the scroll holders move it, animated by the UI manager's panel controller.</summary>
     static T UIPanelOf<T>(string name, Component parent, float spacing = 300) where T : UIPanel
     {
         GameObject g = new GameObject(name, typeof(RectTransform));
@@ -38,6 +38,8 @@ public static partial class MainScene
         T panel = g.AddComponent<T>();
         panel.rectTransform = (RectTransform)g.transform;
         panel.distanceBetweenPanels = spacing;
+        panel.animator = g.AddComponent<Animator>();
+        panel.animator.runtimeAnimatorController = ui.panelAnimation;
         return panel;
     }
 
@@ -95,7 +97,6 @@ public static partial class MainScene
     static T Building<T>(string name, Component parent) where T : BuildingPanel
     {
         T panel = UIPanelOf<T>(name, parent);
-        panel.animator = panel.gameObject.AddComponent<Animator>();
         panel.progressBar = Bar("progressBar", panel);
         panel.animationPanel = Kit.Add<UIAnimationPanel>("animationPanel", panel);
         return panel;
@@ -152,6 +153,7 @@ public static partial class MainScene
         core.leftArrow = Kit.Add<Button>("leftArrow", core.mainPanel);
         core.rightArrow = Kit.Add<Button>("rightArrow", core.mainPanel);
         core.rightArrowUnlockable = core.rightArrow.gameObject.AddComponent<UnlockableGameButton>();
+        core.rightArrowUnlockable.overrideInteractability = true;
         core.rightArrow.targetGraphic = core.rightArrow.gameObject.AddComponent<Image>();
         core.leftArrow.targetGraphic = core.leftArrow.gameObject.AddComponent<Image>();
         core.dailyButton = ButtonOf<UnlockableGameButton>("dailyButton", core.mainPanel);

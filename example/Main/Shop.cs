@@ -44,7 +44,11 @@ public static partial class MainScene
             InApp("StarterPack", "starter_pack", false, Grant("StarterGems", ResourceID.Gems, 500)),
             InApp("NoAdverts", "remove_ads", false, Grant("RemoveAdverts", ResourceID.RemoveAds, 1)),
             InApp("HoldToTap", "hold_to_tap", false, Grant("HoldToTapPerk", ResourceID.HoldToTap, 1)),
+            InApp("DragonCloakPack", "dragon_cloak", false, Grant("DragonCloakSkin", ResourceID.None, 1)),
         };
+        // The King's Dragon Cloak is sold only in its pack, which also leads the gems tab until bought.
+        iap.packInApps[3].rewards[0].rewardEntity = entourage.king.entoruageSkins[3];
+        shop.skinsDeal = new[] { iap.packInApps[3] };
         iap.gemInApps = new[]
         {
             InApp("GemPouch", "gems_small", true, Grant("PouchGems", ResourceID.Gems, 100)),
