@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class MainScene
 {
-    /// <summary>A prize in a reward pack, granted without a dialog of its own.</summary>
+    /// <summary>A prize in a reward pack or for a chest's duplicate, granted without a dialog of its own.</summary>
     static RewardEntity Prize(Component pack, ResourceID type, double amount)
     {
         RewardEntity r = Reward<RewardEntity>(type.ToString(), EntityID.None, pack, ResourceID.None, 0, type, amount);
@@ -79,8 +79,7 @@ public static partial class MainScene
         chest.closedChest = Art(chest.resourceID + "Closed");
         chest.openedChest = Art(chest.resourceID + "Opened");
         chest.costAmount = new double[] { 1 };
-        chest.dupeReward = Reward<RewardEntity>("Duplicate", EntityID.None, chest, ResourceID.None, 0, ResourceID.Gems, gems);
-        chest.dupeReward.showCurrencyConfirmation = false;
+        chest.dupeReward = Prize(chest, ResourceID.Gems, gems);
         ChestButton button = Kit.Add<ChestButton>(chest.resourceID + "Button", ui.itemUI.mainPanel);
         button.rewardChest = chest;
         return button;
