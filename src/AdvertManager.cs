@@ -87,6 +87,11 @@ public class AdvertManager : Manager {
             }
         }
 
+        if (possibleRewards.Count == 0)
+        {
+            return null;
+        }
+
         return possibleRewards[UnityEngine.Random.Range(0, possibleRewards.Count)];
 
     }
@@ -99,7 +104,10 @@ public class AdvertManager : Manager {
 
 		if (CanShowAdvert()) {
 			//show advert
-			GetUIManager().ShowAdvert (GetRandomAdReward());
+			AdReward adReward = GetRandomAdReward();
+			if (adReward != null) {
+				GetUIManager().ShowAdvert (adReward);
+			}
 			GetCurrencyManager().GetAdvertTime().SetCurrencyAmount (0);
 		} else if (CanShowRating()) {
             GetUIManager().ShowReviewUI();

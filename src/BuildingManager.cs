@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class BuildingManager : Manager
 {
@@ -150,23 +151,23 @@ public class BuildingManager : Manager
 			string baseGT2 = thisLine[11];
 			string baseGT3 = thisLine[12];
 			string baseGT4 = thisLine[13];
-			double unrestPerBuilding = double.Parse(thisLine[14]);
-			double unrestPerSec = double.Parse(thisLine[15]);
+			double unrestPerBuilding = double.Parse(thisLine[14], CultureInfo.InvariantCulture);
+			double unrestPerSec = double.Parse(thisLine[15], CultureInfo.InvariantCulture);
 			
 			List<double> costList = new List<double>();
-			costList.Add(double.Parse(cost0));
-			if(cost1!=string.Empty) costList.Add(double.Parse(cost1));
-			if(cost2!=string.Empty) costList.Add(double.Parse(cost2));
-			if(cost3!=string.Empty) costList.Add(double.Parse(cost3));
+			costList.Add(double.Parse(cost0, CultureInfo.InvariantCulture));
+			if(cost1!=string.Empty) costList.Add(double.Parse(cost1, CultureInfo.InvariantCulture));
+			if(cost2!=string.Empty) costList.Add(double.Parse(cost2, CultureInfo.InvariantCulture));
+			if(cost3!=string.Empty) costList.Add(double.Parse(cost3, CultureInfo.InvariantCulture));
 			
 			List<double> baseGTList = new List<double>();
 			
 			if(baseGT0!=string.Empty) {
-				baseGTList.Add(double.Parse(baseGT0));
-				baseGTList.Add(double.Parse(baseGT1));
-				baseGTList.Add(double.Parse(baseGT2));
-				baseGTList.Add(double.Parse(baseGT3));
-				baseGTList.Add(double.Parse(baseGT4));
+				baseGTList.Add(double.Parse(baseGT0, CultureInfo.InvariantCulture));
+				baseGTList.Add(double.Parse(baseGT1, CultureInfo.InvariantCulture));
+				baseGTList.Add(double.Parse(baseGT2, CultureInfo.InvariantCulture));
+				baseGTList.Add(double.Parse(baseGT3, CultureInfo.InvariantCulture));
+				baseGTList.Add(double.Parse(baseGT4, CultureInfo.InvariantCulture));
 			}
 			
 			Building newBuilding = new Building (nameBefore, nameAfter, descBefore, descAfter, new List<double>(costList), new List<double>(baseGTList), unrestPerBuilding, unrestPerSec);
@@ -486,7 +487,7 @@ public class BuildingManager : Manager
 				return j-1;
 			}
 		}
-		return 0;
+		return questableBuildings.Count - 1;
 	}
 	
 	public int CountCompletedCities() {

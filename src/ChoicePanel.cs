@@ -37,7 +37,7 @@ public class ChoicePanel : UIPanel
 		else 
 		{
 			mainButton.interactable = false;
-			costIcon.gameObject.SetActive(false);
+			if (costIcon != null) costIcon.gameObject.SetActive(false);
 			maxedText.gameObject.SetActive(true);
 		}
 	}

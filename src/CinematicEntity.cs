@@ -43,7 +43,7 @@ public class CinematicEntity : GameClass
 
 
 
-		if(targetDestination == newPosition)
+		if(targetDestination == newPosition + offset)
 		{
 			return;
 		}

@@ -24,6 +24,7 @@ public class CinematicManager : Manager
 	public Sprite rightImage;
 	public Sprite leftImage;
 	public Image speechBubble;
+	Coroutine speechCoroutine;
 
     public override void InitializeManager()
 	{
@@ -103,7 +104,8 @@ public class CinematicManager : Manager
             speechBubble.sprite = leftImage;
         }
 
-		StartCoroutine(SpeechIEnumerator());
+		if (speechCoroutine != null) StopCoroutine(speechCoroutine);
+		speechCoroutine = StartCoroutine(SpeechIEnumerator());
 	}
 
     IEnumerator CinematicIEnumerator()
@@ -111,9 +113,15 @@ public class CinematicManager : Manager
         float nextTime = 0;
         
         
-        while(!activeCinematic.ShouldPlayCinematicState(cinematicProgress))
+        while(cinematicProgress < activeCinematic.GetCinematicLength() && !activeCinematic.ShouldPlayCinematicState(cinematicProgress))
         {
             cinematicProgress++;
+        }
+
+        if (cinematicProgress >= activeCinematic.GetCinematicLength())
+        {
+            StopCinematicMode();
+            yield break;
         }
         
         nextTime = activeCinematic.PerformCinematicProcess(cinematicProgress);

@@ -308,6 +308,7 @@ public class CombatManager : Manager
         }
         enemyCombatEntities.Clear();
         playerCombatEntities.Clear();
+        AssignProgressBars();
     }
 
     public void PlaceUnit(CombatEntity combatEntityToPlace, bool enemy, int number)

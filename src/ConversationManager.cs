@@ -62,6 +62,7 @@ public class ConversationManager : Manager {
 
 	// Get number of conversations in a building 
 	public int GetNumConversations(string building, string type) {
+		if(!conversations.ContainsKey(building) || !conversations[building].ContainsKey(type)) return -1;
 		return conversations[building][type].Count;
 	}
 
@@ -141,7 +142,7 @@ public class ConversationManager : Manager {
 				string speaker = m.Groups[3].Value;
 				string dialog = m.Groups[4].Value;
 
-				if(dialog.Substring(0,1)=="\"" && dialog.Substring(dialog.Length-1,1)=="\"") {
+				if(dialog.Length > 1 && dialog.Substring(0,1)=="\"" && dialog.Substring(dialog.Length-1,1)=="\"") {
 					dialog = dialog.Substring(1,dialog.Length-2);
 				}
 
@@ -257,7 +258,7 @@ public class ConversationManager : Manager {
     {
         if (listOfNumbers.Count <= 1)
         {
-            return 0;
+            return listOfNumbers.Count == 0 ? -1 : listOfNumbers[0];
         }
         else
         {
@@ -269,7 +270,7 @@ public class ConversationManager : Manager {
                     return tempNum;
                 }
             }
-            return Random.Range(0, listOfNumbers.Count);
+            return listOfNumbers[Random.Range(0, listOfNumbers.Count)];
         }
     }
 
@@ -314,6 +315,7 @@ public class ConversationManager : Manager {
 		StopConversation();
 		Debug.Log(newConversation);
 		activeConversation = newConversation;
+		activeConversationType = RandomConversationBeforeOrAfter();
 		StopAllCoroutines();
 		StartCoroutine(CoreIEnumerator());
 	}

@@ -239,6 +239,6 @@ public class GambleUI : UIClass {
     {
         gambleList.Insert(0, gambleList[gambleList.Count - 1]);
         gambleList.RemoveAt(gambleList.Count - 1);
-        gambleList[0].panelRectTransform.anchoredPosition = new Vector2(0, gambleList[1].panelRectTransform.anchoredPosition.y + 180);
+        gambleList[0].panelRectTransform.anchoredPosition = new Vector2(0, gambleList[Mathf.Min(1, gambleList.Count - 1)].panelRectTransform.anchoredPosition.y + 180);
     }
 }

@@ -76,9 +76,9 @@ public class GameButton : GameClass {
 
     public Sprite GetPressedState()
     {
-        if(storedPressedState == null)
+        if(pressedState == null)
         {
-            return GetUIManager().GetButtonManager().GetButtonSprite(storedUnpressedState);
+            return GetUIManager().GetButtonManager().GetButtonSprite(unpressedState);
         }
 
         return pressedState;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Manages Core Game
@@ -268,7 +269,7 @@ public class GameManager : Manager
     {
         if (CanDailyRefresh())
         {
-            GetSaveManager().SaveDataString("LastDaily", DateTime.Now.Date.ToBinary().ToString());
+            GetSaveManager().SaveDataString("LastDaily", DateTime.Now.Date.ToBinary().ToString(CultureInfo.InvariantCulture));
         }
     }
 
@@ -290,7 +291,7 @@ public class GameManager : Manager
     {
         if (GetSaveManager().GetSaveDataString("LastDaily") == String.Empty) { return true; }
 
-        long lastDateFormat = Convert.ToInt64(GetSaveManager().GetSaveDataString("LastDaily"));
+        long lastDateFormat = Convert.ToInt64(GetSaveManager().GetSaveDataString("LastDaily"), CultureInfo.InvariantCulture);
         DateTime date = DateTime.FromBinary(lastDateFormat);
 
         if (date.Date != DateTime.Now.Date) { return true; }
@@ -304,7 +305,7 @@ public class GameManager : Manager
 
         if (lastPlayedString != String.Empty)
         {
-            DateTime lastPlayedDate = Convert.ToDateTime(lastPlayedString);
+            DateTime lastPlayedDate = Convert.ToDateTime(lastPlayedString, CultureInfo.InvariantCulture);
 
 
             DateTime now = DateTime.Now;
@@ -313,7 +314,7 @@ public class GameManager : Manager
 
             if (difference.Days == 1)
             {
-                string stringDate = Convert.ToString(now);
+                string stringDate = Convert.ToString(now, CultureInfo.InvariantCulture);
                 GetSaveManager().SaveDataString("DailyRewardDate", stringDate);
                 SetCurrentDayForDailyRewards(GetCurrentDayForDailyRewards() + 1);
 
@@ -325,7 +326,7 @@ public class GameManager : Manager
             }
             else if (difference.Days > 1)
             {
-                string stringDate = Convert.ToString(now);
+                string stringDate = Convert.ToString(now, CultureInfo.InvariantCulture);
                 GetSaveManager().SaveDataString("DailyRewardDate", stringDate);
                 SetCurrentDayForDailyRewards(1);
                 SetClaimedDayForDailyRewards(0);
@@ -333,7 +334,7 @@ public class GameManager : Manager
         }
         else
         {
-            string stringDate = Convert.ToString(System.DateTime.Now);
+            string stringDate = Convert.ToString(System.DateTime.Now, CultureInfo.InvariantCulture);
             GetSaveManager().SaveDataString("DailyRewardDate", stringDate);
             SetCurrentDayForDailyRewards(1);
             SetClaimedDayForDailyRewards(0);
@@ -392,7 +393,7 @@ public class GameManager : Manager
     /// </summary>
     public void MarkOffline()
     {
-        GameManager.gameManager.saveManager.SaveDataString("OfflineTime", DateTime.Now.ToBinary().ToString());
+        GameManager.gameManager.saveManager.SaveDataString("OfflineTime", DateTime.Now.ToBinary().ToString(CultureInfo.InvariantCulture));
     }
 
     void OnApplicationPause(bool isPaused)
@@ -435,7 +436,7 @@ public class GameManager : Manager
         // calculate time offline (convert to seconds and return this value, to be used elsewhere)
         if (GetSaveManager().GetSaveDataString(offlineName) != String.Empty)
         {
-            long temp = Convert.ToInt64(GetSaveManager().GetSaveDataString(offlineName));
+            long temp = Convert.ToInt64(GetSaveManager().GetSaveDataString(offlineName), CultureInfo.InvariantCulture);
             DateTime lastDateFormat = DateTime.FromBinary(temp);
             TimeSpan interval = now.Subtract(lastDateFormat);
 

@@ -90,7 +90,7 @@ public enum EntityID
 
     BuildingVillagerLevel1 = 100,
     BuildingVillagerLevel2 = 101,
-    BuildingVillagerLevel3 = 101,
+    BuildingVillagerLevel3 = 102,
 
 
 

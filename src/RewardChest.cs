@@ -68,7 +68,7 @@ public class RewardChest : Currency
         {
             itemChances += GetChanceAmount(itemList[i].rarity);
 
-            if(chance <= itemChances)
+            if(chance < itemChances)
             {
                 return itemList[i];
             }

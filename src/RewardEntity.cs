@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 public class RewardEntity : GameEntity
 {
@@ -90,7 +91,7 @@ public class RewardEntity : GameEntity
             return true;
         }
         
-        if (DateTime.Now.Date == Convert.ToDateTime(GetLastDayPurchased()).Date)
+        if (DateTime.Now.Date == Convert.ToDateTime(GetLastDayPurchased(), CultureInfo.InvariantCulture).Date)
         {
             return false;
         }
@@ -103,7 +104,7 @@ public class RewardEntity : GameEntity
         if(IsPurchaseOncePerDay())
         {
             DateTime currentDay = DateTime.Now;
-            string time = Convert.ToString(currentDay);
+            string time = Convert.ToString(currentDay, CultureInfo.InvariantCulture);
             GetSaveManager().SaveDataString("Entity" + entityID + "LastDay", time);
         }
     }

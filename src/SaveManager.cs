@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class SaveManager : GameClass
 {
@@ -15,7 +16,7 @@ public class SaveManager : GameClass
 
     public void SaveDataDouble(string saveString, double value)
     {
-        PlayerPrefs.SetString(saveString, value.ToString());
+        PlayerPrefs.SetString(saveString, value.ToString(CultureInfo.InvariantCulture));
     }
 
     public double GetSaveDataDouble(string saveString)
@@ -24,7 +25,7 @@ public class SaveManager : GameClass
         {
             return 0;
         }
-        return Convert.ToDouble(PlayerPrefs.GetString(saveString));
+        return Convert.ToDouble(PlayerPrefs.GetString(saveString), CultureInfo.InvariantCulture);
     }
 
     public void SaveDataString(string saveString, string saveValue)

@@ -101,7 +101,7 @@ public class UIScrollHolder : GameClass
         }
 
         RefreshPanels();
-        SetSpecificPanel(0);
+        if (uiPanels.Count > 0) SetSpecificPanel(0);
     }
 
     public void SetSpecificPanel(int newPanelNumber)

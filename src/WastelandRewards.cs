@@ -11,7 +11,7 @@ public class WastelandRewards : BuildingEntity
         {
             rewardChoice = wastelandRewards.Length - 1;
         }
-        return wastelandRewards[Random.Range(0, rewardChoice)];
+        return wastelandRewards[Random.Range(0, rewardChoice + 1)];
     }
 
     public override void PressCoreButton()

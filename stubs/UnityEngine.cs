@@ -540,6 +540,8 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Engine.Coroutines) if (c.owner == (object)this) c.done = true;
@@ -770,6 +772,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
     }
 

@@ -283,6 +283,15 @@ public class CombatTests
             Assert.Equal(0, PlayerPrefs.GetInt("EntityBuildingWasteland1CombatUnlocked"));
             Assert.Equal("BuildingWasteland1", Combat.activeCombatEncounter.name);
             Assert.All(Combat.enemyCombatEntities, e => Assert.Equal(e.baseMaxHealth[e.entityID == EntityID.OrcPeon ? 1 : 2] * 1.5, e.cachedMaxHealth));
+
+            // Rank 1 opens the first two rewards of the outpost's loot, a rank past its end all of them.
+            WastelandRewards outpost = GameObject.Find("BuildingWastelandReward").GetComponent<WastelandRewards>();
+            UnityEngine.Random.random = new Cycle();
+            Assert.Equal(outpost.wastelandRewards.Take(2), new[] { outpost.GetRandomWastelandReward(), outpost.GetRandomWastelandReward() });
+            Play.Save("CurrencyOrcRankAmount=5");
+            UnityEngine.Random.random = new Cycle();
+            Assert.Equal(outpost.wastelandRewards, outpost.wastelandRewards.Select(r => outpost.GetRandomWastelandReward()));
+            UnityEngine.Random.random = new System.Random();
             Assert.Empty(play.Err.ToString());
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -22,7 +23,7 @@ public class EconomyTests
     }
 
     static string Ago(TimeSpan span) { return "OfflineTime=" + DateTime.Now.Subtract(span).ToBinary(); }
-    static string Day(int days) { return "DailyRewardDate=" + Convert.ToString(DateTime.Now.AddDays(days)); }
+    static string Day(int days) { return "DailyRewardDate=" + Convert.ToString(DateTime.Now.AddDays(days), CultureInfo.InvariantCulture); }
     const string BuildingName = "Canvas/CoreUI/mainPanel/buildingNameText", Confirm = "Canvas/ConfirmUI/mainPanel/", PerTap = Confirm + "UpgradePanel/ConfirmGoldGenPanel/currentPT";
 
 
@@ -410,6 +411,22 @@ public class EconomyTests
             play.Start();
             play.Run("wait 0.1");
             Assert.Equal("4/4", days());
+
+            // The day saved on a phone set to Persian is read back the same once it is set to English.
+            Play.Save(Day(-1));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
+                play.Start();
+                play.Run("wait 0.1");
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                play.Start();
+                play.Run("wait 0.1");
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal("5/4", days());
+            Assert.Equal("", play.Err.ToString());
         }
     }
 }

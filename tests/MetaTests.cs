@@ -214,6 +214,13 @@ public class MetaTests
             string prize = play.Text("Canvas/GambleUI/mainPanel/rewardAmount");
             Assert.Equal(play.Text("Canvas/GambleUI/mainPanel/rewardName") == "Dealer" ? "50,000" : "10,000", prize);
             Assert.True(play.Currency("Gold") - gold >= double.Parse(prize, NumberStyles.AllowThousands));
+
+            // With one gambler left the spin wraps its only panel round and still pays out.
+            PlayerPrefs.SetInt("EntityBuildingCottageLevel", 0);
+            PlayerPrefs.SetInt("EntityBuildingWeaversLevel", 0);
+            Assert.Single(Regex.Matches(play.Run("key Escape", "press BuildingManager PressMainButton", "wait 1", "show"), @"GamblePanel\(Clone\)/prizeAmount"));
+            Assert.Equal("Dealer", play.Text("Canvas/GambleUI/mainPanel/rewardName", "press BuildingPoorHouse PressGambleButton", "wait 20"));
+            Assert.Equal(1, play.Currency("GambleTokens"));
             NoErrors(play);
         }
     }
@@ -243,6 +250,12 @@ public class MetaTests
             Assert.Equal("Complete a raid: 0 of 1 raids completed.", q.GetQuestName() + ": " + q.GetQuestDesc());
             q.ProgressQuest(QuestID.RaidNumber, 1, null, true);
             Assert.True(q.IsQuestComplete());
+
+            // Once every questable building can be travelled to, the last one is the frontier and none lies beyond it.
+            BuildingManager buildings = Find<BuildingManager>();
+            buildings.questableBuildings.ForEach(b => b.SetCurrentlyTravellable(true));
+            Assert.Equal(buildings.questableBuildings.Last(), buildings.GetNextQuestableBuilding(0));
+            Assert.Null(buildings.GetNextQuestableBuilding(2));
         }
     }
 
@@ -252,16 +265,23 @@ public class MetaTests
         using (Play play = new Play())
         {
             play.Run("wait 1");
-            UnityEngine.Random.random = new System.Random(6);
+            System.Random seeded = new System.Random(6);
             foreach (RewardChest chest in new[] { "CommonChests", "RareChests", "EpicChests" }.Select(name => Find<RewardChest>(name)))
             {
+                UnityEngine.Random.random = seeded;
                 ItemEntity[] drawn = Enumerable.Range(0, 700).Select(i => chest.GetRandomItem()).ToArray();
                 Assert.All(drawn, item => Assert.Contains(item.rarity, chest.rarities));
                 Assert.DoesNotContain(drawn, item => item.alien);
                 int total = chest.rarities.Sum(r => chest.GetChanceAmount(r));
                 foreach (Rarity r in chest.rarities)
                     Assert.InRange(drawn.Count(item => item.rarity == r), 700 * chest.GetChanceAmount(r) / total - 50, 700 * chest.GetChanceAmount(r) / total + 50);
+
+                // One draw of each number: every item comes up exactly as often as its rarity's chance.
+                UnityEngine.Random.random = new Cycle();
+                int pool = drawn.Distinct().Sum(item => chest.GetChanceAmount(item.rarity));
+                Assert.All(Enumerable.Range(0, pool).Select(i => chest.GetRandomItem()).GroupBy(item => item), g => Assert.Equal(chest.GetChanceAmount(g.Key.rarity), g.Count()));
             }
+            UnityEngine.Random.random = new System.Random();
         }
     }
 

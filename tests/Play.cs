@@ -75,3 +75,10 @@ public sealed class Play : IDisposable
         File.Delete(Prefs);
     }
 }
+
+/// <summary>Draws min, min + 1, ... in turn, so that as many draws as values take each value once.</summary>
+public sealed class Cycle : System.Random
+{
+    int n;
+    public override int Next(int min, int max) { return min + n++ % (max - min); }
+}

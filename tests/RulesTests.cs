@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -50,9 +51,17 @@ public class RulesTests
     [Fact]
     public void BuildingRowsKeepQuotedCommasAndOptionalColumns()
     {
-        BuildingManager manager = Read(Header,
-            "BuildingCottage,Hut,\"Small, old\",Cottage,Nice,10,20,,,1,2,3,4,5,1.5,0.5",
-            "BuildingWeavers,Loom,Cloth,Weavers,Fine cloth,100,,,,,,,,,2,1");
+        // The file's decimal points are read the same on a phone whose numbers use decimal commas.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        BuildingManager manager;
+        try
+        {
+            manager = Read(Header,
+                "BuildingCottage,Hut,\"Small, old\",Cottage,Nice,10,20,,,1,2,3,4,5,1.5,0.5",
+                "BuildingWeavers,Loom,Cloth,Weavers,Fine cloth,100,,,,,,,,,2,1");
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal("Small, old", manager.getDescBefore("BuildingCottage"));
         Assert.Equal("Cottage", manager.getNameAfter("BuildingCottage"));
         Assert.Equal(new double[] { 10, 20 }, manager.getCost("BuildingCottage"));

@@ -87,6 +87,7 @@ public class StoryTests
         using (Play play = Saved("CurrencyGoldAmount=1000"))
         {
             Assert.Contains(play.Text(Said), new[] { "Who rules the cottage now?", "Times are hard at the cottage." });
+            Assert.Equal("Times are hard at the cottage.", play.Text(Said, "press ConversationManager StartSpecificConversation 1", "wait 0.1"));
             Assert.Equal("We follow you now, sire.", play.Text(Said, Upgrade, Buy, "wait 4"));
             Assert.Equal("Welcome to the kingdom.", play.Text(Said, "wait 3.5"));
             Assert.Contains(play.Text(Said, "press UIManager ShowOptionsUI", "key Escape"), new[] { "Long live the king of the cottage!", "Business is good." });
@@ -164,13 +165,19 @@ public class StoryTests
             Assert.False(talk.CanConversationEntitySpeak("Sneak"));
             PlayerPrefs.SetInt("EntitySneakEntourageLevel", 1);
             Assert.True(talk.CanConversationEntitySpeak("Sneak"));
+
+            // Of the conversations only those whose speakers are all present can be chosen, or none.
+            talk.mainTextFile = new TextAsset(string.Join("\r\n", "Building,Conversation type,Speaker,Dialogue", "Hall,Before,Nobody,Hi", ",,,", "Hall,Before,King,Hi", ",,,", "Hall,Later,Nobody,Hi", ",,,"));
+            talk.ReadFile();
+            Assert.Equal(1, talk.FindAnEligibleConversation("Hall", "Before"));
+            Assert.Equal(-1, talk.FindAnEligibleConversation("Hall", "Later"));
             Assert.Empty(play.Err.ToString());
         }
     }
 
     static bool Has(ConversationManager talk, string building, string type)
     {
-        try { return talk.GetNumConversations(building, type) > 0; } catch (KeyNotFoundException) { return false; }
+        return talk.GetNumConversations(building, type) > 0;
     }
 
     [Fact]
