@@ -22,7 +22,7 @@ public class EconomyTests
         return play;
     }
 
-    static string Ago(TimeSpan span) { return "OfflineTime=" + DateTime.Now.Subtract(span).ToBinary(); }
+    static string Ago(TimeSpan span) { return "OfflineTime=" + DateTime.Now.Subtract(span).ToBinary().ToString(CultureInfo.InvariantCulture); }
     static string Day(int days) { return "DailyRewardDate=" + Convert.ToString(DateTime.Now.AddDays(days), CultureInfo.InvariantCulture); }
     const string BuildingName = "Canvas/CoreUI/mainPanel/buildingNameText", Confirm = "Canvas/ConfirmUI/mainPanel/", PerTap = Confirm + "UpgradePanel/ConfirmGoldGenPanel/currentPT";
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -54,7 +55,7 @@ public sealed class Play : IDisposable
             else PlayerPrefs.SetInt(kv[0], n);
     }
 
-    public double Currency(string id) { string v = PlayerPrefs.GetString("Currency" + id + "Amount"); return v == "" ? 0 : double.Parse(v); }
+    public double Currency(string id) { string v = PlayerPrefs.GetString("Currency" + id + "Amount"); return v == "" ? 0 : double.Parse(v, CultureInfo.InvariantCulture); }
 
     /// <summary>A first run past the intro: the tutorial read and the announcement closed.</summary>
     public Play Begin()
