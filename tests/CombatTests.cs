@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17 to J23: revolution, prestige, combat, troop upgrades, spells, the dragon, war and raid.</summary>
+/// <summary>Revolution, prestige, combat, troop upgrades, spells, the dragon, war and raid.</summary>
 public class CombatTests
 {
     const string Spells = "EntityBuildingWizardTowerLevel=1 EntityBuildingSpellFactoryLevel=1 EntityBuildingEnchantersLevel=1 ";

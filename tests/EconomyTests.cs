@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 to J16 and J39: the economy, the buildings and the scene's dressing.</summary>
+/// <summary>The economy, the buildings and the scene's dressing.</summary>
 public class EconomyTests
 {
     const string Go = "press BuildingManager ChangeBuildingByID ", Core = "press BuildingManager PressMainButton", Buy = "press ConfirmUI PurchaseEntity",

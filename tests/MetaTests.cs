@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J24 to J30: the entourage, tournament, quests, achievements, chests and items, gambling.</summary>
+/// <summary>The entourage, tournament, quests, achievements, chests and items, gambling.</summary>
 public class MetaTests
 {
     const string Court = "Canvas/EntourageUI/mainPanel/scrollHolder/contentHolder/Panel";

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The number, time and building-file rules the jobs show their values with.</summary>
+/// <summary>The number, time and building-file rules the game shows its values with.</summary>
 public class RulesTests
 {
     static T Make<T>() where T : Component

@@ -5,7 +5,7 @@ using TapjoyUnity.Internal;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J40 to J42: the UA GUI scene, the HatGuy demo and the Tapjoy glue.</summary>
+/// <summary>The UA GUI scene, the HatGuy demo and the Tapjoy glue.</summary>
 public class SampleTests
 {
     static string[] Lines(string text) { return text.Split('\n').Select(l => l.TrimEnd('\r')).ToArray(); }

@@ -3,7 +3,7 @@ using TapjoyUnity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J31 to J34: the shop and purchases, adverts, Tapjoy and Facebook, options and links.</summary>
+/// <summary>The shop and purchases, adverts, Tapjoy and Facebook, options and links.</summary>
 public class ShopTests
 {
     const string Panel = "Canvas/ShopUI/mainPanel/normalScrollHolder/contentHolder/Panel";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 to J3: the start, saving and resuming, and the per-second tick.</summary>
+/// <summary>The start, saving and resuming, and the per-second tick.</summary>
 public class StartTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J35 to J38: tutorials, conversations, cinematics and screens.</summary>
+/// <summary>Tutorials, conversations, cinematics and screens.</summary>
 public class StoryTests
 {
     const string Go = "press BuildingManager ChangeBuildingByID ", Next = "press ConversationManager UpdateTutorial", Said = "ConversationManager/mainText",

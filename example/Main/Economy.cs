@@ -1,5 +1,5 @@
 // The Main scene's economy: the daily rewards, the offline gold advert, research and empower
-// upgrades, and the buildings of the economy's jobs (bribe, research, villager level, choice, perk,
+// upgrades, and the economy's buildings (bribe, research, villager level, choice, perk,
 // shop, reward, stocks, prison, travel, move-on and cutscene buildings, and city2's gold buildings).
 using System.Linq;
 using UnityEngine;
