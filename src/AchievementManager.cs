@@ -24,7 +24,7 @@ public class AchievementManager : Manager {
 
 	public void CalculateNumberOfAchievements() {
 		numberOfUnclaimedAchievements = NumberOfUnClaimedAchievements();
-		numberOfAchievements = NumberOfTotalchievements();
+		numberOfAchievements = NumberOfTotalAchievements();
 		numberOfClaimedAchievements = NumberOfClaimedAchievements();
 		GetUIManager().coreUI.CheckUnlockableButtons();
 	}
@@ -47,7 +47,7 @@ public class AchievementManager : Manager {
 		return counter;
 	}
 
-	int NumberOfTotalchievements() {
+	int NumberOfTotalAchievements() {
 		int counter = 0;
 		for(int i=0;i<allAchievements.Length;i++) {
 			counter+=allAchievements[i].GetMaxLevel();

@@ -16,7 +16,7 @@ public class AchievementUI : UIClass
 
 		SortList ();
 
-		scrollHolder.Inititalize (gameEntities);
+		scrollHolder.Initialize (gameEntities);
 	}
 	#endregion
 

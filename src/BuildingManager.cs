@@ -252,7 +252,7 @@ public class BuildingManager : Manager
 		return false;
 	}
 	
-	public double GetBaseUnresetPerSec() {
+	public double GetBaseUnrestPerSec() {
 		double result = 0;
 		for(int i = 0; i < cities.Length; i++) {
 			result += cities[i].GetBaseUnrestPerSec();
@@ -664,7 +664,7 @@ public class BuildingManager : Manager
 		{
 			if(linkedEntity.IsEntityMaxLevel())
 			{
-				linkedEntity.GetGoldGenBuilding().GetVillager().BuyMultilpleLevels(villagerLevelMultiple[GetCurrencyManager().GetVillagerLevelMultiplier()]);
+				linkedEntity.GetGoldGenBuilding().GetVillager().BuyMultipleLevels(villagerLevelMultiple[GetCurrencyManager().GetVillagerLevelMultiplier()]);
 			}
 			else
 			{

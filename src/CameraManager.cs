@@ -41,7 +41,7 @@ public class CameraManager : GameClass {
 	}
 
 	IEnumerator MoveMainCamera () {
-		if (GetCinematicManager().InCinemtaticMode()) {
+		if (GetCinematicManager().InCinematicMode()) {
 			yield return new WaitForEndOfFrame();
 			if (MovePerSec()) {
                 StartCoroutine(MoveMainCamera());

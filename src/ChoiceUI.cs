@@ -21,7 +21,7 @@ public class ChoiceUI : UIClass
 			gameEntities.Add (GetActiveBuilding ().GetLinkedEntity (i));
 		}
 
-		scrollHolder.Inititalize (gameEntities);
+		scrollHolder.Initialize (gameEntities);
 	}
 	#endregion
 

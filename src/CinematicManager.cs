@@ -44,7 +44,7 @@ public class CinematicManager : Manager
         cinematicMode = state;
     }
 
-    public bool InCinemtaticMode()
+    public bool InCinematicMode()
     {
         return cinematicMode;
     }

@@ -6,7 +6,7 @@ public class CinematicState : GameClass
     public AudioClip musicToPlay;
     public string conversationToSay;
     public CinematicEntityID speaker;
-    Vector2 wordOffset = new Vector2(-100f, 0);
+    Vector2 worldOffset = new Vector2(-100f, 0);
 
     public Vector2 cameraPosition;
     public float cameraSpeed; 
@@ -56,20 +56,20 @@ public class CinematicState : GameClass
     
 	public void SetInitialState()
 	{
-		GetCameraManager().MoveMainCamera(cameraPosition + wordOffset, true, cameraSpeed);
+		GetCameraManager().MoveMainCamera(cameraPosition + worldOffset, true, cameraSpeed);
 		
 		for (int i = 0; i < cinematicEntities.Length; i++)
 		{
 			CinematicEntity ce = GetCinematicManager().FindCinematicEntity(cinematicEntities[i]);
-			ce.transform.position = cinematicPosition[i] + ce.offset + wordOffset;
-			ce.MoveEntourage(cinematicPosition[i] + wordOffset, faceLeft[i]);
+			ce.transform.position = cinematicPosition[i] + ce.offset + worldOffset;
+			ce.MoveEntourage(cinematicPosition[i] + worldOffset, faceLeft[i]);
 			ce.StopMoving();
 		}       
 	}
     
     public void SetNormalState()
     {
-        GetCameraManager().MoveMainCamera(cameraPosition + wordOffset, false, cameraSpeed);
+        GetCameraManager().MoveMainCamera(cameraPosition + worldOffset, false, cameraSpeed);
         if (speaker != CinematicEntityID.None)
         {
             GetCinematicManager().Speak(speaker, conversationToSay);
@@ -77,7 +77,7 @@ public class CinematicState : GameClass
 
 		for (int i = 0; i < cinematicEntities.Length; i++)
 		{
-			GetCinematicManager().FindCinematicEntity(cinematicEntities[i]).MoveEntourage(cinematicPosition[i] + wordOffset, faceLeft[i]);
+			GetCinematicManager().FindCinematicEntity(cinematicEntities[i]).MoveEntourage(cinematicPosition[i] + worldOffset, faceLeft[i]);
 		}
 
         if (fadeEffect != FadeEffectType.None)

@@ -91,36 +91,36 @@ public class CombatEncounter : GameClass {
     public CombatEntity GetPossibleCombatEntity()
     {
         CombatEntity[] combatEntities = GetCombatManager().combatEntities;
-        List<CombatEntity> possibleCombatEntitys = new List<CombatEntity>();
+        List<CombatEntity> possibleEntities = new List<CombatEntity>();
         for (int i = 0; i < possibleCombatEntities.Length; i++)
         {
             for (int j = 0; j < combatEntities.Length; j++)
             {
                 if (combatEntities[j].entityID == possibleCombatEntities[i])
                 {
-                   possibleCombatEntitys.Add(combatEntities[j]);
+                   possibleEntities.Add(combatEntities[j]);
                 }
             }
         }
-        return possibleCombatEntitys[Random.Range(0, possibleCombatEntitys.Count)];
+        return possibleEntities[Random.Range(0, possibleEntities.Count)];
     }
 
     public SpellEntity GetPossibleSpellEntity()
     {
-        SpellEntity[] combatEntities = GetCombatManager().spellEntities;
-        List<SpellEntity> possibleCombatEntitys = new List<SpellEntity>();
+        SpellEntity[] spellEntities = GetCombatManager().spellEntities;
+        List<SpellEntity> possibleSpells = new List<SpellEntity>();
         for (int i = 0; i < possibleSpellEntities.Length; i++)
         {
-            for (int j = 0; j < combatEntities.Length; j++)
+            for (int j = 0; j < spellEntities.Length; j++)
             {
-                if (combatEntities[j].entityID == possibleSpellEntities[i])
+                if (spellEntities[j].entityID == possibleSpellEntities[i])
                 {
-                    possibleCombatEntitys.Add(combatEntities[j]);
+                    possibleSpells.Add(spellEntities[j]);
                 }
             }
         }
-        if (possibleCombatEntitys.Count > 0)
-        return possibleCombatEntitys[Random.Range(0, possibleCombatEntitys.Count)];
+        if (possibleSpells.Count > 0)
+        return possibleSpells[Random.Range(0, possibleSpells.Count)];
         return null;
     }
 

@@ -319,7 +319,7 @@ public class CombatEntity : GameEntity {
 
     public void ChangePlayersPosition(int newNumber) {
         soldierNumber = newNumber;
-        MoveUnitToPoistion();
+        MoveUnitToPosition();
     }
 
     public void AnimateTrigger (string animationName)
@@ -513,7 +513,7 @@ public class CombatEntity : GameEntity {
         }
     }
 
-    public void MoveUnitToPoistion() {
+    public void MoveUnitToPosition() {
         float battlePosition = GetCombatManager().GetActiveCombatEncounter().GetLinkedBuildingEntity().transform.position.x;
         float toMove = battlePosition + .5f + (soldierNumber - 1);
         if (!enemy) {

@@ -11,7 +11,7 @@ public class CombatManager : Manager
     public SpellEntity[] spellEntities;
     public HealthBar[] healthBars;
 
-    private float currenReinforcementTime;
+    private float currentReinforcementTime;
     private float currentSpellTime;
 
     public Dragon dragon;
@@ -137,7 +137,7 @@ public class CombatManager : Manager
     {
         if (GetActiveCombatEncounter() != null)
         {
-            currenReinforcementTime = GetActiveCombatEncounter().GetReenforcementRate();
+            currentReinforcementTime = GetActiveCombatEncounter().GetReenforcementRate();
         }
     }
 
@@ -180,13 +180,13 @@ public class CombatManager : Manager
         if (enemyCombatEntities.Count > 0 && GetActiveCombatEncounter() != null)
         {
 
-            if (currenReinforcementTime > 0)
+            if (currentReinforcementTime > 0)
             {
-                currenReinforcementTime--;
+                currentReinforcementTime--;
             }
-            if (currenReinforcementTime <= 0)
+            if (currentReinforcementTime <= 0)
             {
-                currenReinforcementTime = 0;
+                currentReinforcementTime = 0;
                 if(GetActiveCombatEncounter().CanReinforce(enemyCombatEntities.Count)){
                     AttemptReinforcement();
                 }
@@ -323,7 +323,7 @@ public class CombatManager : Manager
         var newCombatEntity = newTransform.GetComponent<CombatEntity>();
         newCombatEntity.Initialize(newTransform.position, enemy, number + 1);
 
-        newCombatEntity.MoveUnitToPoistion();
+        newCombatEntity.MoveUnitToPosition();
 
         if (enemy)
         {

@@ -390,7 +390,7 @@ public class ConversationManager : Manager {
 	}
 
 	public void PressedStopConversationButton() {
-		if( GetCinematicManager().InCinemtaticMode() ) {
+		if( GetCinematicManager().InCinematicMode() ) {
 			GetCinematicManager().StopCinematicMode();
 		} else {
 			StopConversation();

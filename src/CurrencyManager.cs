@@ -36,7 +36,7 @@ public class CurrencyManager : Manager {
 
 	public override void ResetManager(){
 		GetPrestigeNumber ().AddCurrencyAmount (1);
-		GetPrestigePoints ().AddCurrencyAmount (GetDominiationConversion ());
+		GetPrestigePoints ().AddCurrencyAmount (GetDominationConversion ());
 		for(int i = 0; i < currencies.Length; i++){
 			if (currencies [i].resetOnPrestige) {
 				currencies [i].SetCurrencyAmount (0);
@@ -111,7 +111,7 @@ public class CurrencyManager : Manager {
 		return offlineGold;
 	}
 
-	public int GetDominiationConversion(){
+	public int GetDominationConversion(){
 		//10 points per 1%
 		int doubler = 1;
 		if (GetCurrencyManager ().GetDoublePrestige ().GetCurrencyAmount () > 0) {
@@ -122,7 +122,7 @@ public class CurrencyManager : Manager {
 
 	public void ConvertDominationCurrency()
 	{
-		GetPrestigePoints().AddCurrencyAmount(GetDominiationConversion ());
+		GetPrestigePoints().AddCurrencyAmount(GetDominationConversion ());
 	}
 		
 	public override void ActionPerSecond(){
@@ -206,7 +206,7 @@ public class CurrencyManager : Manager {
 		return prestigeNumber;
 	}
 
-	public Currency GetRevoultionNumber(){
+	public Currency GetRevolutionNumber(){
 		return revolutionNumber;
 	}
 
@@ -338,7 +338,7 @@ public class CurrencyManager : Manager {
 
 	public double GetTotalUnrestPerSec()
 	{
-		double result = (GetBuildingManager ().GetBaseUnresetPerSec () + GetRevoultionNumber ().GetCurrencyAmount () * 0.5) * HighUnrestMultiplier() + GetBonus(BonusID.BonusUnrestPerSec) * -1;
+		double result = (GetBuildingManager ().GetBaseUnrestPerSec () + GetRevolutionNumber ().GetCurrencyAmount () * 0.5) * HighUnrestMultiplier() + GetBonus(BonusID.BonusUnrestPerSec) * -1;
         if(result < 0)
         {
             result = 0;

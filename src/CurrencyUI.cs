@@ -11,13 +11,13 @@ public class CurrencyUI : UIClass {
 	public ProgressBar revolutionBar;
 	public Image powerCrystalIcon;
 	private string amountPerSec = "(0 per sec)";
-	private bool showRevoution = false;
+	private bool showRevolution = false;
     public Text scoreText, scoreTitleText;
     public RectTransform revolutionPanel;
 
 	public void ShowRevolutionPanel(bool state)
 	{
-		showRevoution = state;
+		showRevolution = state;
 		UpdatePanel ();
 	}
 
@@ -40,7 +40,7 @@ public class CurrencyUI : UIClass {
 			powerCrystalIcon.sprite = GetResourceIcon (ResourceID.PowerCrystals);
 			powerCrystalsAmount.text = ConvertNumberToNiceNumber (GetCurrencyManager().GetPowerCrystals().GetCurrencyAmount());
 		}
-		if (showRevoution) {
+		if (showRevolution) {
 			revolutionPanel.gameObject.SetActive (true);
 		} else {
 			revolutionPanel.gameObject.SetActive (false);

@@ -23,7 +23,7 @@ public class DailyRewardUI : UIClass {
 		for (int i = 0; i < dailyRewardEntities.Length; i++) {
 			gameEntities.Add (dailyRewardEntities [i]);
 		}
-		scrollHolder.Inititalize (gameEntities);
+		scrollHolder.Initialize (gameEntities);
 	    scrollHolder.SetSpecificPanel (GetGameManager().GetCurrentDayForDailyRewards() - 1);
     }
 

@@ -7,6 +7,6 @@ public class EmpowerEntity : ResearchEntity
     public override void OnPurchased()
     {
         base.OnPurchased();
-        GetUIManager().PlayerEmpowerObject();
+        GetUIManager().PlayEmpowerObject();
     }
 }

@@ -48,12 +48,12 @@ public class EnemyOfTheState : Entourage {
 			GetCurrencyManager ().GetUnrest ().AddCurrencyAmount (-1 * (25 + GetBonus(BonusID.BonusCapturedEnemyOfTheStateUnrest)));
 			moving = false;
 			animator.SetBool ("Captured", true);
-			StartCoroutine (RemoveEnemey());
+			StartCoroutine (RemoveEnemy());
 			ShowText (true);
 		}
 	}
 
-	IEnumerator RemoveEnemey(){
+	IEnumerator RemoveEnemy(){
 		yield return new WaitForSeconds (2);
 		OnStop ();
 		ShowText (false);

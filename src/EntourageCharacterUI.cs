@@ -36,7 +36,7 @@ public class EntourageCharacterUI : UIClass
     public override void Initialize()
     {
         base.Initialize();
-        scrollHolder.Inititalize(gameEntities);
+        scrollHolder.Initialize(gameEntities);
     }
 
     public void SetActiveEntourage(Entourage newEntourage)

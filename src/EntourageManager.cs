@@ -111,11 +111,11 @@ public class EntourageManager : Manager {
 		if (enemyOfTheStateTime >= enemyOfTheStateTargetTime && GetUIManager().AllowInterruption() && !InRevolution() && !GetBuildingManager().IsActiveBuildingCombatEncounter() && !GetBuildingManager().InTimeWarp()) {
 			MoveEnemyOfTheState ();
 			enemyOfTheStateTime = 0;
-			CalculateEnemeyOfTheStateTime ();
+			CalculateEnemyOfTheStateTime ();
 		}
 	}
 
-	public void CalculateEnemeyOfTheStateTime() {
+	public void CalculateEnemyOfTheStateTime() {
 		enemyOfTheStateTargetTime = Random.Range (90, 120);
 	}
 
@@ -136,7 +136,7 @@ public class EntourageManager : Manager {
 			allEntourage [i].Initialize ();
 		}
 
-		CalculateEnemeyOfTheStateTime ();
+		CalculateEnemyOfTheStateTime ();
 
 		UpdateEnemies ();
 

@@ -31,7 +31,7 @@ public class EntourageUI : UIClass {
             gameEntities.Add(GetEntourageManager().GetAllEntourage()[i]);
         }
 
-        scrollHolder.Inititalize(gameEntities);
+        scrollHolder.Initialize(gameEntities);
     }
 
     public override void UpdatePanel()

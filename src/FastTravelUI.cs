@@ -66,8 +66,8 @@ public class FastTravelUI : UIClass {
             }
         }
 
-        cityScrollHolder.Inititalize(cityEntities);
-        buildingScrollHolder.Inititalize(buildingEntities);
+        cityScrollHolder.Initialize(cityEntities);
+        buildingScrollHolder.Initialize(buildingEntities);
 
         cityScrollHolder.SetSpecificPanel(FindCityPositionByID(GetActiveCity().entityID));
         buildingScrollHolder.SetSpecificPanel(FindBuildingPositionByID(GetActiveBuilding().entityID));

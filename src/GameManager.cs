@@ -255,7 +255,7 @@ public class GameManager : Manager
     {
         GetEntourageManager().LeaveRevolution();
         // advance revolution number
-        GetCurrencyManager().GetRevoultionNumber().AddCurrencyAmount(1);
+        GetCurrencyManager().GetRevolutionNumber().AddCurrencyAmount(1);
         GetUIManager().MoveToGameEntity();
 
         // Start the revolution conversation

@@ -41,11 +41,11 @@ public class GoldGenBuildingEntity : BuildingEntity
         StartCoroutine(StartCoreIEnumerator());
         if(initialVillager != null)
         {
-            initialVillager.Inititialize(this);
+            initialVillager.Initialize(this);
         }
         if(laterVillager != null)
         {
-            laterVillager.Inititialize(this);
+            laterVillager.Initialize(this);
         }
 
     }

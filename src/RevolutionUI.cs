@@ -14,7 +14,7 @@ public class RevolutionUI : UIClass
         base.Initialize();
 
         UpdateRevolutionEntities();
-        scrollHolder.Inititalize(gameEntities);
+        scrollHolder.Initialize(gameEntities);
     }
 
     public UIScrollHolder scrollHolder;
@@ -26,7 +26,7 @@ public class RevolutionUI : UIClass
         // UpdateRevolutionEntities only appends, so the list must be cleared before each rebuild.
         gameEntities.Clear();
 
-        revolutionText.text = ConvertNumberToNiceNumber((double)GetCurrencyManager().GetDominiationConversion());
+        revolutionText.text = ConvertNumberToNiceNumber((double)GetCurrencyManager().GetDominationConversion());
 
         UpdateRevolutionEntities();
 

@@ -73,7 +73,7 @@ public class ShopUI : UIClass
 	public override void Initialize(){
 		base.Initialize();
 		BuildPanels();
-		normalScrollHolder.Inititalize(normalEntities);
+		normalScrollHolder.Initialize(normalEntities);
 	}
 	
 	public void BuildPanels(){

@@ -70,11 +70,11 @@ public class SkyManager : GameClass {
 			foregroundSky2.sprite = activeSprite;
 			foregroundSky2.color = new Color(foregroundSky2.color.r, foregroundSky2.color.g, foregroundSky2.color.b, 0);
 			colourChange = 0;
-			StartCoroutine(SkyChanceColourIEnumerator());
+			StartCoroutine(SkyChangeColourIEnumerator());
 		}
 	}
 
-	IEnumerator SkyChanceColourIEnumerator(){
+	IEnumerator SkyChangeColourIEnumerator(){
 		yield return new WaitForEndOfFrame();
 
 		// With a speed of 1, alpha rises by frame time, so the fade lasts about a second; once it
@@ -85,7 +85,7 @@ public class SkyManager : GameClass {
 		foregroundSky2.color = new Color(1, 1, 1, colourChange);
 
 		if (colourChange < 1){
-			StartCoroutine(SkyChanceColourIEnumerator());
+			StartCoroutine(SkyChangeColourIEnumerator());
 		} else {
 			backgroundSky1.sprite = activeSprite;
 			backgroundSky2.sprite = activeSprite;

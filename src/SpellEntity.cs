@@ -13,7 +13,7 @@ public class SpellEntity : GameEntity
     public CombatEntity attachedEntity;
     public Vector3 offset;
     public bool overTime;
-    private double remaingTime;
+    private double remainingTime;
     public string[] spellDesc;
     public float delayToSound;
     public float initialDelay;
@@ -229,11 +229,11 @@ public class SpellEntity : GameEntity
         {
             if (enemy)
             {
-                remaingTime = spellEffectAmount[currentLevel];
+                remainingTime = spellEffectAmount[currentLevel];
             }
             else
             {
-                remaingTime = spellEffectAmount[currentLevel] + GetBonus(BonusID.BonusSpellLength);
+                remainingTime = spellEffectAmount[currentLevel] + GetBonus(BonusID.BonusSpellLength);
             }
         }
         StartCoroutine(CoreIEnumerator());
@@ -243,11 +243,11 @@ public class SpellEntity : GameEntity
     {
         if (overTime)
         {
-            while (remaingTime > 0)
+            while (remainingTime > 0)
             {
                 ApplyEffect();
                 yield return new WaitForSeconds(1);
-                remaingTime--;                
+                remainingTime--;                
             }
         }
         DestroySpell();

@@ -86,10 +86,10 @@ public class TournamentEntity : GameEntity
         // 100, 400, 200.
         while(initialScoreList.Count > 0)
         {
-            int randamNumber = Random.Range(0, initialScoreList.Count);
-            double amount = initialScoreList[randamNumber];
+            int randomPick = Random.Range(0, initialScoreList.Count);
+            double amount = initialScoreList[randomPick];
             randomScores.Add(amount);
-            initialScoreList.RemoveAt(randamNumber);
+            initialScoreList.RemoveAt(randomPick);
         }
 
         for(int i = 0; i < randomScores.Count; i++)
@@ -117,10 +117,10 @@ public class TournamentEntity : GameEntity
         // TournamentIcon3, so tournamentIcons needs at least four sprites.
         while(indexList.Count > 0)
         {
-            int randamNumber = Random.Range(0, indexList.Count);
-            int index = indexList[randamNumber];
+            int randomPick = Random.Range(0, indexList.Count);
+            int index = indexList[randomPick];
             randomIndex.Add(index);
-            indexList.RemoveAt(randamNumber);
+            indexList.RemoveAt(randomPick);
         }
 
         for(int i = 0; i < randomIndex.Count; i++)
@@ -148,26 +148,26 @@ public class TournamentEntity : GameEntity
     {
         // The float Random.Range includes both ends; the ladder gives 250 on about 1% of rolls,
         // 100 on 4%, 50 on 5%, 20 on 15%, 10 on 25% and 1 on the remaining 50%.
-        float randamPercent = Random.Range(0f, 100f);
+        float randomPercent = Random.Range(0f, 100f);
         double rewardAmount = 0;
 
-        if (randamPercent <= 1)
+        if (randomPercent <= 1)
         {
             rewardAmount = 250;
         }
-        else if (randamPercent <= 5)
+        else if (randomPercent <= 5)
         {
             rewardAmount = 100;
         }
-        else if (randamPercent <= 10)
+        else if (randomPercent <= 10)
         {
             rewardAmount = 50;
         }
-        else if (randamPercent <= 25)
+        else if (randomPercent <= 25)
         {
             rewardAmount = 20;
         }
-        else if (randamPercent <= 50)
+        else if (randomPercent <= 50)
         {
             rewardAmount = 10;
         }

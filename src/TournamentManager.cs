@@ -312,13 +312,13 @@ public class TournamentManager : Manager
 
     public override void InitializeManager()
     {
-        StartCoroutine(TorunamentScore(0));
-        StartCoroutine(TorunamentScore(1));
-        StartCoroutine(TorunamentScore(2));
-        StartCoroutine(TorunamentScore(3));
+        StartCoroutine(TournamentScoreIEnumerator(0));
+        StartCoroutine(TournamentScoreIEnumerator(1));
+        StartCoroutine(TournamentScoreIEnumerator(2));
+        StartCoroutine(TournamentScoreIEnumerator(3));
     }
 
-    IEnumerator TorunamentScore(int number)
+    IEnumerator TournamentScoreIEnumerator(int number)
     {
         // The integer Random.Range excludes its upper bound, so each rival waits 2 to 17 seconds
         // between ticks.
@@ -338,7 +338,7 @@ public class TournamentManager : Manager
         }
         // Each run restarts itself, so every rival slot keeps its own endless tick loop for as
         // long as this component runs coroutines.
-        StartCoroutine(TorunamentScore(number));
+        StartCoroutine(TournamentScoreIEnumerator(number));
     }
 
     public void SetNextTournamentNumber(int number)

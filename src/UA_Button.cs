@@ -16,7 +16,7 @@ public class UA_Button : MonoBehaviour
 
     protected Texture2D normal;
     protected Texture2D hover;
-    protected Texture2D pressd;
+    protected Texture2D pressed;
     protected Texture2D current;
 
     protected bool IsDown;
@@ -46,7 +46,7 @@ public class UA_Button : MonoBehaviour
         // so a missing texture fails here when its width is read.
         normal = Resources.Load("button") as Texture2D;
         hover = Resources.Load("button_hover") as Texture2D;
-        pressd = Resources.Load("button_pressed") as Texture2D;
+        pressed = Resources.Load("button_pressed") as Texture2D;
 
         rect.width = normal.width;
         rect.height = normal.height;
@@ -82,7 +82,7 @@ public class UA_Button : MonoBehaviour
             if (rect.Contains(mousePosition))
             {
                 IsDown = true;
-                current = pressd;
+                current = pressed;
 
                 if (OnDown != null)
                     OnDown();
@@ -193,7 +193,7 @@ public class UA_Play : UA_Button
         // Resources for the base Awake to succeed.
         normal = Resources.Load("play") as Texture2D;
         hover = Resources.Load("play_active") as Texture2D;
-        pressd = Resources.Load("play_pressed") as Texture2D;
+        pressed = Resources.Load("play_pressed") as Texture2D;
 
         rect.width = normal.width;
         rect.height = normal.height;

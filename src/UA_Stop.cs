@@ -27,7 +27,7 @@ public class UA_Stop : UA_Button
         // the new normal texture.
         normal = Resources.Load("stop") as Texture2D;
         hover = Resources.Load("stop_active") as Texture2D;
-        pressd = Resources.Load("stop_pressed") as Texture2D;
+        pressed = Resources.Load("stop_pressed") as Texture2D;
 
         rect.width = normal.width;
         rect.height = normal.height;

@@ -27,7 +27,7 @@ public class UA_Thumb : UA_Button
         // the slider's drag.
         normal = Resources.Load("slider") as Texture2D;
         hover = Resources.Load("slider") as Texture2D;
-        pressd = Resources.Load("slider") as Texture2D;
+        pressed = Resources.Load("slider") as Texture2D;
 
         rect.width = normal.width;
         rect.height = normal.height;

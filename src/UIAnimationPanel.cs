@@ -28,7 +28,7 @@ public class UIAnimationPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
 
             if (animator.isInitialized)
             {
@@ -41,7 +41,7 @@ public class UIAnimationPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
 
             if (animator.isInitialized)
             {
@@ -57,7 +57,7 @@ public class UIAnimationPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
 
             if (animator.isInitialized)
             {
@@ -70,7 +70,7 @@ public class UIAnimationPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
 
             if (animator.isInitialized)
             {
@@ -79,7 +79,7 @@ public class UIAnimationPanel : GameClass
         }
     }
 
-    void CheckForAnimatior()
+    void CheckForAnimator()
     {
         if (animator == null)
         {

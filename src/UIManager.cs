@@ -107,7 +107,7 @@ public class UIManager : Manager
         return itemPanels[(int)newRarity];
     }
 
-    public void PlayerEmpowerObject()
+    public void PlayEmpowerObject()
     {
         fadeController.PlayEmpowerFade();
     }

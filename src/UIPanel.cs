@@ -125,7 +125,7 @@ public class UIPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
             if (animator != null && animator.isInitialized)
             {
                 animator.SetBool("Grow", true);
@@ -137,7 +137,7 @@ public class UIPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
             if (animator != null && animator.isInitialized)
             {
                 animator.SetBool("Grow", false);
@@ -149,7 +149,7 @@ public class UIPanel : GameClass
     {
         if (GetGameManager() != null)
         {
-            CheckForAnimatior();
+            CheckForAnimator();
             if (animator != null && animator.isInitialized)
             {
                 animator.SetBool("ConstantPulse", state);
@@ -157,7 +157,7 @@ public class UIPanel : GameClass
         }
     }
 
-    private void CheckForAnimatior()
+    private void CheckForAnimator()
     {
         if(animator == null)
         {

@@ -42,7 +42,7 @@ public class UIScrollHolder : GameClass
             uiPanels[i].GetRectTransform().anchoredPosition = uiPanels[i].GetRectTransform().anchoredPosition + new Vector2(offset, 0.0f);
         }
     }
-    public void Inititalize(List<GameEntity> newGameEntities)
+    public void Initialize(List<GameEntity> newGameEntities)
     {
         SetGameEntities(newGameEntities, false);
     }

@@ -186,7 +186,7 @@ public class UnlockableGameButton : GameButton
         {
             if (GetGameManager() != null)
             {
-                CheckForAnimatior();
+                CheckForAnimator();
 
                 if (animator != null)
                 {
@@ -199,7 +199,7 @@ public class UnlockableGameButton : GameButton
         }
     }
 
-    void CheckForAnimatior()
+    void CheckForAnimator()
     {
         if (animator == null)
         {

@@ -69,9 +69,9 @@ public class UnrestUI : UIClass
 
     public override void UpdatePanel()
     {
-        baseUnrest.text = GetBuildingManager().GetBaseUnresetPerSec().ToString("N2") + " ps";
+        baseUnrest.text = GetBuildingManager().GetBaseUnrestPerSec().ToString("N2") + " ps";
         highUnrest.text = GetCurrencyManager().HighUnrestMultiplier().ToString("N2");
-        pastRevoltsUnrest.text = (GetCurrencyManager().GetRevoultionNumber().GetCurrencyAmount() * 0.5f).ToString("N2") + " ps";
+        pastRevoltsUnrest.text = (GetCurrencyManager().GetRevolutionNumber().GetCurrencyAmount() * 0.5f).ToString("N2") + " ps";
         bonusUnrest.text = GetBonus(BonusID.BonusUnrestPerSec).ToString("N2") + " ps";
 
         if(GetCurrencyManager().GetFiftyPercentMoraleBoost().GetCurrencyAmount() > 0)

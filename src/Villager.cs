@@ -65,7 +65,7 @@ public class Villager : ConversationEntity
         coinSystem.transform.eulerAngles = new Vector3(-90, 0, 0);
     }
 
-    public void Inititialize(BuildingEntity newBuildingEntity)
+    public void Initialize(BuildingEntity newBuildingEntity)
     {
         activeBuilding = newBuildingEntity;
         SetVillagerModifier();
@@ -151,7 +151,7 @@ public class Villager : ConversationEntity
         return villagerCost * (1f + GetBonus(BonusID.BonusVillagerCost)); 
     }
 
-    public void BuyMultilpleLevels(int levels)
+    public void BuyMultipleLevels(int levels)
     {
         int tempLevels = 0;
         for (int i = 0; i < levels; i++)

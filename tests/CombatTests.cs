@@ -87,7 +87,7 @@ public class CombatTests
             "CurrencyGoldAmount=5000 CurrencyUnrestAmount=300 CurrencySpell1Amount=20 CurrencyDragonTimeAmount=30 CurrencyDoublePrestigeBonusAmount=1 CurrencyGemsAmount=120 CurrencyDragonTokensAmount=2 CurrencyOrcRankAmount=1"))
         {
             // Ten points a percent of domination, doubled by the double-credits bonus.
-            int points = GameManager.gameManager.currencyManager.GetDominiationConversion();
+            int points = GameManager.gameManager.currencyManager.GetDominationConversion();
             Assert.Equal((int)(GameManager.gameManager.buildingManager.GetDominationAmount() * 10) * 2, points);
             play.Run("press GameManager PressResetButton", "wait 0.1");
             Assert.Equal(points, play.Currency("PrestigePoints"));
