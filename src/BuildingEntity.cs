@@ -439,17 +439,17 @@ public class BuildingEntity : GameEntity
 
     public bool LinkedEntitiesLevelZero()
     {
-        bool checkAgain = true;
+        bool allLevelZero = true;
 
         for (int i = 0; i < GetNumberOfLinkedEntities(); i ++)
         {
             if (GetLinkedEntity(i).GetLevel() > 0)
             {
-                checkAgain = false;
+                allLevelZero = false;
             }
         }
 
-        return checkAgain;
+        return allLevelZero;
     }
 
     #region Combat Encounters

@@ -88,25 +88,25 @@ public class BuildingManager : Manager
 
 	public string[] splitLine (string line) {
 		char[] charArray = line.ToCharArray();
-		List<string> foundChars = new List<string>();
+		List<string> fields = new List<string>();
 		string thisWord = string.Empty;
-		bool adding = false;
+		bool insideQuotes = false;
 		
 		for (int l = 0; l<charArray.Length; l++) {
-			if (charArray[l] == ',' && adding == false) {
+			if (charArray[l] == ',' && insideQuotes == false) {
 				if(thisWord.Length>2 && thisWord.Substring(0,1) == "\"" && thisWord.Substring(thisWord.Length-1,1)=="\"") thisWord = thisWord.Substring(1,thisWord.Length-2);
-				foundChars.Add(thisWord);
+				fields.Add(thisWord);
 				thisWord = string.Empty;
 			} else {
 				thisWord = thisWord + charArray[l];
 				if(charArray[l] == '\"'){
-					adding = !adding;
+					insideQuotes = !insideQuotes;
 				}
 			}
 		}
 		if(thisWord.Length>2 && thisWord.Substring(0,1) == "\"" && thisWord.Substring(thisWord.Length-1,1)=="\"") thisWord = thisWord.Substring(1,thisWord.Length-2);
-		foundChars.Add(thisWord);
-		return foundChars.ToArray();
+		fields.Add(thisWord);
+		return fields.ToArray();
 	}
 	
 	public void ReadFile() {
@@ -297,7 +297,7 @@ public class BuildingManager : Manager
 
 	public GoldGenBuildingEntity BestTapBuilding() {
 		double bestGPT = 0;
-		int bestTapBuilding = 0;
+		int bestTapIndex = 0;
 		for(int i = 0; i < allGoldGenBuildings.Count; i++)
 		{
 			if(allGoldGenBuildings[i].IsCurrentlyTravellable() && allGoldGenBuildings[i].IsCombatEncounterComplete()) 
@@ -306,11 +306,11 @@ public class BuildingManager : Manager
 				if(thisGPT>bestGPT) 
 				{
 					bestGPT = thisGPT;
-					bestTapBuilding = i;
+					bestTapIndex = i;
 				}
 			}
 		}
-		return allGoldGenBuildings[bestTapBuilding];
+		return allGoldGenBuildings[bestTapIndex];
 	}
 
 	public List<GoldGenBuildingEntity> GetAllGoldGenBuildings()
@@ -609,9 +609,9 @@ public class BuildingManager : Manager
 		MoveToNextBuilding(GetActiveBuilding());
 	}
 	
-	public void MoveToNextBuilding(BuildingEntity buildingToMoveTo) {
-		if(!buildingToMoveTo.IsBuildingCompleted()) return;
-		BuildingEntity nextBuilding = buildingToMoveTo.GetNextBuilding();
+	public void MoveToNextBuilding(BuildingEntity fromBuilding) {
+		if(!fromBuilding.IsBuildingCompleted()) return;
+		BuildingEntity nextBuilding = fromBuilding.GetNextBuilding();
 		if(nextBuilding != null) {
 			if(nextBuilding.entityID == EntityID.BuildingWeavers && nextBuilding.GetLevel() == 0)
 			{
@@ -631,7 +631,7 @@ public class BuildingManager : Manager
 			
 			if(nextBuilding.IgnoreBuilding()) {
 				MoveToNextBuilding(nextBuilding);
-			} else if (nextBuilding != buildingToMoveTo) {
+			} else if (nextBuilding != fromBuilding) {
 				MoveToBuilding(nextBuilding.entityID, false, false);
 			}
 		}
@@ -641,13 +641,13 @@ public class BuildingManager : Manager
 		MoveToPreviousBuilding(GetActiveBuilding());
 	}
 	
-	public void MoveToPreviousBuilding(BuildingEntity buildingToMoveTo) {
-		if(buildingToMoveTo.GetPreviousBuilding() != null && !buildingToMoveTo.GetPreviousBuilding().IsBuildingCompleted()) return;
-		BuildingEntity previousBuilding = buildingToMoveTo.GetPreviousBuilding();
+	public void MoveToPreviousBuilding(BuildingEntity fromBuilding) {
+		if(fromBuilding.GetPreviousBuilding() != null && !fromBuilding.GetPreviousBuilding().IsBuildingCompleted()) return;
+		BuildingEntity previousBuilding = fromBuilding.GetPreviousBuilding();
 		if(previousBuilding != null) {
 			if(previousBuilding.IgnoreBuilding()) {
 				MoveToPreviousBuilding(previousBuilding);
-			} else if (previousBuilding != buildingToMoveTo) {
+			} else if (previousBuilding != fromBuilding) {
 				MoveToBuilding(previousBuilding.entityID, false, false);
 			}
 		}
@@ -659,16 +659,16 @@ public class BuildingManager : Manager
 	}
 
 	public void PressVillagerButton() {
-		BuildingEntity linkedEntity = GetActiveBuilding();
-		if(linkedEntity != null && linkedEntity.GetGoldGenBuilding() != null) 
+		BuildingEntity activeEntity = GetActiveBuilding();
+		if(activeEntity != null && activeEntity.GetGoldGenBuilding() != null) 
 		{
-			if(linkedEntity.IsEntityMaxLevel())
+			if(activeEntity.IsEntityMaxLevel())
 			{
-				linkedEntity.GetGoldGenBuilding().GetVillager().BuyMultipleLevels(villagerLevelMultiple[GetCurrencyManager().GetVillagerLevelMultiplier()]);
+				activeEntity.GetGoldGenBuilding().GetVillager().BuyMultipleLevels(villagerLevelMultiple[GetCurrencyManager().GetVillagerLevelMultiplier()]);
 			}
 			else
 			{
-				linkedEntity.GetGoldGenBuilding().GetVillager().PurchaseVillagerLevel();
+				activeEntity.GetGoldGenBuilding().GetVillager().PurchaseVillagerLevel();
 			}
 			
 		}

@@ -94,45 +94,45 @@ public class BuildingUI : UIClass
 		buildingInfoPanel.UpdatePanel();
 		buildingInfoPanel.Pulse();
 
-		bool wasAdded = false;
-		bool wasAdded1 = false;
-		bool wasAdded2 = false;
-		bool wasAdded3 = false;
-		bool wasAdded4 = false;
+		bool upgradeShown = false;
+		bool research1Shown = false;
+		bool choiceShown = false;
+		bool villagerShown = false;
+		bool research2Shown = false;
 
 		if(activeBuilding.ShowBuildingUpgradePanel())
 		{
 			buildingUpgradePanel.UpdatePanel();
 			buildingUpgradePanel.Pulse();
-			wasAdded = true;
+			upgradeShown = true;
 		}
 		if(activeBuilding.ShowChoicePanel())
 		{
 			choicePanel.UpdatePanel();
 			choicePanel.Pulse();
-			wasAdded2 = true;
+			choiceShown = true;
 		}
 		if(activeBuilding.ShowVillagerPanel())
 		{
 			villagerPanel.UpdatePanel();
 			villagerPanel.Pulse();
-			wasAdded3 = true;
+			villagerShown = true;
 		}
 		if(activeBuilding.GetNumberOfLinkedEntities() > 0 && activeBuilding.ShowLinkedResearchPanel(0))
 		{
 			researchPanel1.UpdatePanel();
 			researchPanel1.Pulse();
-			wasAdded1 = true;
+			research1Shown = true;
 		}
 		if(activeBuilding.GetNumberOfLinkedEntities() > 1 && activeBuilding.ShowLinkedResearchPanel(1))
 		{
 			researchPanel2.UpdatePanel();
 			researchPanel2.Pulse();
-			wasAdded4 = true;
+			research2Shown = true;
 		}
-		if(wasAdded1)
+		if(research1Shown)
 		{
-			if(!wasAdded4)
+			if(!research2Shown)
 			{
 				buildingInfoPanel.rectTransform.anchoredPosition = new Vector2(-205, 0);
 				researchPanel1.rectTransform.anchoredPosition = new Vector2(155, 0);
@@ -144,18 +144,18 @@ public class BuildingUI : UIClass
 				researchPanel2.rectTransform.anchoredPosition = new Vector2(355, 0);
 			}
 		}
-		else if(wasAdded4)
+		else if(research2Shown)
 		{
 			buildingInfoPanel.rectTransform.anchoredPosition = new Vector2(-205, 0);
 			researchPanel2.rectTransform.anchoredPosition = new Vector2(155, 0);
 		}
-		else if(wasAdded2)
+		else if(choiceShown)
 		{
 			buildingInfoPanel.rectTransform.anchoredPosition = new Vector2(-255, 0);
 		}
-		else if(wasAdded)
+		else if(upgradeShown)
 		{
-			if(wasAdded3)
+			if(villagerShown)
 			{
 				buildingInfoPanel.rectTransform.anchoredPosition = new Vector2(-410, 0);
 				buildingUpgradePanel.rectTransform.anchoredPosition = new Vector2(-95, 0);
@@ -167,7 +167,7 @@ public class BuildingUI : UIClass
 				buildingUpgradePanel.rectTransform.anchoredPosition = new Vector2(160, 0);
 			}
 		}
-		else if(wasAdded3)
+		else if(villagerShown)
 		{
 			villagerPanel.rectTransform.anchoredPosition = new Vector2(155, 0);
 			buildingInfoPanel.rectTransform.anchoredPosition = new Vector2(-255, 0);

@@ -25,14 +25,14 @@ public class CinematicEntity : GameClass
 	public virtual void MoveEntourage(Vector2 newPosition, bool newFaceLeft)
 	{
         // Check if character is still locked
-        bool shouldShow = false;
+        bool isLocked = false;
         if (extraLockRequirement != null && !extraLockRequirement.IsUnlocked())
         {
-            shouldShow = true;
+            isLocked = true;
         }
 
         // Hide the character while it is locked
-        if (shouldShow)
+        if (isLocked)
         {
             animator.gameObject.SetActive(false);
         }

@@ -96,8 +96,8 @@ public class CombatEntity : GameEntity {
         }
     }
 
-    public double GetUnitCost(int offset) {
-        return unitCost[offset] * (1 + GetBonus(BonusID.BonusSoldierMoraleCost));
+    public double GetUnitCost(int level) {
+        return unitCost[level] * (1 + GetBonus(BonusID.BonusSoldierMoraleCost));
     }
 
     public double GetDamage() {
@@ -143,15 +143,15 @@ public class CombatEntity : GameEntity {
         PlaySound(summonSound);
     }
 
-    public double GetBaseMaxHealth(int offset)
+    public double GetBaseMaxHealth(int level)
     {
-        return baseMaxHealth[offset];
+        return baseMaxHealth[level];
         
     }
 
-    public double GetBaseMaxDamage (int offset)
+    public double GetBaseMaxDamage (int level)
     {
-        return baseDamage[offset];
+        return baseDamage[level];
     }
 
     public void SetUpStats(bool enemy) {

@@ -338,23 +338,23 @@ public class CombatManager : Manager
 
     public bool HireNewUnit(CombatEntity combatEntityToHire, bool enemy)
     {
-        var combatEntities = playerCombatEntities;
+        var sideEntities = playerCombatEntities;
         if (enemy)
         {
-            combatEntities = enemyCombatEntities;
+            sideEntities = enemyCombatEntities;
         }
         else
         {
             GetTutorialTextManager().ProgressTutorial(TutorialTextID.DeployTroops);
         }
-        if (combatEntities.Count < 4)
+        if (sideEntities.Count < 4)
         {
             if (!enemy && !InRevolution())
             {
                 GetCurrencyManager().GetUnrest().AddCurrencyAmount(combatEntityToHire.GetUnitCost(combatEntityToHire.GetLevel()));
             }
 
-            PlaceUnit(combatEntityToHire, enemy, combatEntities.Count);
+            PlaceUnit(combatEntityToHire, enemy, sideEntities.Count);
             return true;
         }
         return false;

@@ -24,9 +24,9 @@ public class CombatUI : UIClass
         dragonButton.UpdateCurrency();
 
 
-        int flatTime = (int)GetCurrencyManager().GetFiftyPercentDamageBoost().GetCurrencyAmount();
-        combatBoost.text = ConvertIntToTime(flatTime, true);
-        if(flatTime > 0)
+        int damageBoostTime = (int)GetCurrencyManager().GetFiftyPercentDamageBoost().GetCurrencyAmount();
+        combatBoost.text = ConvertIntToTime(damageBoostTime, true);
+        if(damageBoostTime > 0)
         {
             combatBoost.gameObject.SetActive(true);
         }

@@ -14,12 +14,12 @@ public class ConfirmCombatPanel : GameClass {
 		string dmgString = ConvertNumberToNiceNumber(combatEntity.GetBaseMaxDamage(combatEntity.GetLevel())) + " > " + ConvertNumberToNiceNumber(combatEntity.GetBaseMaxDamage(combatEntity.GetLevel() + 1));
 		string healthString = ConvertNumberToNiceNumber(combatEntity.GetBaseMaxHealth(combatEntity.GetLevel())) + " > " + ConvertNumberToNiceNumber(combatEntity.GetBaseMaxHealth(combatEntity.GetLevel() + 1));
 		string rangeString = "Range: " + ConvertNumberToNiceNumber(combatEntity.attackRange);
-		string riseString = ConvertNumberToNiceNumber(combatEntity.GetUnitCost(combatEntity.GetLevel())) + " > " + ConvertNumberToNiceNumber(combatEntity.GetUnitCost(combatEntity.GetLevel() + 1));
+		string unrestString = ConvertNumberToNiceNumber(combatEntity.GetUnitCost(combatEntity.GetLevel())) + " > " + ConvertNumberToNiceNumber(combatEntity.GetUnitCost(combatEntity.GetLevel() + 1));
 
 		combatDamage.text = dmgString;
 		combatHealth.text = healthString;
 		combatRange.text = rangeString;
-		combatUnrest.text = riseString;
+		combatUnrest.text = unrestString;
 		combatTarget.text = GetTargetText(combatEntity);
 	}
 

@@ -22,7 +22,7 @@ public class CurrencyManager : Manager {
 	public Currency removeAds, holdToTap;
 	public double goldPerSec, offlineGold, offlineGoldCache;
 	int tapReward = 0;
-	int tempTap = 0;
+	int tapCount = 0;
 	int tapCoolDown = 0;
 	bool doubleMode = false;
 
@@ -65,11 +65,11 @@ public class CurrencyManager : Manager {
 	}
 
 	public void IncreaseVillagerLevelMultiplier(){
-		int temp = GetVillagerLevelMultiplier () + 1;
-		if (temp > 4) {
-			temp = 0;
+		int newMultiplier = GetVillagerLevelMultiplier () + 1;
+		if (newMultiplier > 4) {
+			newMultiplier = 0;
 		}
-		GetSaveManager ().SaveData ("VillagerLevelMultiplier", temp);
+		GetSaveManager ().SaveData ("VillagerLevelMultiplier", newMultiplier);
 	}
 
 	public void ToggleGoldTapper(){
@@ -390,7 +390,7 @@ public class CurrencyManager : Manager {
 	}
 
 	public void RegisterATap(){
-		tempTap++;
+		tapCount++;
 	}
 
 	public void TurnDoubleModeOff()
@@ -400,12 +400,12 @@ public class CurrencyManager : Manager {
 
 	IEnumerator CheckTapsPerSecond(){
 		yield return new WaitForSeconds (2);
-		if (tapCoolDown == 0 && tempTap >= 12) {
+		if (tapCoolDown == 0 && tapCount >= 12) {
 			tapReward = 5;
 			tapCoolDown = 15;
 			
 		}
-		if (tempTap < 12) {	
+		if (tapCount < 12) {	
 			tapReward = 0;
 		}
 		if (tapCoolDown > 0) {
@@ -414,7 +414,7 @@ public class CurrencyManager : Manager {
 		if (tapReward > 0) {
 			tapReward--;
 		}
-		tempTap = 0;
+		tapCount = 0;
 		if (IsInDoubleMode()) {
 			if (doubleMode == false) {
 				doubleMode = true;

@@ -171,15 +171,15 @@ public class Entourage : GameEntity {
 	}
 
 	IEnumerator AdjustSkin() {
-		bool newState = animator.GetBool ("Moving");
+		bool wasMoving = animator.GetBool ("Moving");
 
-		if (newState) {
+		if (wasMoving) {
 			animator.SetBool ("Moving", false);
 		} else {
 			animator.SetBool ("Moving", true);
 		}
 		yield return new WaitForEndOfFrame ();
-		animator.SetBool ("Moving", newState);
+		animator.SetBool ("Moving", wasMoving);
 	}
 
 	public void MoveEntourage(Vector2 newPosition, Vector2 newPlace, bool instant, EntityID newAttachedBuilding) {

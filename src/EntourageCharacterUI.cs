@@ -75,23 +75,23 @@ public class EntourageCharacterUI : UIClass
             }
             
 
-            ResearchEntity hasBeenEmpowered = activeEntourage.empowerEntity;
+            ResearchEntity empowerEntity = activeEntourage.empowerEntity;
 
-            if(hasBeenEmpowered != null)
+            if(empowerEntity != null)
             {
                 //If the investment hasn't been made
-                if (hasBeenEmpowered.GetLevel() == 0)
+                if (empowerEntity.GetLevel() == 0)
                 {
-                    empowerDesc.text = hasBeenEmpowered.GetEntityDesc();
+                    empowerDesc.text = empowerEntity.GetEntityDesc();
                     empowerButton.interactable = true;
-                    empowerCost.text = hasBeenEmpowered.GetCostString();
+                    empowerCost.text = empowerEntity.GetCostString();
                     alreadyEmpowered.gameObject.SetActive(false);
                     empowerCost.gameObject.SetActive(true);
                 }
                 else
                 {
                     //Once the player makes their choice
-                    empowerDesc.text = hasBeenEmpowered.GetEntityDesc();
+                    empowerDesc.text = empowerEntity.GetEntityDesc();
                     empowerButton.interactable = false;
                     alreadyEmpowered.gameObject.SetActive(true);
                     empowerCost.gameObject.SetActive(false);

@@ -195,7 +195,7 @@ public class EntourageManager : Manager {
 	}
 
 	public void MoveEntourage(bool instant) {
-		Vector2 tempPos = GetBuildingManager ().GetActiveBuilding ().transform.position;
+		Vector2 buildingPosition = GetBuildingManager ().GetActiveBuilding ().transform.position;
 		EntityID newBuildingEntityID = GetBuildingManager().GetActiveBuilding().GetEntityID();
 		for (int i = 0; i < allEntourage.Length; i++) {
 			Vector2 entourageOffsetPos = allEntourage [i].entourageOffset;
@@ -219,12 +219,12 @@ public class EntourageManager : Manager {
 				entourageOffsetPos += new Vector2 (300, 0);
 			}
 
-			allEntourage [i].MoveEntourage (tempPos, entourageOffsetPos, instant, newBuildingEntityID);
+			allEntourage [i].MoveEntourage (buildingPosition, entourageOffsetPos, instant, newBuildingEntityID);
 		}
 
 		MoveGoldTapper (instant);
 
-		MoveAgitators (tempPos, instant);
+		MoveAgitators (buildingPosition, instant);
 
 		MoveTapMaster ();
 	}
@@ -244,9 +244,9 @@ public class EntourageManager : Manager {
 		if (GetCurrencyManager ().IsGoldTapperActive ()) {
 
 			BuildingEntity newBuilding = GetBuildingManager ().BestTapBuilding ();
-			Vector2 tempPos = newBuilding.transform.position;
+			Vector2 buildingPosition = newBuilding.transform.position;
 
-			goldTapper.MoveEntourage (tempPos, new Vector2 (-3, -1), instant, newBuilding.GetEntityID());
+			goldTapper.MoveEntourage (buildingPosition, new Vector2 (-3, -1), instant, newBuilding.GetEntityID());
 
 			goldTapperAttachment.attachedBuildingToTap = newBuilding;
 

@@ -29,12 +29,12 @@ public class EntouragePanel : UIPanel
             entityIcon.color = Color.white;
             entourageButton.interactable = true;
 
-            ResearchEntity hasBeenEmpowered = GetEntourageEntity().empowerEntity;
+            ResearchEntity empowerEntity = GetEntourageEntity().empowerEntity;
 
-            if (hasBeenEmpowered != null)
+            if (empowerEntity != null)
             {
                 //If the investment has been made
-                if (hasBeenEmpowered.GetLevel() > 0)
+                if (empowerEntity.GetLevel() > 0)
                 {
                     empowerIcon.gameObject.SetActive(true);
                 }

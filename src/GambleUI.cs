@@ -15,7 +15,7 @@ public class GambleUI : UIClass {
     public List<GamblePanel> gambleList = new List<GamblePanel>();
     private float speed = 200;
     private float maxSpeed = 1000;
-    private float lowSpeed = 20;
+    private float minSpeed = 20;
 
     //1 = start positive speed, 2 = positive speed 2seconds, 3 = decrease speed, 4 = pull back till done
     private float timeToNextStage;
@@ -181,9 +181,9 @@ public class GambleUI : UIClass {
         {
             speed = maxSpeed;
         }
-        else if(speed < lowSpeed)
+        else if(speed < minSpeed)
         {
-            speed = lowSpeed;
+            speed = minSpeed;
         }
 
         for (int i = 0; i < gambleList.Count; i++)
@@ -205,7 +205,7 @@ public class GambleUI : UIClass {
         {
             if (gambleList[gambleList.Count - 1].panelRectTransform.anchoredPosition.y < endPosition)
             {
-                DecoupleClouds();
+                WrapLastPanel();
             }
 
             StartCoroutine(MoveIEnumerator());
@@ -235,7 +235,7 @@ public class GambleUI : UIClass {
         }
     }
 
-    public void DecoupleClouds()
+    public void WrapLastPanel()
     {
         gambleList.Insert(0, gambleList[gambleList.Count - 1]);
         gambleList.RemoveAt(gambleList.Count - 1);

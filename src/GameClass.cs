@@ -53,19 +53,19 @@ public class GameClass : MonoBehaviour
         GetAchievementManager().ReportScoreLeaderboard();
 #endif
 
-        double newTemp = GetCurrencyManager().GetScore().GetCurrencyAmount();
+        double newScore = GetCurrencyManager().GetScore().GetCurrencyAmount();
 
         if (GetTournamentManager().TournamentActive() && !GetTournamentManager().IsTournamentOver())
         {
-            if (newTemp > GetCurrencyManager().GetTournamentScore(4).GetCurrencyAmount())
+            if (newScore > GetCurrencyManager().GetTournamentScore(4).GetCurrencyAmount())
             { 
-                GetCurrencyManager().GetTournamentScore(4).SetCurrencyAmount(newTemp);
+                GetCurrencyManager().GetTournamentScore(4).SetCurrencyAmount(newScore);
             }
         }
 
-        if (newTemp > GetCurrencyManager().GetHighScore().GetCurrencyAmount())
+        if (newScore > GetCurrencyManager().GetHighScore().GetCurrencyAmount())
         {
-            GetCurrencyManager().GetHighScore().SetCurrencyAmount(newTemp);
+            GetCurrencyManager().GetHighScore().SetCurrencyAmount(newScore);
         }
     }
 
@@ -182,13 +182,13 @@ public class GameClass : MonoBehaviour
     /// <param name="newModifier"></param>
     public double GetModifier(int numberToCheck, float newModifier)
     {
-        double temp = 1;
+        double result = 1;
         for (int i = 1; i < numberToCheck; i++)
         {
-            temp *= newModifier;
+            result *= newModifier;
         }
 
-        return temp;
+        return result;
     }
 
     /// <summary>

@@ -291,10 +291,10 @@ public class GameManager : Manager
     {
         if (GetSaveManager().GetSaveDataString("LastDaily") == String.Empty) { return true; }
 
-        long lastDateFormat = Convert.ToInt64(GetSaveManager().GetSaveDataString("LastDaily"), CultureInfo.InvariantCulture);
-        DateTime date = DateTime.FromBinary(lastDateFormat);
+        long lastDailyBinary = Convert.ToInt64(GetSaveManager().GetSaveDataString("LastDaily"), CultureInfo.InvariantCulture);
+        DateTime lastDaily = DateTime.FromBinary(lastDailyBinary);
 
-        if (date.Date != DateTime.Now.Date) { return true; }
+        if (lastDaily.Date != DateTime.Now.Date) { return true; }
 
         return false;
     }
@@ -421,7 +421,7 @@ public class GameManager : Manager
             if (amount >= 60f)
             {
                 GetCurrencyManager().SetOfflineTime(amount);
-                GetUIManager().SetOfflineGoldShown();
+                GetUIManager().ResetOfflineGoldShown();
             }
         }
 
@@ -436,9 +436,9 @@ public class GameManager : Manager
         // calculate time offline (convert to seconds and return this value, to be used elsewhere)
         if (GetSaveManager().GetSaveDataString(offlineName) != String.Empty)
         {
-            long temp = Convert.ToInt64(GetSaveManager().GetSaveDataString(offlineName), CultureInfo.InvariantCulture);
-            DateTime lastDateFormat = DateTime.FromBinary(temp);
-            TimeSpan interval = now.Subtract(lastDateFormat);
+            long lastOnlineBinary = Convert.ToInt64(GetSaveManager().GetSaveDataString(offlineName), CultureInfo.InvariantCulture);
+            DateTime lastOnline = DateTime.FromBinary(lastOnlineBinary);
+            TimeSpan interval = now.Subtract(lastOnline);
 
             double returnValue = interval.TotalSeconds;
 

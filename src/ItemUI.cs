@@ -27,52 +27,52 @@ public class ItemUI : UIClass
 
     public int GetNumberOfUnlockedItems()
     {
-        int num = 0;
+        int count = 0;
         for ( int i =0; i < sortedItems.Count; i++)
         {
             if ( sortedItems[i].IsUnlocked())
             {
-                num++;
+                count++;
             }
         }
 
-        return num;
+        return count;
     }
 
     public int GetNumberOfMaxItems()
     {
-		int num = 0;
+		int count = 0;
 		for ( int i =0; i < sortedItems.Count; i++)
 		{
 			if ( sortedItems[i].IsEntityMaxLevel())
 			{
-				num++;
+				count++;
 			}
 		}
 
-		return num;
+		return count;
     }
 
 	public int GetCurrentLevel()
 	{
-		int num = 0;
+		int total = 0;
 		for ( int i =0; i < sortedItems.Count; i++)
 		{
-			num += sortedItems[i].GetLevel();
+			total += sortedItems[i].GetLevel();
 		}
 
-		return num;
+		return total;
 	}
 
 	public int GetMaxLevel()
 	{
-		int num = 0;
+		int total = 0;
 		for ( int i =0; i < sortedItems.Count; i++)
 		{
-			num += sortedItems[i].GetMaxLevel();
+			total += sortedItems[i].GetMaxLevel();
 		}
 
-		return num;
+		return total;
 	}
 
     static int SortByRarity(ItemEntity p1, ItemEntity p2)
@@ -91,12 +91,12 @@ public class ItemUI : UIClass
 
         for (int i = 0; i < sortedItems.Count; i++)
         {
-            ItemPanel newSkillButton = (ItemPanel)Instantiate(template);
-            newSkillButton.transform.SetParent(holder);
-            RectTransform buttonPos = newSkillButton.GetRectTransform();
+            ItemPanel newItemPanel = (ItemPanel)Instantiate(template);
+            newItemPanel.transform.SetParent(holder);
+            RectTransform buttonPos = newItemPanel.GetRectTransform();
             buttonPos.anchoredPosition = new Vector2(xOffset + (((int)(i / 3)) * xModification), yOffset + ((i % 3) * yModification));
             buttonPos.localScale = new Vector2(1, 1);
-            itemButtons.Add(newSkillButton);
+            itemButtons.Add(newItemPanel);
         }
 
         UpdateButtons();

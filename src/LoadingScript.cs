@@ -13,11 +13,11 @@ public class LoadingScript : GameClass
 
     private void Awake()
     {
-        PlayEmpowerFade();
+        PlayLoadingFade();
     }
 
 
-    public void PlayEmpowerFade()
+    public void PlayLoadingFade()
     {
         blackScreen.SetTrigger("FadeOut");
         StartCoroutine(StartIEnumerator());

@@ -191,7 +191,7 @@ public class QuestManager : Manager
 
             // Completion is sampled before the update, so the popup fires only on the change from
             // incomplete to complete and not on every later report.
-            var tempComplete = IsQuestComplete();
+            var wasComplete = IsQuestComplete();
             if (additive)
             {
                 SetQuestCurrent(GetQuestCurrent() + amount);
@@ -203,7 +203,7 @@ public class QuestManager : Manager
                 SetQuestCurrent(amount + 1);
             }
 
-            if (IsQuestComplete() == output && tempComplete == false)
+            if (IsQuestComplete() == output && wasComplete == false)
             {
                 GetUIManager().questUI.UpdatePanel();
                 GetUIManager().coreUI.ShowQuestCompletePanel(GetQuestIcon(), true);
@@ -354,13 +354,13 @@ public class QuestManager : Manager
     private void SetReachQuest()
     {
         SetQuestGoal(1);
-        var tempInt = 1;
+        var offset = 1;
         if (UnityEngine.Random.Range(0, 2) == 0)
         {
-            tempInt = 2;
+            offset = 2;
         }
         
-        SetEntityTargetID((int)GetBuildingManager().GetNextQuestableBuilding(tempInt).entityID);
+        SetEntityTargetID((int)GetBuildingManager().GetNextQuestableBuilding(offset).entityID);
     }
 
     /// <summary>

@@ -50,15 +50,15 @@ public class RaidUI : UIClass
     /// </summary>
     public Sprite GetRankSprite()
     {
-        var tempOrcRank = (int)GetCurrencyManager().GetOrcRank().GetCurrencyAmount();
+        var orcRank = (int)GetCurrencyManager().GetOrcRank().GetCurrencyAmount();
 
-        if (tempOrcRank >= rankSprite.Length)
+        if (orcRank >= rankSprite.Length)
         {
             return rankSprite[rankSprite.Length - 1];
         }
         else
         {
-            return rankSprite[tempOrcRank];
+            return rankSprite[orcRank];
         }
     }
 
@@ -103,7 +103,7 @@ public class RaidUI : UIClass
         }
     }
 
-    IEnumerator RaidIEnumerator(RewardEntity gameEntity)
+    IEnumerator RaidIEnumerator(RewardEntity reward)
     {
         chestOpening = true;
 
@@ -121,8 +121,8 @@ public class RaidUI : UIClass
 
         GetBuildingManager().GetWastelandRewardBuilding().UpdateEntity();
 
-        rewardIcon.sprite = GetResourceIcon(gameEntity.GetRewardType());
-        rewardText.text = ConvertNumberToNiceNumber(gameEntity.GetRewardAmount());
+        rewardIcon.sprite = GetResourceIcon(reward.GetRewardType());
+        rewardText.text = ConvertNumberToNiceNumber(reward.GetRewardAmount());
 
         prizeAnimator.SetBool("Open", true);
         rankAnimator.SetBool("Open", true);

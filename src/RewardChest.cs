@@ -37,23 +37,23 @@ public class RewardChest : Currency
         int itemChances = 0;
         int chance = 0;
         List<ItemEntity> itemList = new List<ItemEntity>();
-        List<ItemEntity> researchItems = new List<ItemEntity>();
+        List<ItemEntity> nonAlienItems = new List<ItemEntity>();
         for (int i = 0; i < GetResearchManager().itemHolder.research.Length; i++)
         {
             ItemEntity currentItem = (ItemEntity)GetResearchManager().itemHolder.research[i];
             if(currentItem.IsAlien() == false)
             {
-                researchItems.Add(currentItem);
+                nonAlienItems.Add(currentItem);
             }
         }
 
         for (int i = 0; i < rarities.Length; i++)
         {
-            for (int j = 0; j < researchItems.Count; j++)
+            for (int j = 0; j < nonAlienItems.Count; j++)
             {
-                if (rarities[i] == researchItems[j].GetRarity())
+                if (rarities[i] == nonAlienItems[j].GetRarity())
                 {
-                    itemList.Add(researchItems[j]);
+                    itemList.Add(nonAlienItems[j]);
                 }
             }
         }

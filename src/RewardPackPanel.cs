@@ -13,24 +13,24 @@ public class RewardPackPanel : GameClass
 
     public void SetRewards(RewardPack rewardPack)
     {
-        var linkAmount = 0;
+        var rewardCount = 0;
         // The loop runs to MaxRewardEntities, so rewardIcons and rewardText need that many
         // entries; lookups past the pack's length return null and are skipped.
         for(int i = 0; i < (int)MaxEntitySystem.MaxRewardEntities; i++)
         {
-            var tempReward = rewardPack.GetRewardEntityByNumber(i);
+            var reward = rewardPack.GetRewardEntityByNumber(i);
 
-            if(tempReward != null)
+            if(reward != null)
             {
-                rewardIcons[i].sprite = GetResourceIcon(tempReward.GetRewardType());
-                rewardText[i].text = ConvertNumberToNiceNumber(tempReward.GetRewardAmount());
-                linkAmount++;
+                rewardIcons[i].sprite = GetResourceIcon(reward.GetRewardType());
+                rewardText[i].text = ConvertNumberToNiceNumber(reward.GetRewardAmount());
+                rewardCount++;
             }
         }
 
         // Holders are centred 100 units apart: one sits at 0, two at -50 and 50, three at -100, 0
         // and 100. A count of 0, or more than 3, leaves the holders as they were.
-        if(linkAmount == 1)
+        if(rewardCount == 1)
         {
             rewardHolder[0].gameObject.SetActive(true);
             rewardHolder[1].gameObject.SetActive(false);
@@ -38,7 +38,7 @@ public class RewardPackPanel : GameClass
 
             rewardHolder[0].anchoredPosition = new Vector2(0, 0);
         }
-        else if (linkAmount == 2)
+        else if (rewardCount == 2)
         {
             rewardHolder[0].gameObject.SetActive(true);
             rewardHolder[1].gameObject.SetActive(true);
@@ -47,7 +47,7 @@ public class RewardPackPanel : GameClass
             rewardHolder[0].anchoredPosition = new Vector2(-50, 0);
             rewardHolder[1].anchoredPosition = new Vector2(50, 0);
         }
-        else if (linkAmount == 3)
+        else if (rewardCount == 3)
         {
             rewardHolder[0].gameObject.SetActive(true);
             rewardHolder[1].gameObject.SetActive(true);

@@ -22,10 +22,10 @@ public class TournamentEntity : GameEntity
     /// Per-rival multipliers for slots 0 to 3 make the rivals grow at different paces; any other
     /// slot gets 0 from GetKingModifier.
     /// </summary>
-    const double tournament1Modifier = 0.5;
-    const double tournament2Modifier = 0.6;
-    const double tournament3Modifier = 0.75;
-    const double tournament4Modifier = 1;
+    const double rival0Modifier = 0.5;
+    const double rival1Modifier = 0.6;
+    const double rival2Modifier = 0.75;
+    const double rival3Modifier = 1;
     const double baseAmountPerSec = 1.5;
 
     public void AdjustScoresForOffline(double offlineAmount, int number)
@@ -184,24 +184,24 @@ public class TournamentEntity : GameEntity
 
     public double GetKingModifier(int number)
     {
-        double rewardAmount = 0;
+        double modifier = 0;
 
         switch (number)
         {
             case 0:
-            rewardAmount = tournament1Modifier;
+            modifier = rival0Modifier;
             break;
             case 1:
-            rewardAmount = tournament2Modifier;
+            modifier = rival1Modifier;
             break;
             case 2:
-            rewardAmount = tournament3Modifier;
+            modifier = rival2Modifier;
             break;
             case 3:
-            rewardAmount = tournament4Modifier;
+            modifier = rival3Modifier;
             break;
         }
 
-        return rewardAmount;
+        return modifier;
     }
 }

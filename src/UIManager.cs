@@ -149,7 +149,7 @@ public class UIManager : Manager
         StartCoroutine(ShowUIIEnumeratorCont());
     }
 
-    public void SetOfflineGoldShown()
+    public void ResetOfflineGoldShown()
     {
         offlineGoldShown = false;
     }

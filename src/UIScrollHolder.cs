@@ -178,17 +178,16 @@ public class UIScrollHolder : GameClass
 
     int GetClosestPanel()
     {
-        // This local newPosition hides the field. Adding the content offset gives each panel's x
-        // as it sits against centralPoint.
-        Vector2 newPosition = contentHolder.anchoredPosition;
+        // Adding the content offset gives each panel's x as it sits against centralPoint.
+        Vector2 contentOffset = contentHolder.anchoredPosition;
         int closestPanelNumber = 0;
         // Needs at least one panel. A tie keeps the lower index because the comparison below is
         // strict.
-        float closestDistance = Vector2.Distance(uiPanels[0].GetRectTransform().anchoredPosition + newPosition, centralPoint.anchoredPosition);
+        float closestDistance = Vector2.Distance(uiPanels[0].GetRectTransform().anchoredPosition + contentOffset, centralPoint.anchoredPosition);
 
         for (int i = 1; i < uiPanels.Count; i++)
         {
-            float newDistance = Vector2.Distance(uiPanels[i].GetRectTransform().anchoredPosition + newPosition, centralPoint.anchoredPosition);
+            float newDistance = Vector2.Distance(uiPanels[i].GetRectTransform().anchoredPosition + contentOffset, centralPoint.anchoredPosition);
 
             if (newDistance < closestDistance)
             {

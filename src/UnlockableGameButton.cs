@@ -41,7 +41,7 @@ public class UnlockableGameButton : GameButton
             {
                 if(lockRequirements.IsUnlocked())
                 {
-                    SetButton(1);
+                    SetButtonState(1);
                     return true;
                 }
             }
@@ -57,7 +57,7 @@ public class UnlockableGameButton : GameButton
             {
                 // Saving 2 marks the button pressed, and the CheckButton that follows stops its
                 // pulse.
-                SetButton(2);
+                SetButtonState(2);
             }
         }
     }
@@ -82,9 +82,9 @@ public class UnlockableGameButton : GameButton
         return false;
     }
 
-    public void SetButton(int number)
+    public void SetButtonState(int state)
     {
-        GetSaveManager().SaveData("Button" + saveString, number);
+        GetSaveManager().SaveData("Button" + saveString, state);
         CheckButton();
     }
 
@@ -93,7 +93,7 @@ public class UnlockableGameButton : GameButton
         // Saves 1 even over a saved 2, so a pressed button starts pulsing again.
         if(IsUnlocked())
         {
-            SetButton(1);
+            SetButtonState(1);
         }
     }
 

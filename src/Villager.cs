@@ -113,8 +113,8 @@ public class Villager : ConversationEntity
 
     public void SetVillagerModifier()
     {
-        double waveBonus = 1.0 + GetVillagerLevel() * 1.0;
-        double nextWaveBonus = 1.0 + (GetVillagerLevel() + 1) * 1.0;
+        double levelModifier = 1.0 + GetVillagerLevel() * 1.0;
+        double nextLevelModifier = 1.0 + (GetVillagerLevel() + 1) * 1.0;
 
         double tierBonus = 1.0 + GetVillagerLevel() * 0.7;
 
@@ -126,8 +126,8 @@ public class Villager : ConversationEntity
             largeMultiplyBonus = GetModifier(GetVillagerLevel(), villagerCostLongTerm);
         }
 
-        villagerModifier = waveBonus;
-        nextVillagerModifier = nextWaveBonus;
+        villagerModifier = levelModifier;
+        nextVillagerModifier = nextLevelModifier;
 
         float costModifier = (float)GetModifier(GetVillagerLevel() + 1, villagerCostMultiplier);
 
@@ -153,7 +153,7 @@ public class Villager : ConversationEntity
 
     public void BuyMultipleLevels(int levels)
     {
-        int tempLevels = 0;
+        int levelsBought = 0;
         for (int i = 0; i < levels; i++)
         {
             if (!IsMaxLevel() && CanAfford(ResourceID.Gold, GetVillagerCost()) == true)
@@ -161,14 +161,14 @@ public class Villager : ConversationEntity
                 if (ApplyCost(ResourceID.Gold, GetVillagerCost()))
                 {
                     SetVillagerLevel(GetVillagerLevel() + 1);
-                    tempLevels += 1;
+                    levelsBought += 1;
                 }
             }
         }
 
         if (activeBuilding != null)
         {
-            IncreaseScore(activeBuilding.unrestForBuilding * tempLevels * 0.5);
+            IncreaseScore(activeBuilding.unrestForBuilding * levelsBought * 0.5);
         }
         GetQuestManager().ProgressQuest(QuestID.LevelUpVillager, GetVillagerLevel(), activeBuilding);
     }

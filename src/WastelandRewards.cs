@@ -6,12 +6,12 @@ public class WastelandRewards : BuildingEntity
 
     public RewardEntity GetRandomWastelandReward()
     {
-        int rewardChoice = (int)GetCurrencyManager().GetOrcRank().GetCurrencyAmount();
-        if(rewardChoice >= wastelandRewards.Length)
+        int maxRewardIndex = (int)GetCurrencyManager().GetOrcRank().GetCurrencyAmount();
+        if(maxRewardIndex >= wastelandRewards.Length)
         {
-            rewardChoice = wastelandRewards.Length - 1;
+            maxRewardIndex = wastelandRewards.Length - 1;
         }
-        return wastelandRewards[Random.Range(0, rewardChoice + 1)];
+        return wastelandRewards[Random.Range(0, maxRewardIndex + 1)];
     }
 
     public override void PressCoreButton()
