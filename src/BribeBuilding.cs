@@ -15,9 +15,7 @@ public class BribeBuilding : BuildingEntity
 
 	public override double GetCostAmount ()
 	{
-		double costAmount = this.costAmount[0] * GetModifier (GetLevel() + 1, costModifier);
-
-		return costAmount;
+		return costAmount[0] * GetModifier (GetLevel() + 1, costModifier);
 	}
 
 	#region Bribe Building

@@ -116,7 +116,7 @@ public class BuildingManager : Manager
 			return;
 		}
 		buildings = new Dictionary<string, Building>();
-		string[] lines = mainTextFile.text.Split("\n\r"[1]);
+		string[] lines = mainTextFile.text.Split('\r');
 		if(lines[0] != "Name,NameBefore,DescBefore,NameAfter,DescAfter,Cost1,Cost2,Cost3,Cost4,BaseGoldTap1,BaseGoldTap2,BaseGoldTap3,BaseGoldTap4,BaseGoldTap5,UnrestPerBuilding,UnrestPerSec") {
 			Debug.Log("Badly formatted CSV: 1st line not in format expected"+lines[0]);
 			return;
@@ -501,7 +501,6 @@ public class BuildingManager : Manager
 	public void UpdateTravellableCitiesBuilding() {
 		bool lookingForBribed = true;
 		bool allowTravel = true;
-		allowTravel = true;
 
 		if(!travellableBuildings[0].IsBuildingCompleted() && !travellableBuildings[0].IgnoreTravellingUntilUnlocked()) allowTravel = false;
 		for(int i = 0; i < travellableBuildings.Count; i++) {
@@ -534,7 +533,7 @@ public class BuildingManager : Manager
 		BuildingEntity buildingToMoveTo = FindBuildingById(entityID);
 		SetActiveCity(buildingToMoveTo.GetLinkedCity());
 		GetActiveCity().SetActiveBuilding(buildingToMoveTo);
-		GetCameraManager().MoveMainCamera((Vector2)buildingToMoveTo.transform.position, instant, 2);
+		GetCameraManager().MoveMainCamera(buildingToMoveTo.transform.position, instant, 2);
 		GetEntourageManager().MoveEntourage(entourageInstant);
 		GetEntourageManager().UpdateEnemies();
 		GetActiveBuilding().UpdateEntity();

@@ -28,7 +28,7 @@ public class Cloud : GameClass
 
 	public void GenerateCloud(Vector2 position)
 	{
-		Transform newCloud = (Transform)Instantiate(cloudTemplate, position + new Vector2(0, Random.Range(holder.position.y, holder.position.y + 2)), Quaternion.identity);
+		Transform newCloud = Instantiate(cloudTemplate, position + new Vector2(0, Random.Range(holder.position.y, holder.position.y + 2)), Quaternion.identity);
 		newCloud.GetComponent<SpriteRenderer>().sprite = cloudTypes[Random.Range(0, cloudTypes.Length)];
 		//Parent The Cloud
 		if(activeCloud.Count > 0)

@@ -75,9 +75,7 @@ public class ConversationManager : Manager {
 
 		conversations = new Dictionary<string, Dictionary<string, List<List<string[]>>>>();
 
-		string allText = mainTextFile.text;
-
-		string[] fileLines = mainTextFile.text.Split("\n\r"[1]);
+		string[] fileLines = mainTextFile.text.Split('\r');
 
 		if( fileLines[0] != "Building,Conversation type,Speaker,Dialogue") {
 			Debug.Log("Badly formatted CSV: 1st line not in format expected");

@@ -190,7 +190,7 @@ public class Entourage : GameEntity {
 
 		tempAttachedBuilding = newAttachedBuilding;
 
-		targetDestination = (Vector2)newPosition + newPlace;
+		targetDestination = newPosition + newPlace;
 
 		if (newPlace.x < 0) {
 			faceLeft = false;

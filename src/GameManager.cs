@@ -172,8 +172,6 @@ public class GameManager : Manager
     /// </summary>
     public void Initialize()
     {
-        bool startTutorial = true;
-
         // Set the target frame rate to the max fps this should prevent devices that auto to 60fps from being locked at 30fps
         Application.targetFrameRate = 60;
 
@@ -207,7 +205,7 @@ public class GameManager : Manager
         GetCinematicManager().InitializeManager();
         GetTutorialTextManager().InitializeManager();
 
-        if (GetCurrencyManager().GetPrestigeNumber().GetCurrencyAmount() == 1 & GetBuildingManager().FindBuildingById(EntityID.BuildingRedAlien).ShouldPlayBuildingCutscene() == startTutorial)
+        if (GetCurrencyManager().GetPrestigeNumber().GetCurrencyAmount() == 1 & GetBuildingManager().FindBuildingById(EntityID.BuildingRedAlien).ShouldPlayBuildingCutscene())
         {
             GetBuildingManager().MoveToBuilding(EntityID.BuildingTimeWarpPortal, true, true);
         }

@@ -91,10 +91,10 @@ public class ItemUI : UIClass
 
         for (int i = 0; i < sortedItems.Count; i++)
         {
-            ItemPanel newItemPanel = (ItemPanel)Instantiate(template);
+            ItemPanel newItemPanel = Instantiate(template);
             newItemPanel.transform.SetParent(holder);
             RectTransform buttonPos = newItemPanel.GetRectTransform();
-            buttonPos.anchoredPosition = new Vector2(xOffset + (((int)(i / 3)) * xModification), yOffset + ((i % 3) * yModification));
+            buttonPos.anchoredPosition = new Vector2(xOffset + ((i / 3) * xModification), yOffset + ((i % 3) * yModification));
             buttonPos.localScale = new Vector2(1, 1);
             itemButtons.Add(newItemPanel);
         }

@@ -20,7 +20,7 @@ public class PrestigeUI : UIClass
 
     public override void UpdatePanel ()
 	{
-		prestigePointAmount.text = ConvertNumberToNiceNumber ((double)GetCurrencyManager ().GetDominationConversion ());
+		prestigePointAmount.text = ConvertNumberToNiceNumber (GetCurrencyManager ().GetDominationConversion ());
 		dominationAmount.text = GetBuildingManager().GetDominationAmount().ToString( "N1") + "%";
 
         if ( GetCurrencyManager().GetDoublePrestige().GetCurrencyAmount() == 0)

@@ -44,7 +44,7 @@ public class QuestManager : Manager
 
         // A QuestID of 0 is treated as no quest stored yet, so play begins with the fixed starter
         // quest rather than a rolled one.
-        if (GetQuestID() == 0)
+        if (GetQuestID() == (int)QuestID.None)
         {
             StartDefaultQuest();
         }
@@ -54,9 +54,9 @@ public class QuestManager : Manager
     {
         // The starter quest is written directly, without SetNewQuest, so saved progress is not
         // zeroed here; setting the target ID also refreshes the cache.
-        SetQuestID(1);
+        SetQuestID((int)QuestID.ReachBuilding);
         SetQuestGoal(1);
-        SetEntityTargetID(13);
+        SetEntityTargetID((int)EntityID.BuildingWeavers);
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class QuestManager : Manager
         {
             GetCurrencyManager().GetQuestCompleteNumber().AddCurrencyAmount(1);
 
-            SetQuestID(0);
+            SetQuestID((int)QuestID.None);
             SetNewQuest();
 
             GetUIManager().questUI.AnimatePanelMoving();
@@ -178,7 +178,6 @@ public class QuestManager : Manager
         GameEntity entityToCheck,
         bool additive = false)
     {
-        var output = true;
         // Reports for any other quest type are dropped.
         if ((int)questIDToCheck == GetQuestID())
         {
@@ -203,7 +202,7 @@ public class QuestManager : Manager
                 SetQuestCurrent(amount + 1);
             }
 
-            if (IsQuestComplete() == output && wasComplete == false)
+            if (IsQuestComplete() && wasComplete == false)
             {
                 GetUIManager().questUI.UpdatePanel();
                 GetUIManager().coreUI.ShowQuestCompletePanel(GetQuestIcon(), true);
@@ -385,15 +384,13 @@ public class QuestManager : Manager
     {
         SetEntityTargetID((int)GetBuildingManager().GetNextQuestableBuilding(-1).entityID);
 
-        var tempLevel = GetQuestBuilding()
+        var villagerLevel = GetQuestBuilding()
             .GetVillager().
             GetVillagerLevel();
         
-        SetQuestCurrent(tempLevel + 1);
+        SetQuestCurrent(villagerLevel + 1);
 
-        tempLevel = 20;
-
-        SetQuestGoal(tempLevel);
+        SetQuestGoal(20);
     }
 
     /// <summary>

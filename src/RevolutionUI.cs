@@ -26,7 +26,7 @@ public class RevolutionUI : UIClass
         // UpdateRevolutionEntities only appends, so the list must be cleared before each rebuild.
         gameEntities.Clear();
 
-        revolutionText.text = ConvertNumberToNiceNumber((double)GetCurrencyManager().GetDominationConversion());
+        revolutionText.text = ConvertNumberToNiceNumber(GetCurrencyManager().GetDominationConversion());
 
         UpdateRevolutionEntities();
 

@@ -103,8 +103,7 @@ public class RewardChest : Currency
 
         GetAchievementManager().IncreaseAchievementValue(EntityID.AchievementChests, 1);
 
-        ItemEntity prize = GetRandomItem();
-        return prize;
+        return GetRandomItem();
     }
 
     public override ResourceID GetCostType()

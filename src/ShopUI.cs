@@ -85,71 +85,60 @@ public class ShopUI : UIClass
 			// gem packs, and the Tapjoy entry always comes last.
 			for (int i = 0; i < skinsDeal.Length; i++){
 				if (!skinsDeal[i].AlreadyUnlocked()){
-					GameEntity gameEntity = skinsDeal[i];
-					normalEntities.Add(gameEntity);
+					normalEntities.Add(skinsDeal[i]);
 					break;
 				}
 			}
 
 			GameEntity[] gemEntities = GetIAPManager().gemInApps;
 			for (int i = 0; i < gemEntities.Length; i++){
-				GameEntity gameEntity = gemEntities[i];
-				normalEntities.Add(gameEntity);
+				normalEntities.Add(gemEntities[i]);
 			}
 
-			GameEntity gameEntity2 = GetIAPManager().tapJoy;
-			normalEntities.Add(gameEntity2);
+			normalEntities.Add(GetIAPManager().tapJoy);
 		} else if (mode == 2){ // Chests
 
 			// The new-player deal heads the chest list only until it is unlocked.
 			if(!newplayerDeal.AlreadyUnlocked()){
-				GameEntity newPlayerDeal = newplayerDeal;
-				normalEntities.Add(newPlayerDeal);
+				normalEntities.Add(newplayerDeal);
 			}
 
 			normalScrollHolder.templatePanel = chestTemplate;
 			RewardEntity[] packEntities = GetIAPManager().chestPackages;
 			for (int i = 0; i < packEntities.Length; i++){
-				GameEntity gameEntity = packEntities[i];
-				normalEntities.Add(gameEntity);
+				normalEntities.Add(packEntities[i]);
 			}
 		} else if (mode == 3){ // Gold
 
 			// The gold deal leads until unlocked, followed by all gold packages and then all gold
 			// tappers.
 			if(!goldDeal.AlreadyUnlocked()){
-				GameEntity newPlayerDeal = goldDeal;
-				normalEntities.Add(newPlayerDeal);
+				normalEntities.Add(goldDeal);
 			}
 
 			normalScrollHolder.templatePanel = goldTemplate;
 			GameEntity[] goldEntities = GetIAPManager().goldPackages;
 			for (int i = 0; i < goldEntities.Length; i++){
-				GameEntity gameEntity = goldEntities[i];
-				normalEntities.Add(gameEntity);
+				normalEntities.Add(goldEntities[i]);
 			}
 			goldEntities = GetIAPManager().goldTappers;
 			for (int i = 0; i < goldEntities.Length; i++){
-				GameEntity gameEntity = goldEntities[i];
-				normalEntities.Add(gameEntity);
+				normalEntities.Add(goldEntities[i]);
 			}
 		} else { // Perks
 
 			// Pack 0 always leads, then the new-player deal once the prestige count is at least 1,
 			// then the packs from index 1 on, so pack 0 is not listed twice; packInApps must hold
 			// at least one entry.
-			GameEntity plat = GetIAPManager().packInApps[0];
-			normalEntities.Add(plat);
+			normalEntities.Add(GetIAPManager().packInApps[0]);
 
 			if (GetCurrencyManager().GetPrestigeNumber().GetCurrencyAmount() >= 1){
-				GameEntity newPlayerDeal = newplayerDeal;
-				normalEntities.Add(newPlayerDeal);
+				normalEntities.Add(newplayerDeal);
 			}
 			
 			GameEntity[] packEntities = GetIAPManager().packInApps;	
 			for (int i = 1; i < packEntities.Length; i++){
-				GameEntity gameEntity = packEntities[i];
-				normalEntities.Add(gameEntity);
+				normalEntities.Add(packEntities[i]);
 			}
 		}
 	}

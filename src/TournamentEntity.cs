@@ -87,8 +87,7 @@ public class TournamentEntity : GameEntity
         while(initialScoreList.Count > 0)
         {
             int randomPick = Random.Range(0, initialScoreList.Count);
-            double amount = initialScoreList[randomPick];
-            randomScores.Add(amount);
+            randomScores.Add(initialScoreList[randomPick]);
             initialScoreList.RemoveAt(randomPick);
         }
 
@@ -118,8 +117,7 @@ public class TournamentEntity : GameEntity
         while(indexList.Count > 0)
         {
             int randomPick = Random.Range(0, indexList.Count);
-            int index = indexList[randomPick];
-            randomIndex.Add(index);
+            randomIndex.Add(indexList[randomPick]);
             indexList.RemoveAt(randomPick);
         }
 
@@ -144,7 +142,7 @@ public class TournamentEntity : GameEntity
         }
     }
 
-    public void IncreaseScore(int number)
+    public void IncreaseRivalScore(int number)
     {
         // The float Random.Range includes both ends; the ladder gives 250 on about 1% of rolls,
         // 100 on 4%, 50 on 5%, 20 on 15%, 10 on 25% and 1 on the remaining 50%.

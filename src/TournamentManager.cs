@@ -233,7 +233,7 @@ public class TournamentManager : Manager
         // Rewards must be taken before the active number is reset, because GetRewardPack looks up
         // the pack on the active tournament.
         GetRewardPack(position).GiveRewards();
-        SetTournamentNumber(0);
+        SetTournamentNumber((int)TournamentID.None);
         SetNextTournamentNumber(tournamentNumber);
         GetUIManager().PressReturnButton();
     }
@@ -269,9 +269,9 @@ public class TournamentManager : Manager
         TournamentEntity nextTournament = null;
         // A stored next number of 0 means no tier has been chosen yet, so the first tier, ID 1, is
         // used.
-        if(GetNextTournamentNumber() == 0)
+        if(GetNextTournamentNumber() == (int)TournamentID.None)
         {
-            nextTournament = FindTournamentByID(1);
+            nextTournament = FindTournamentByID((int)TournamentID.Tournament1);
         }
         else
         {
@@ -286,9 +286,9 @@ public class TournamentManager : Manager
         {
             // Applies the same default as FindNextTournament and writes it back, so the chosen
             // tier becomes the active one; a tier with that ID must exist.
-            if(GetNextTournamentNumber() == 0)
+            if(GetNextTournamentNumber() == (int)TournamentID.None)
             {
-                SetNextTournamentNumber(1);
+                SetNextTournamentNumber((int)TournamentID.Tournament1);
             }
             SetTournamentNumber(GetNextTournamentNumber());
             GetActiveTournament().StartNewTournament();
@@ -327,7 +327,7 @@ public class TournamentManager : Manager
         {
             if(!IsTournamentOver())
             {
-                GetActiveTournament().IncreaseScore(number);
+                GetActiveTournament().IncreaseRivalScore(number);
                 // The panel is redrawn only while the tournament UI is open, but scores still rise
                 // when it is closed.
                 if(GetUIManager().tournamentUI.mainPanel.gameObject.activeSelf)

@@ -15,12 +15,11 @@ public class UpgradePanel : UIPanel
 
     public override void SetCostIcon()
     {
-        bool defaultSprite = true;
         costIcon.sprite = GetResourceIcon(activeEntity.GetCostType());
         if (activeEntity.CanAfford())
         {
             cantAfford.gameObject.SetActive(false);
-            if(activeEntity.IsBuilding() == defaultSprite && activeEntity.GetLevel() == 0)
+            if(activeEntity.IsBuilding() && activeEntity.GetLevel() == 0)
             {
                 unrestTransform.gameObject.SetActive(true);
                 BuildingEntity building = (BuildingEntity)activeEntity;

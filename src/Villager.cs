@@ -123,7 +123,6 @@ public class Villager : ConversationEntity
         if (GetVillagerLevel() >= 10)
         {
             largeMultiplyBonus = GetModifier(GetVillagerLevel(), villagerCostLongTerm);
-            largeMultiplyBonus = GetModifier(GetVillagerLevel(), villagerCostLongTerm);
         }
 
         villagerModifier = levelModifier;

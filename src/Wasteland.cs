@@ -11,7 +11,7 @@ public class Wasteland : City
                 buildings[i].ResetCombatEncounter();
             }
         }
-        GetBuildingManager().GetWastelandRewardBuilding().SetLevel(0);
+        GetBuildingManager().GetWastelandRewardBuilding().SetLevel((int)WastelandState.Idle);
         GetCombatManager().StartNewCombatEncounter();
     }
 }

@@ -21,7 +21,7 @@ public class WastelandRewards : BuildingEntity
 
     public override bool ShowChoicePanel()
     {
-        if (GetLevel() == 0)
+        if (GetLevel() == (int)WastelandState.Idle)
         {
             return true;
         }
@@ -55,7 +55,7 @@ public class WastelandRewards : BuildingEntity
 
     public override string GetCategoryText()
     {
-        if(GetLevel() == 0)
+        if(GetLevel() == (int)WastelandState.Idle)
         {
             return "This building can be raided for rewards.";
         }
