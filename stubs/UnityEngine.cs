@@ -123,7 +123,7 @@ namespace UnityEngine
             if (PendingScene != null) { string s = PendingScene; PendingScene = null; LoadScene(s); }
         }
 
-        internal const float Time_fixed = 0.02f;
+        internal const float FixedTime = 0.02f;
 
         /// <summary>Runs frames for that many seconds of game time.</summary>
         public static void Run(float seconds)
@@ -751,7 +751,7 @@ namespace UnityEngine
     {
         public static float time { get { return (float)Engine.Now; } }
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.Time_fixed; } }
+        public static float fixedDeltaTime { get { return Engine.FixedTime; } }
     }
 
     public static class Debug

@@ -104,9 +104,9 @@ public static partial class MainScene
             Research(EntityID.ResearchCastle1, "Gold Leaf", castle, BonusID.BonusGoldPerTap, ResourceID.Gold, new double[] { 50000, 200000, 800000 }, new[] { 0, 0.25, 0.5, 1 }, "gold per tap"),
             Research(EntityID.ResearchCastle2, "Taxes", castle, BonusID.BonusGoldPerSec, ResourceID.Gold, new double[] { 80000, 300000 }, new[] { 0, 0.5, 1 }, "gold per second")).research;
 
-        VillagerLevelBuilding bonus = Folk(Building<VillagerLevelBuilding>(city1, EntityID.BuildingVillagerLevel1, 1), "Elder");
-        ResearchEntity villagerBonus = Research(EntityID.ResearchVillagerLevelGoldPerTap, "Village Pride", bonus, BonusID.BonusGoldPerTap, ResourceID.VillagerLevel, new double[] { 10, 25 }, new[] { 0, 0.1, 0.25 }, "gold per tap");
-        bonus.linkedResearch = new[] { villagerBonus };
+        VillagerLevelBuilding villageGreen = Folk(Building<VillagerLevelBuilding>(city1, EntityID.BuildingVillagerLevel1, 1), "Elder");
+        ResearchEntity villagerBonus = Research(EntityID.ResearchVillagerLevelGoldPerTap, "Village Pride", villageGreen, BonusID.BonusGoldPerTap, ResourceID.VillagerLevel, new double[] { 10, 25 }, new[] { 0, 0.1, 0.25 }, "gold per tap");
+        villageGreen.linkedResearch = new[] { villagerBonus };
 
         Others(Building<MoveToNextBuilding>(city1, EntityID.BuildingSeers, 1));
         TravelBuilding machine = Building<TravelBuilding>(city1, EntityID.Portal, 1);

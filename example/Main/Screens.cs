@@ -94,7 +94,7 @@ public static partial class MainScene
         return button.gameObject.AddComponent<T>();
     }
 
-    static T Building<T>(string name, Component parent) where T : BuildingPanel
+    static T BuildingPanelOf<T>(string name, Component parent) where T : BuildingPanel
     {
         T panel = UIPanelOf<T>(name, parent);
         panel.progressBar = Bar("progressBar", panel);
@@ -173,17 +173,17 @@ public static partial class MainScene
 
         // The building screen and its panels.
         BuildingUI building = m.buildingUI = Screen<BuildingUI>(true, true, true, OnBackButtonPressed.CloseGame);
-        building.buildingInfoPanel = Building<BuildingDetailsPanel>("BuildingDetailsPanel", building.mainPanel);
-        building.buildingUpgradePanel = Building<BuildingUpgradePanel>("BuildingUpgradePanel", building.mainPanel);
-        building.choicePanel = Building<BuildingChoicePanel>("BuildingChoicePanel", building.mainPanel);
-        building.villagerPanel = Building<BuildingVillagerPanel>("BuildingVillagerPanel", building.mainPanel);
-        BuildingResearchPanel research1 = Building<BuildingResearchPanel>("BuildingResearchPanel1", building.mainPanel);
-        BuildingResearchPanel research2 = Building<BuildingResearchPanel>("BuildingResearchPanel2", building.mainPanel);
+        building.buildingInfoPanel = BuildingPanelOf<BuildingDetailsPanel>("BuildingDetailsPanel", building.mainPanel);
+        building.buildingUpgradePanel = BuildingPanelOf<BuildingUpgradePanel>("BuildingUpgradePanel", building.mainPanel);
+        building.choicePanel = BuildingPanelOf<BuildingChoicePanel>("BuildingChoicePanel", building.mainPanel);
+        building.villagerPanel = BuildingPanelOf<BuildingVillagerPanel>("BuildingVillagerPanel", building.mainPanel);
+        BuildingResearchPanel research1 = BuildingPanelOf<BuildingResearchPanel>("BuildingResearchPanel1", building.mainPanel);
+        BuildingResearchPanel research2 = BuildingPanelOf<BuildingResearchPanel>("BuildingResearchPanel2", building.mainPanel);
         research2.linkedResearchNumber = 1;
         building.researchPanel1 = research1;
         building.researchPanel2 = research2;
-        building.multipleLevelPanel = Building<MultiplLevelPanel>("MultiplLevelPanel", building.mainPanel);
-        building.revolutionPanel = Building<BuildingPanel>("RevolutionPanel", building.mainPanel);
+        building.multipleLevelPanel = BuildingPanelOf<MultiplLevelPanel>("MultiplLevelPanel", building.mainPanel);
+        building.revolutionPanel = BuildingPanelOf<BuildingPanel>("RevolutionPanel", building.mainPanel);
         building.allPanels = new BuildingPanel[] { building.buildingInfoPanel, building.buildingUpgradePanel, building.choicePanel, building.villagerPanel, research1, research2, building.multipleLevelPanel, building.revolutionPanel };
         building.soldierUpdater = Kit.Add<SoldierUpdater>(building.mainPanel);
         building.soldierUpdater.soldierPanels = Many<SoldierPanel>("SoldierPanel", building.soldierUpdater, 4);
